@@ -27,7 +27,7 @@ public class IsoManagerInterface : MonoBehaviour
             SelectedBuilding = IsoManager.instance.SelectedBuilding;
             interfaceBaseObject.SetActive(SelectedBuilding != null && SelectedBuilding.PodeMostrarInterfaceRemover());
 
-            if (SelectedBuilding != null && SelectedBuilding.Status == GardenObjectStatus.Created)
+            if (SelectedBuilding != null && SelectedBuilding.Status == SpriteStatus.BuildMode)
             {
                 interfaceCreateObject.GetComponent<GardenInterface>().Show(0.2f);
             }

@@ -224,7 +224,7 @@ public class Player
     {
     }
 
-    public void SetPriceLabel(TextMeshPro labelPrice, int _priceCoin, int _priceGem)
+    public void SetPriceLabel(TextMeshPro labelPrice, int _priceCoin, int _priceGem = 0)
     {
         if (_priceCoin > 0)
         {
