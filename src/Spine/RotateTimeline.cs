@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Spine.SpZip;
 using UnityEngine;
 
 namespace Spine {

@@ -1,0 +1,193 @@
+// host: what a player notices — scenes loading, dialogs opening and closing, texts changing — and the `screen` and `board` views.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Text.RegularExpressions;
+using TMPro;
+using UnityEngine;
+
+static class Observer
+{
+    class Seen { public string shown, pending; public int stable; }
+    static readonly Dictionary<GameObject, bool> dialogs = new Dictionary<GameObject, bool>(ReferenceEqualityComparer.Instance);
+    static readonly Dictionary<GameObject, Seen> labels = new Dictionary<GameObject, Seen>(ReferenceEqualityComparer.Instance);
+    static readonly List<(string scene, List<GameObject> roots)> loaded = new List<(string, List<GameObject>)>();
+    const int StableFrames = 10; // a text is told once it has stayed 0.2 s (counters and fades are not read out frame by frame)
+
+    internal static void Reset() { dialogs.Clear(); labels.Clear(); loaded.Clear(); }
+
+    /// <summary>The scene's builder, wrapped: tells that the scene loads and remembers its root objects.</summary>
+    internal static Action Scene(string name, Action build) => () =>
+    {
+        var before = new HashSet<GameObject>(EngineHost.SceneObjects, ReferenceEqualityComparer.Instance);
+        GameHost.Print(Application.loadedLevelName == name ? "scene: " + name : "scene added: " + name);
+        build();
+        loaded.RemoveAll(s => s.roots.All(r => !r));
+        loaded.Add((name, EngineHost.SceneObjects.Where(g => !before.Contains(g)).ToList()));
+    };
+
+    static IEnumerable<GameObject> All()
+    {
+        var stack = new Stack<Transform>(EngineHost.SceneObjects.Reverse().Select(g => g.transform));
+        while (stack.Count > 0)
+        {
+            var t = stack.Pop();
+            yield return t.gameObject;
+            for (int i = t.childCount - 1; i >= 0; i--) stack.Push(t.GetChild(i));
+        }
+    }
+
+    internal static string Path(GameObject go)
+    {
+        var sb = new StringBuilder(go.name);
+        for (var t = go.transform.parent; t != null; t = t.parent) sb.Insert(0, t.name + "/");
+        return sb.ToString();
+    }
+
+    static bool IsDialog(GameObject go) =>
+        go.name.StartsWith("form") || go.name.StartsWith("dialog") || go.name.StartsWith("interface") || Utils.ModalDialogs.Contains(go);
+
+    /// <summary>Shown: active, its renderer on, not scaled to nothing, and inside a camera's view.</summary>
+    static bool Visible(GameObject go)
+    {
+        if (!go.activeInHierarchy) return false;
+        var r = go.GetComponent<Renderer>();
+        if (r != null && !r.enabled) return false;
+        var scale = go.transform.lossyScale;
+        if (scale.x == 0 || scale.y == 0) return false;
+        var cameras = Camera.allCameras;
+        if (cameras.Length == 0) return true;
+        foreach (var c in cameras)
+        {
+            var v = c.WorldToViewportPoint(go.transform.position);
+            if (v.x >= -0.01f && v.x <= 1.01f && v.y >= -0.01f && v.y <= 1.01f) return true;
+        }
+        return false;
+    }
+
+    static string Text(TextMeshPro label) =>
+        label != null && label.enabled && label.color.a > 0 && Visible(label.gameObject) ? label.text ?? "" : null;
+
+    static string Texts(GameObject go) => string.Join(" | ", go.GetComponentsInChildren<TextMeshPro>()
+        .Select(l => l.text).Where(t => !string.IsNullOrEmpty(t)));
+
+    static bool Counter(string text) => !Regex.IsMatch(text, "[^\\d\\s.,:/x%+\\-hms]") || !text.Any(char.IsLetter);
+
+    /// <summary>After each frame: dialogs that opened or closed, visible texts that changed (and stayed).</summary>
+    internal static void AfterFrame()
+    {
+        foreach (var go in All())
+        {
+            if (IsDialog(go))
+            {
+                bool active = go.activeInHierarchy;
+                if (!dialogs.TryGetValue(go, out var was)) dialogs[go] = active;
+                else if (was != active)
+                {
+                    dialogs[go] = active;
+                    var texts = active ? Texts(go) : "";
+                    GameHost.Print((active ? "dialog opens: " : "dialog closes: ") + Path(go) + (texts != "" ? "  (" + texts + ")" : ""));
+                }
+            }
+            var text = Text(go.GetComponent<TextMeshPro>());
+            if (text == null) continue;
+            if (!labels.TryGetValue(go, out var s)) { labels[go] = new Seen { shown = text }; continue; }
+            if (text == s.shown) { s.pending = null; continue; }
+            if (text != s.pending) { s.pending = text; s.stable = 0; }
+            if (++s.stable < StableFrames) continue;
+            s.shown = text;
+            s.pending = null;
+            if (text != "" && !Counter(text)) GameHost.Print("text: \"" + text + "\"  (" + Path(go) + ")");
+        }
+        if (Time.frameCount % 50 == 0)
+        {
+            foreach (var dead in dialogs.Keys.Where(k => !k).ToList()) dialogs.Remove(dead);
+            foreach (var dead in labels.Keys.Where(k => !k).ToList()) labels.Remove(dead);
+        }
+    }
+
+    static bool InsideItem(Transform t)
+    {
+        for (; t != null; t = t.parent)
+            if (t.GetComponent<tk2dUIItem>() != null || t.GetComponent<tk2dUITextInput>() != null) return true;
+        return false;
+    }
+
+    static readonly Dictionary<Type, bool> mouseHandlers = new Dictionary<Type, bool>();
+    static bool HandlesMouse(GameObject go) => go.GetComponents<MonoBehaviour>().Any(mb =>
+    {
+        var type = mb.GetType();
+        if (!mouseHandlers.TryGetValue(type, out var has))
+            mouseHandlers[type] = has = new[] { "OnMouseDown", "OnMouseUp", "OnMouseUpAsButton" }.Any(n =>
+                type.GetMethod(n, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null);
+        return has;
+    });
+
+    /// <summary>The `screen` command: the scene, open dialogs, visible texts, clickable items and text inputs.</summary>
+    internal static void Screen()
+    {
+        var scene = Application.loadedLevelName;
+        var others = loaded.Where(s => s.scene != scene && s.roots.Any(r => r)).Select(s => s.scene).Distinct().ToList();
+        GameHost.Print("scene: " + scene + (others.Count > 0 ? " (with " + string.Join(", ", others) + ")" : ""));
+        var all = All().ToList();
+        var open = Utils.ModalDialogs.Where(d => d && d.activeInHierarchy)
+            .Concat(all.Where(g => (g.name.StartsWith("form") || g.name.StartsWith("dialog")) && g.activeInHierarchy)).Distinct().ToList();
+        GameHost.Print("dialogs: " + (open.Count == 0 ? "none" : string.Join(", ", open.Select(Path))));
+        GameHost.Print("texts:");
+        foreach (var go in all)
+        {
+            var text = Text(go.GetComponent<TextMeshPro>());
+            if (!string.IsNullOrEmpty(text) && !InsideItem(go.transform)) GameHost.Print("  \"" + text + "\"  " + Path(go));
+        }
+        var clickable = new List<(GameObject go, string what)>();
+        int behind = 0;
+        foreach (var go in all.Where(Visible))
+        {
+            if (Pointer.Covered(go) != null) { behind += go.GetComponent<tk2dUIItem>() != null ? 1 : 0; continue; }
+            var collider = go.GetComponent<Collider>();
+            string state = collider != null && !collider.enabled ? " (disabled)" : "";
+            var item = go.GetComponent<tk2dUIItem>();
+            var toggle = go.GetComponent<tk2dUIToggleButton>();
+            if (toggle != null) state += toggle.IsOn ? " (on)" : " (off)";
+            var input = go.GetComponent<tk2dUITextInput>();
+            if (input != null) clickable.Add((go, "text input: \"" + input.Text + "\""));
+            else if (item != null && item.enabled)
+                clickable.Add((go, "\"" + (go.GetComponentsInChildren<TextMeshPro>().Select(l => l.text).FirstOrDefault(t => !string.IsNullOrEmpty(t)) ?? "") + "\"" + state));
+            else if (collider != null && collider.enabled && HandlesMouse(go)) clickable.Add((go, ""));
+        }
+        GameHost.Print("clickable:" + (tk2dUIManager.Instance.enabled ? "" : " (the interface ignores clicks for now)"));
+        foreach (var group in clickable.GroupBy(c => c.go.transform.parent))
+        {
+            var list = group.ToList();
+            foreach (var c in list.Take(list.Count > 12 ? 3 : list.Count)) GameHost.Print("  " + Path(c.go) + "  " + c.what);
+            if (list.Count > 12) GameHost.Print("  ... and " + (list.Count - 3) + " more under " + Path(group.Key.gameObject));
+        }
+        if (behind > 0) GameHost.Print("  (" + behind + " more behind the dialog)");
+    }
+
+    /// <summary>The `board` command: the match-3 board, a row a line, each cell its token's sprite name ("-" empty, "x" no cell).</summary>
+    internal static string Board()
+    {
+        var type = typeof(Main).Assembly.GetType("Board");
+        var board = type?.GetField("board")?.GetValue(null) as UnityEngine.Object;
+        if (!board) return "no board";
+        if (!(type.GetProperty("Tabs")?.GetValue(board) is Array tabs)) return "no board";
+        string Get(object o, string member) => o == null ? null : (o.GetType().GetProperty(member)?.GetValue(o) ?? o.GetType().GetField(member)?.GetValue(o))?.ToString();
+        object Obj(object o, string member) => o == null ? null : o.GetType().GetProperty(member)?.GetValue(o) ?? o.GetType().GetField(member)?.GetValue(o);
+        var sb = new StringBuilder();
+        for (int row = 0; row < tabs.GetLength(1); row++)
+        {
+            var cells = new List<string>();
+            for (int col = 0; col < tabs.GetLength(0); col++)
+            {
+                var tab = tabs.GetValue(col, row) as UnityEngine.Object;
+                var token = tab ? Obj(tab, "Token") as UnityEngine.Object : null;
+                cells.Add(!tab || Get(tab, "Visible") == "False" ? "x" : !token ? "-" : Get(Obj(token, "Info"), "TokenSprite"));
+            }
+            sb.AppendLine(string.Join(" ", cells.Select(c => c.PadRight(10))).TrimEnd());
+        }
+        return sb.ToString().TrimEnd();
+    }
+}

@@ -1,0 +1,12 @@
+// host: does Unity's part, builds the scene `splash` in code (splash images behind a black fade; Splash loads Main).
+using UnityEngine;
+
+public static class SplashScene
+{
+    public static void Build()
+    {
+        global::Build.Camera();
+        // Splash's SplashSprites (a sprite renderer) and Black (its fade) are made as its children
+        global::Build.FillReferences(global::Build.Obj("Splash").Add<Splash>());
+    }
+}

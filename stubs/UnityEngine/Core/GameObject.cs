@@ -1,0 +1,145 @@
+// Stand-in of the Unity engine: GameObject (plain stand-in, not Unity's code).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
+
+    public sealed class GameObject : Object
+    {
+        internal readonly List<Component> components = new List<Component>();
+        internal bool isAsset, keepOnLoad;
+        internal bool active = true;
+        Transform tr;
+
+        public GameObject() : this("New Game Object") { }
+        public GameObject(string name, params Type[] components)
+        {
+            this.name = name;
+            isAsset = Engine.AssetMode > 0;
+            Engine.Register(this);
+            tr = (Transform)AddComponent(typeof(Transform));
+            foreach (var t in components) AddComponent(t);
+        }
+
+        public Transform transform => tr;
+        public GameObject gameObject => this;
+        public string tag { get; set; } = "Untagged";
+        public int layer { get; set; }
+        public bool CompareTag(string t) => tag == t;
+
+        public bool activeSelf => active;
+        public bool activeInHierarchy
+        {
+            get
+            {
+                for (var t = tr; t != null; t = t.parent) if (!t.gameObject.active) return false;
+                return true;
+            }
+        }
+
+        public void SetActive(bool value)
+        {
+            if (active == value) return;
+            bool was = activeInHierarchy;
+            active = value;
+            if (was != activeInHierarchy) Engine.ActiveChanged(this, !was);
+        }
+
+        // ---- components
+        public Component AddComponent(Type type)
+        {
+            var c = (Component)Activator.CreateInstance(type, true);
+            c.gameObject = this;
+            if (c is Transform t) tr = t;
+            components.Add(c);
+            Serializer.Fill(c);
+            Engine.Added(c);
+            return c;
+        }
+        public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
+
+        public Component GetComponent(Type type)
+        {
+            foreach (var c in components) if (type.IsInstanceOfType(c)) return c;
+            return null;
+        }
+        public T GetComponent<T>() { foreach (var c in components) if (c is T t) return t; return default; }
+        public Component[] GetComponents(Type type) => components.Where(type.IsInstanceOfType).ToArray();
+        public T[] GetComponents<T>() => components.OfType<T>().ToArray();
+
+        public T GetComponentInChildren<T>() => GetComponentsInChildren<T>(false).FirstOrDefault();
+        public Component GetComponentInChildren(Type type) => GetComponentsInChildren(type, false).FirstOrDefault();
+        public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
+        public T[] GetComponentsInChildren<T>(bool includeInactive)
+        {
+            var list = new List<T>();
+            Collect(this, includeInactive, c => { if (c is T t) list.Add(t); });
+            return list.ToArray();
+        }
+        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
+        {
+            var list = new List<Component>();
+            Collect(this, includeInactive, c => { if (type.IsInstanceOfType(c)) list.Add(c); });
+            return list.ToArray();
+        }
+        static void Collect(GameObject go, bool includeInactive, Action<Component> add)
+        {
+            if (!includeInactive && !go.activeInHierarchy) return;
+            foreach (var c in go.components) add(c);
+            foreach (var child in go.transform.children) Collect(child.gameObject, includeInactive, add);
+        }
+
+        // ---- messages
+        public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
+        public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
+        public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
+        public void SendMessage(string methodName, object value, SendMessageOptions options)
+        {
+            if (!Send(methodName, value) && options == SendMessageOptions.RequireReceiver)
+                Debug.LogError("SendMessage " + methodName + " has no receiver!");
+        }
+        public void BroadcastMessage(string methodName) => BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver);
+        public void BroadcastMessage(string methodName, SendMessageOptions options) => BroadcastMessage(methodName, null, options);
+        public void BroadcastMessage(string methodName, object value) => BroadcastMessage(methodName, value, SendMessageOptions.RequireReceiver);
+        public void BroadcastMessage(string methodName, object value, SendMessageOptions options)
+        {
+            if (!Broadcast(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
+                Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
+        }
+        static bool Broadcast(GameObject go, string methodName, object value)
+        {
+            bool any = go.Send(methodName, value);
+            foreach (var child in go.transform.children.ToArray()) any |= Broadcast(child.gameObject, methodName, value);
+            return any;
+        }
+        bool Send(string methodName, object value)
+        {
+            if (!activeInHierarchy || isAsset || destroyed) return false;
+            bool any = false;
+            foreach (var c in components.ToArray())
+                if (c is MonoBehaviour mb && !mb.destroyed) any |= Messages.Send(mb, methodName, value);
+            return any;
+        }
+
+        // ---- finding
+        public static GameObject Find(string name)
+        {
+            bool rooted = name.StartsWith("/");
+            var parts = name.TrimStart('/').Split(new[] { '/' }, 2);
+            foreach (var go in Engine.Objects)
+            {
+                if (go.destroyed || go.name != parts[0] || (rooted && go.transform.parent != null)) continue;
+                var t = parts.Length > 1 ? go.transform.Find(parts[1]) : go.transform;
+                if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
+            }
+            return null;
+        }
+        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
+        public static GameObject FindGameObjectWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
+        public static GameObject[] FindGameObjectsWithTag(string tag) =>
+            Engine.Objects.Where(g => !g.destroyed && g.tag == tag && g.activeInHierarchy).ToArray();
+    }
+}

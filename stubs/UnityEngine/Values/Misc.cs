@@ -1,0 +1,41 @@
+// Stand-in of the Unity engine: LayerMask, AudioListener, RuntimePlatform (not Unity's code).
+using System;
+
+namespace UnityEngine
+{
+    [Serializable]
+    public struct LayerMask
+    {
+        // Unity's built-in layers and the project's user layers (8 and up).
+        static readonly string[] s_names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "Interface", "InterfaceISO" };
+
+        int m_Mask;
+        public int value { get => m_Mask; set => m_Mask = value; }
+        public static implicit operator int(LayerMask m) => m.m_Mask;
+        public static implicit operator LayerMask(int v) => new LayerMask { m_Mask = v };
+
+        public static int NameToLayer(string name) => string.IsNullOrEmpty(name) ? -1 : Array.IndexOf(s_names, name);
+        public static int GetMask(params string[] names)
+        {
+            int m = 0;
+            foreach (var n in names) { int l = NameToLayer(n); if (l >= 0) m |= 1 << l; }
+            return m;
+        }
+    }
+
+    public class AudioListener : Behaviour
+    {
+        static float s_volume = 1f; static bool s_pause;
+        static AudioListener() { EngineHost.OnReset += () => { s_volume = 1f; s_pause = false; }; }
+        public static float volume { get => s_volume; set => s_volume = value; }
+        public static bool pause { get => s_pause; set => s_pause = value; }
+    }
+
+    // Unity 5's values.
+    public enum RuntimePlatform
+    {
+        OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, OSXWebPlayer = 3, OSXDashboardPlayer = 4, WindowsWebPlayer = 5,
+        WindowsEditor = 7, IPhonePlayer = 8, PS3 = 9, XBOX360 = 10, Android = 11, LinuxPlayer = 13, LinuxEditor = 16,
+        WebGLPlayer = 17, WP8Player = 21, TizenPlayer = 23,
+    }
+}
