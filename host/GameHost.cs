@@ -7,7 +7,6 @@ using System.Linq;
 using System.Reflection;
 using System.Text;
 using System.Text.RegularExpressions;
-using TMPro;
 using UnityEngine;
 
 public static class GameHost
@@ -23,7 +22,7 @@ public static class GameHost
     };
     static readonly Dictionary<string, Func<GameObject>> prefabs = new Dictionary<string, Func<GameObject>>
     {
-        { "Main", MainPrefab.Main }, { "Prefabs/Cursor", MainPrefab.Cursor }, { "Prefabs/prefab_loading", MainPrefab.Loading },
+        { "Main", MainPrefab.MainObject }, { "Prefabs/Cursor", MainPrefab.Cursor }, { "Prefabs/prefab_loading", MainPrefab.Loading },
         { "Prefabs/formOptions", FormPrefabs.Options }, { "Prefabs/formGameMode", FormPrefabs.GameMode },
         { "Prefabs/formQuitGame", FormPrefabs.QuitGame }, { "Prefabs/formExtras", FormPrefabs.Extras },
         { "MainMenuBackground", MenuBackgroundPrefab.Build },
@@ -37,6 +36,8 @@ public static class GameHost
         Pointer.Reset();
         Observer.Reset();
         output.Clear();
+        lastLog = null;
+        repeats = 0;
         quitTold = false;
         EngineHost.IsDebugBuild = debugBuild;
         if (dataPath != null) { Directory.CreateDirectory(dataPath); EngineHost.PersistentDataPath = dataPath; }
@@ -49,7 +50,7 @@ public static class GameHost
         return Flush();
     }
 
-    /// <summary>Runs one command of the player (see README) and returns what it printed.</summary>
+    /// <summary>Runs one command of the player (wait, click, rclick, drag, tap, key, hold, release, type, screen, board, quit) and returns what it printed.</summary>
     public static string Execute(string commandLine)
     {
         var line = commandLine.Trim();
@@ -67,7 +68,8 @@ public static class GameHost
             case "drag": Pointer.Drag(Words(rest)); break;
             case "tap": Pointer.Tap(Unquote(rest)); break;
             case "key": case "hold": case "release":
-                if (!Enum.TryParse(rest, true, out KeyCode key)) { Print("no key named " + rest); break; }
+                if (rest.Length == 1 && char.IsDigit(rest[0])) rest = "Alpha" + rest;
+                if (!Enum.TryParse(rest, true, out KeyCode key) || char.IsDigit(rest[0])) { Print("no key named " + rest + " (KeyCode names: A, Alpha1, Escape, Return, F5, LeftControl...)"); break; }
                 if (cmd == "hold") EngineHost.KeyHold(key);
                 else if (cmd == "release") EngineHost.KeyRelease(key);
                 else { EngineHost.KeyPress(key); Step(); Step(); }

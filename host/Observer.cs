@@ -49,6 +49,8 @@ static class Observer
     static bool IsDialog(GameObject go) =>
         go.name.StartsWith("form") || go.name.StartsWith("dialog") || go.name.StartsWith("interface") || Utils.ModalDialogs.Contains(go);
 
+    static Camera[] cameras = new Camera[0]; // the enabled cameras, taken once per frame
+
     /// <summary>Shown: active, its renderer on, not scaled to nothing, and inside a camera's view.</summary>
     static bool Visible(GameObject go)
     {
@@ -57,7 +59,6 @@ static class Observer
         if (r != null && !r.enabled) return false;
         var scale = go.transform.lossyScale;
         if (scale.x == 0 || scale.y == 0) return false;
-        var cameras = Camera.allCameras;
         if (cameras.Length == 0) return true;
         foreach (var c in cameras)
         {
@@ -73,11 +74,13 @@ static class Observer
     static string Texts(GameObject go) => string.Join(" | ", go.GetComponentsInChildren<TextMeshPro>()
         .Select(l => l.text).Where(t => !string.IsNullOrEmpty(t)));
 
-    static bool Counter(string text) => !Regex.IsMatch(text, "[^\\d\\s.,:/x%+\\-hms]") || !text.Any(char.IsLetter);
+    // numbers, counters and timers ("x 3", "01m:05s") are read with `screen`, not told as they tick
+    static bool Counter(string text) => !text.Any(char.IsLetter) || Regex.IsMatch(text, @"^[\d\s.,:/x%+\-hms]*$");
 
     /// <summary>After each frame: dialogs that opened or closed, visible texts that changed (and stayed).</summary>
     internal static void AfterFrame()
     {
+        cameras = Camera.allCameras;
         foreach (var go in All())
         {
             if (IsDialog(go))
@@ -128,6 +131,7 @@ static class Observer
     /// <summary>The `screen` command: the scene, open dialogs, visible texts, clickable items and text inputs.</summary>
     internal static void Screen()
     {
+        cameras = Camera.allCameras;
         var scene = Application.loadedLevelName;
         var others = loaded.Where(s => s.scene != scene && s.roots.Any(r => r)).Select(s => s.scene).Distinct().ToList();
         GameHost.Print("scene: " + scene + (others.Count > 0 ? " (with " + string.Join(", ", others) + ")" : ""));
@@ -142,12 +146,10 @@ static class Observer
             if (!string.IsNullOrEmpty(text) && !InsideItem(go.transform)) GameHost.Print("  \"" + text + "\"  " + Path(go));
         }
         var clickable = new List<(GameObject go, string what)>();
-        int behind = 0;
         foreach (var go in all.Where(Visible))
         {
-            if (Pointer.Covered(go) != null) { behind += go.GetComponent<tk2dUIItem>() != null ? 1 : 0; continue; }
             var collider = go.GetComponent<Collider>();
-            string state = collider != null && !collider.enabled ? " (disabled)" : "";
+            string state = collider != null && !collider.enabled ? " (disabled)" : Pointer.Covered(go) != null ? " (behind the dialog)" : "";
             var item = go.GetComponent<tk2dUIItem>();
             var toggle = go.GetComponent<tk2dUIToggleButton>();
             if (toggle != null) state += toggle.IsOn ? " (on)" : " (off)";
@@ -164,7 +166,6 @@ static class Observer
             foreach (var c in list.Take(list.Count > 12 ? 3 : list.Count)) GameHost.Print("  " + Path(c.go) + "  " + c.what);
             if (list.Count > 12) GameHost.Print("  ... and " + (list.Count - 3) + " more under " + Path(group.Key.gameObject));
         }
-        if (behind > 0) GameHost.Print("  (" + behind + " more behind the dialog)");
     }
 
     /// <summary>The `board` command: the match-3 board, a row a line, each cell its token's sprite name ("-" empty, "x" no cell).</summary>

@@ -7,7 +7,7 @@ public static class MainPrefab
     public static bool ExternalTranslation;
 
     /// <summary>The game's persistent object: Main (save, volumes, cursor, forms) and MainConfig (language, publisher, cheats).</summary>
-    public static GameObject Main()
+    public static GameObject MainObject()
     {
         var go = Build.Obj("Main");
         var main = go.Add<Main>();

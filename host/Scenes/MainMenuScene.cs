@@ -6,7 +6,7 @@ public static class MainMenuScene
     public static void Build()
     {
         // A game started at this scene has it hold the Main object itself.
-        if (!Main.main) MainPrefab.Main();
+        if (!Main.main) MainPrefab.MainObject();
         global::Build.Camera("CameraMenu");
         var root = global::Build.Obj("mainmenu");
         var menu = root.Add<MainMenu>();

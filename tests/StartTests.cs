@@ -1,0 +1,28 @@
+// The job "start the game": splash, loading screen, click to continue, main menu with the create-player dialog for a new install.
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class StartTests
+{
+    [Fact]
+    public void NewInstall_ReachesMainMenu_WithCreatePlayerDialog()
+    {
+        var data = Path.Combine(Path.GetTempPath(), "game-start-" + Guid.NewGuid().ToString("N"));
+        GameHost.Start(dataPath: data);
+        for (int i = 0; i < 60 && !(LoadingScreen.instance && LoadingScreen.instance.LoadingCompleted); i++) GameHost.Execute("wait 0.5");
+        Assert.True(LoadingScreen.instance.LoadingCompleted, "the loading screen never offered to continue");
+        Assert.Equal("Click to continue", LoadingScreen.instance.labelLoading.text);
+
+        GameHost.Execute("click");
+        GameHost.Execute("wait 3");
+
+        Assert.True(MainMenu.instance && MainMenu.instance.gameObject.activeInHierarchy);
+        Assert.True(MainMenu.instance.formCreatePlayer.activeInHierarchy);
+        Assert.Contains(MainMenu.instance.formCreatePlayer, Utils.ModalDialogs);
+        Assert.Contains("mainmenu/interfaceBase/btPlay  \"Play\"", GameHost.Execute("screen"));
+        Assert.Empty(EngineHost.Exceptions);
+        Directory.Delete(data, true);
+    }
+}
