@@ -19,6 +19,9 @@ public static class GameHost
     {
         { "splash", SplashScene.Build }, { "loading", LoadingScene.Build },
         { "mainmenu", MainMenuScene.Build }, { "musicsfx", MusicSfxScene.Build },
+        { "credits", CreditsScene.Build },
+        { "level", LevelScene.Build },
+        { "garden", GardenScene.Build },
     };
     static readonly Dictionary<string, Func<GameObject>> prefabs = new Dictionary<string, Func<GameObject>>
     {
@@ -26,6 +29,15 @@ public static class GameHost
         { "Prefabs/formOptions", FormPrefabs.Options }, { "Prefabs/formGameMode", FormPrefabs.GameMode },
         { "Prefabs/formQuitGame", FormPrefabs.QuitGame }, { "Prefabs/formExtras", FormPrefabs.Extras },
         { "MainMenuBackground", MenuBackgroundPrefab.Build },
+        GardenPrefabs.All(), // the garden's prefabs: tiles' hover mark, gardener, walker, items, scenery, fences, animations...
+        { "Prefabs/LevelObjective", LevelPrefabs.LevelObjective },
+        { "Prefabs/Backgrounds/bk1", () => LevelPrefabs.Background(1) },
+        { "Prefabs/Backgrounds/bk2", () => LevelPrefabs.Background(2) },
+        { "Prefabs/Backgrounds/bk3", () => LevelPrefabs.Background(3) },
+        { "Prefabs/Backgrounds/bk4", () => LevelPrefabs.Background(4) },
+        { "Prefabs/Backgrounds/bk5", () => LevelPrefabs.Background(5) },
+        { "Prefabs/Backgrounds/bk6", () => LevelPrefabs.Background(6) },
+        { "Prefabs/Backgrounds/bk7", () => LevelPrefabs.Background(7) },
     };
 
     /// <summary>A fresh engine and game, the scenes and prefabs registered, the first scene loaded and its first frame run.</summary>
@@ -40,15 +52,19 @@ public static class GameHost
         repeats = 0;
         quitTold = false;
         EngineHost.IsDebugBuild = debugBuild;
+        Screen.fullScreen = true; // the build's player setting: a desktop game starts full screen
         if (dataPath != null) { Directory.CreateDirectory(dataPath); EngineHost.PersistentDataPath = dataPath; }
         EngineHost.LogHandler = Log;
         MainPrefab.ExternalTranslation = externalTranslation;
-        foreach (var s in scenes) EngineHost.RegisterScene(s.Key, Observer.Scene(s.Key, s.Value));
+        foreach (var s in scenes) EngineHost.RegisterScene(s.Key, s.Key == "splash" ? Observer.Scene(s.Key, s.Value) : HoldingMain(Observer.Scene(s.Key, s.Value)));
         foreach (var p in prefabs) EngineHost.RegisterPrefab(p.Key, p.Value);
         Application.LoadLevel(firstScene);
         Step();
         return Flush();
     }
+
+    /// <summary>A first scene other than splash holds the Main object itself (Main.Awake allows it): made before the scene's objects, it wakes first.</summary>
+    static Action HoldingMain(Action build) => () => { if (!Main.main) MainPrefab.MainObject(); build(); };
 
     /// <summary>Runs one command of the player (wait, click, rclick, drag, tap, key, hold, release, type, screen, board, quit) and returns what it printed.</summary>
     public static string Execute(string commandLine)
@@ -82,7 +98,7 @@ public static class GameHost
             case "screen": Observer.Screen(); break;
             case "board": Print(Observer.Board()); break;
             case "quit": Guard(Application.Quit); break;
-            default: Print("unknown command: " + cmd + " (wait S, click [PATH], rclick PATH, drag PATH PATH..., tap PATH, key NAME, hold NAME, release NAME, type PATH TEXT, screen, board, quit)"); break;
+            default: Print("unknown command: " + cmd + " (wait S, click [PATH], rclick PATH, drag PATH PATH..., tap PATH, key NAME, hold NAME, release NAME, type PATH TEXT|VALUE, screen, board, quit)"); break;
         }
         if (EngineHost.QuitRequested && !quitTold)
         {

@@ -154,9 +154,11 @@ static class Observer
             var toggle = go.GetComponent<tk2dUIToggleButton>();
             if (toggle != null) state += toggle.IsOn ? " (on)" : " (off)";
             var input = go.GetComponent<tk2dUITextInput>();
+            var bar = go.GetComponent<tk2dUIScrollbar>();
             if (input != null) clickable.Add((go, "text input: \"" + input.Text + "\""));
-            else if (item != null && item.enabled)
-                clickable.Add((go, "\"" + (go.GetComponentsInChildren<TextMeshPro>().Select(l => l.text).FirstOrDefault(t => !string.IsNullOrEmpty(t)) ?? "") + "\"" + state));
+            else if (bar != null) clickable.Add((go, "scrollbar: " + bar.Value.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture)));
+            else if (item != null)
+                clickable.Add((go, "\"" + (go.GetComponentsInChildren<TextMeshPro>().Select(l => l.text).FirstOrDefault(t => !string.IsNullOrEmpty(t)) ?? "") + "\"" + (item.enabled ? state : " (disabled)")));
             else if (collider != null && collider.enabled && HandlesMouse(go)) clickable.Add((go, ""));
         }
         GameHost.Print("clickable:" + (tk2dUIManager.Instance.enabled ? "" : " (the interface ignores clicks for now)"));
@@ -166,28 +168,28 @@ static class Observer
             foreach (var c in list.Take(list.Count > 12 ? 3 : list.Count)) GameHost.Print("  " + Path(c.go) + "  " + c.what);
             if (list.Count > 12) GameHost.Print("  ... and " + (list.Count - 3) + " more under " + Path(group.Key.gameObject));
         }
+        var garden = GardenScene.Describe();
+        if (garden != null) GameHost.Print(garden);
     }
 
-    /// <summary>The `board` command: the match-3 board, a row a line, each cell its token's sprite name ("-" empty, "x" no cell).</summary>
+    /// <summary>The `board` command: the match-3 board, a row a line, each cell its token's sprite name ("-" empty, "x" no
+    /// cell; a chain or ice after a "+"); columns and rows numbered as the tokens are named (Board/Token3_4: column 3, row 4).</summary>
     internal static string Board()
     {
-        var type = typeof(Main).Assembly.GetType("Board");
-        var board = type?.GetField("board")?.GetValue(null) as UnityEngine.Object;
-        if (!board) return "no board";
-        if (!(type.GetProperty("Tabs")?.GetValue(board) is Array tabs)) return "no board";
-        string Get(object o, string member) => o == null ? null : (o.GetType().GetProperty(member)?.GetValue(o) ?? o.GetType().GetField(member)?.GetValue(o))?.ToString();
-        object Obj(object o, string member) => o == null ? null : o.GetType().GetProperty(member)?.GetValue(o) ?? o.GetType().GetField(member)?.GetValue(o);
-        var sb = new StringBuilder();
+        var tabs = global::Board.board ? global::Board.board.Tabs : null;
+        if (tabs == null) return "no board";
+        var sb = new StringBuilder("   " + string.Join(" ", Enumerable.Range(0, tabs.GetLength(0)).Select(c => c.ToString().PadRight(12))).TrimEnd() + "\n");
         for (int row = 0; row < tabs.GetLength(1); row++)
         {
             var cells = new List<string>();
             for (int col = 0; col < tabs.GetLength(0); col++)
             {
-                var tab = tabs.GetValue(col, row) as UnityEngine.Object;
-                var token = tab ? Obj(tab, "Token") as UnityEngine.Object : null;
-                cells.Add(!tab || Get(tab, "Visible") == "False" ? "x" : !token ? "-" : Get(Obj(token, "Info"), "TokenSprite"));
+                var tab = tabs[col, row];
+                var token = tab ? tab.Token : null;
+                cells.Add(!tab || !tab.Visible ? "x" : !token ? "-"
+                    : token.tokenSprite.CurrentSprite.name + (token.PresoPattern != "" ? "+" + token.PresoPattern : ""));
             }
-            sb.AppendLine(string.Join(" ", cells.Select(c => c.PadRight(10))).TrimEnd());
+            sb.AppendLine(row.ToString().PadRight(3) + string.Join(" ", cells.Select(c => c.PadRight(12))).TrimEnd());
         }
         return sb.ToString().TrimEnd();
     }

@@ -57,7 +57,7 @@ static class Pointer
         var go = Find(path);
         string why = go == null ? "nothing at " + path
             : !go.activeInHierarchy ? path + " is not shown"
-            : go.GetComponent<Collider>() is Collider c && !c.enabled ? path + " is disabled"
+            : go.GetComponent<Collider>() is Collider c && !c.enabled || go.GetComponent<tk2dUIItem>() is tk2dUIItem i && !i.enabled ? path + " is disabled"
             : ui && go.GetComponent<tk2dUIItem>() != null && !tk2dUIManager.Instance.enabled ? "the interface ignores clicks right now"
             : Covered(go) is GameObject top ? path + " is behind the dialog " + top.name
             : null;
@@ -127,7 +127,7 @@ static class Pointer
         GameHost.Step();
     }
 
-    /// <summary>Press on the first object, move onto each next one (a frame each), release on the last.</summary>
+    /// <summary>Press on the first object, move onto each next one (a frame each, an EasyTouch drag each), release on the last.</summary>
     internal static void Drag(List<string> paths)
     {
         if (paths.Count < 2) { GameHost.Print("drag needs two paths or more"); return; }
@@ -138,7 +138,14 @@ static class Pointer
         MoveTo(objects[0]);
         Down(objects[0], 0);
         GameHost.Step();
-        foreach (var go in objects.Skip(1)) { MoveTo(go); GameHost.Step(); }
+        foreach (var go in objects.Skip(1))
+        {
+            var from = (Vector2)EngineHost.MousePosition;
+            MoveTo(go);
+            // the game's touch layer sees the same finger move (EasyTouch turns mouse drags into its gestures)
+            GameHost.Guard(() => EasyTouch.RaiseDrag(objects[0], from, EngineHost.MousePosition));
+            GameHost.Step();
+        }
         Up(0);
         GameHost.Step();
     }
@@ -153,12 +160,15 @@ static class Pointer
         GameHost.Step();
     }
 
-    /// <summary>Sets the text of the text input at path (or in it).</summary>
+    /// <summary>Sets the text of the text input at path (or in it), or moves the scrollbar there to a value 0..1.</summary>
     internal static void Type(string path, string text)
     {
         var go = Find(path);
+        var bar = go != null ? go.GetComponentInChildren<tk2dUIScrollbar>() : null;
+        if (bar != null && float.TryParse(text, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float v))
+        { GameHost.Guard(() => bar.Value = v); return; }
         var input = go != null ? go.GetComponentInChildren<tk2dUITextInput>() : null;
-        if (input == null) { GameHost.Print("no text input shown at " + path); return; }
+        if (input == null) { GameHost.Print("no text input or scrollbar shown at " + path); return; }
         GameHost.Guard(() => input.Text = text);
     }
 }

@@ -16,7 +16,7 @@ public static class Program
             else scene = args[i];
         }
         if (string.IsNullOrEmpty(data)) data = null;
-        Console.WriteLine("commands: wait S, click [PATH], rclick PATH, drag PATH PATH..., tap PATH, key NAME, hold NAME, release NAME, type PATH TEXT, screen, board, quit");
+        Console.WriteLine("commands: wait S, click [PATH], rclick PATH, drag PATH PATH..., tap PATH, key NAME, hold NAME, release NAME, type PATH TEXT|VALUE, screen, board, quit");
         GameHost.Live = Console.Out;
         GameHost.Start(scene, debug, external, data);
         string line;

@@ -101,6 +101,23 @@ public class BaseSprite : MonoBehaviour
 			buildBar.BaseSprite = this;
 			buildBar.gameObject.SetActive(false);
 		}
+		EasyTouch.On_SimpleTap += TocouNoTile;
+	}
+
+	void OnDestroy()
+	{
+		EasyTouch.On_SimpleTap -= TocouNoTile;
+	}
+
+	/// <summary>
+	/// The object being bought moves to the tile tapped, as it follows drags.
+	/// </summary>
+	private void TocouNoTile(Gesture gesture)
+	{
+		if (Status != SpriteStatus.BuildMode || gesture.pickObject == null || gesture.pickObject.GetComponent<CTile>() == null)
+			return;
+		if (TileUtils.triggerHoverOnCTile(gesture.position, Tile))
+			SnapToGridHoverPosition();
 	}
 
 	public virtual void Update()
@@ -243,8 +260,18 @@ public class BaseSprite : MonoBehaviour
 		return Status == SpriteStatus.Placed && GardenerWorkingOnIt == null && !removendo;
 	}
 
+	/// <summary>
+	/// Scenery is the garden's own layout, saved without any state of its own, so it is never
+	/// selected, moved or removed. The selected object's tile becomes the hover tile, so "buy
+	/// another" starts beside it.
+	/// </summary>
 	public void Select()
 	{
+		CSpriteSave save = GetComponent<CSpriteSave>();
+		if (save != null && save.SaveType == CSpriteSaveType.ScenarioItem)
+			return;
+		if (Tile != null)
+			IsoManager.instance.tileHoverObject = Tile;
 		IsoManager.instance.SelectedBuilding = this;
 		if (Status != SpriteStatus.BuildMode)
 			Status = SpriteStatus.Selected;

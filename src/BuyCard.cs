@@ -42,7 +42,7 @@ public class BuyCard : MonoBehaviour
 		if (item != null)
 			item.OnClickUIItem += ShowInfo;
 		if (BaseInterface.btBuy != null)
-			BaseInterface.btBuy.OnClickUIItem += BuyItem;
+			BaseInterface.btBuy.OnClickUIItem += prefabObject != null && prefabObject.Data.Category == "delete" ? ApagaCaminhos : BuyItem;
 		if (BaseInterface.btClose != null)
 			BaseInterface.btClose.OnClickUIItem += CloseInfo;
 
@@ -65,8 +65,14 @@ public class BuyCard : MonoBehaviour
 		UpdateQtde();
 	}
 
+	/// <summary>
+	/// False too when the garden already holds the item its maximum number of times, so such a
+	/// card answers as one the player cannot pay.
+	/// </summary>
 	public bool TemDinheiroSuficiente()
 	{
+		if (QtdeMaxima > 0 && Qtde >= QtdeMaxima)
+			return false;
 		return Main.main.player.Coin >= prefabObject.Data.PriceCoin && Main.main.player.Gem >= prefabObject.Data.PriceGem;
 	}
 
@@ -79,6 +85,17 @@ public class BuyCard : MonoBehaviour
 			return;
 		IsoManager.instance.prepareToBuildAndWaitPosition(prefabObject.MyPrefabName);
 		Utils.HideAllDialogs();
+		CloseInfo(null);
+	}
+
+	/// <summary>
+	/// The delete card sells no object: it opens the paving mode with the delete toggle on.
+	/// </summary>
+	private void ApagaCaminhos(tk2dUIItem obj)
+	{
+		UIScript.garden.BuyPathWay();
+		UIScript.garden.ShowInterface(UIScript.garden.interfacePathway);
+		interfacePathWay.instance.Delete();
 		CloseInfo(null);
 	}
 
@@ -118,7 +135,7 @@ public class BuyCard : MonoBehaviour
 	/// <summary>
 	/// How many the garden holds: placed objects of this kind, or for the pathway and pond cards the
 	/// paved tiles against the room the garden has for them, shown on the pathway panel while
-	/// paving.
+	/// paving (not while deleting).
 	/// </summary>
 	public void UpdateQtde()
 	{
@@ -127,7 +144,7 @@ public class BuyCard : MonoBehaviour
 			bool road = id == "pathway";
 			Qtde = road ? Garden.garden.GardenPathWay.Count : Garden.garden.GardenPool.Count;
 			QtdeMaxima = road ? Garden.garden.GardenRuntime.FreeSpacePathway : Garden.garden.GardenRuntime.FreeSpacePond;
-			if (IsoManager.instance.PathWaySendoConstruida == this && interfacePathWay.instance != null)
+			if (IsoManager.instance.PathWaySendoConstruida == this && interfacePathWay.instance != null && !interfacePathWay.instance.Deleting)
 				interfacePathWay.instance.labelRight.text = Qtde + "/" + QtdeMaxima;
 			return;
 		}

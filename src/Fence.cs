@@ -120,6 +120,8 @@ public class Fence : MonoBehaviour
         while (true)
         {
             yield return new WaitForSeconds(0.5f);
+            CheckBorders();
+            if (NeedChangeName()) ChangeFence();
         }
     }
     /// <summary>

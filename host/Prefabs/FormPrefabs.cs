@@ -72,6 +72,14 @@ public static class FormPrefabs
         d.Add<formExtras>();
         d.HoverButton("btCredits", "credits", d, "Credits", 0, 50);
         d.HoverButton("btPrivacy", "privacy", d, "Privacy", 0, 0);
+        // More Games opens the store page of the platform the game runs on
+        var more = d.HoverButton("btMoreGames", "moregames", null, null, 0, -50).uiItem;
+        var links = more.gameObject.Add<MoreGames>();
+        links.DefaultLink = "http://www.studio.example/games/";
+        links.MacLink = "http://www.studio.example/games/mac/";
+        links.AndroidLink = "http://www.studio.example/games/android/";
+        links.IOSLink = "http://www.studio.example/games/ios/";
+        Build.Wire(more, more.gameObject, "Click");
         var close = d.HoverButton("btClose", "close", d, "CloseExtras", 0, -100);
         Build.Keys(d, close, close);
         return d;

@@ -5,8 +5,6 @@ public static class MainMenuScene
 {
     public static void Build()
     {
-        // A game started at this scene has it hold the Main object itself.
-        if (!Main.main) MainPrefab.MainObject();
         global::Build.Camera("CameraMenu");
         var root = global::Build.Obj("mainmenu");
         var menu = root.Add<MainMenu>();

@@ -13,7 +13,15 @@ namespace PathologicalGames
         class Item { public Transform instance, prefab; public bool spawned; }
         readonly List<Item> items = new List<Item>();
 
-        public void AddPrefab(Transform prefab) => prefabList.Add(prefab);
+        readonly Dictionary<Transform, int> preload = new Dictionary<Transform, int>();
+
+        /// <summary>A prefab of the pool, and how many instances to make ahead, inactive, at its first spawn (the inspector's
+        /// preload amount). Despawned instances are reused oldest first, so one is not taken again while its last tweens run.</summary>
+        public void AddPrefab(Transform prefab, int preloadAmount = 0)
+        {
+            prefabList.Add(prefab);
+            if (preloadAmount > 0) preload[prefab] = preloadAmount;
+        }
 
         void Awake()
         {
@@ -37,7 +45,16 @@ namespace PathologicalGames
         public Transform Spawn(Transform prefab, Vector3 pos, Quaternion rot, Transform parent)
         {
             items.RemoveAll(i => i.instance == null);
-            var item = items.Find(i => !i.spawned && ReferenceEquals(i.prefab, prefab));
+            if (preload.Remove(prefab, out int ahead))
+                for (int k = 0; k < ahead; k++)
+                {
+                    var made = (GameObject)Instantiate(prefab.gameObject);
+                    made.transform.SetParent(transform);
+                    made.SetActive(false);
+                    items.Add(new Item { instance = made.transform, prefab = prefab });
+                }
+            // not one still being despawned (active until its OnDespawned returns: that may spawn its successor)
+            var item = items.Find(i => !i.spawned && ReferenceEquals(i.prefab, prefab) && !i.instance.gameObject.activeSelf);
             if (item == null)
             {
                 var go = (GameObject)Instantiate(prefab.gameObject, pos, rot);
@@ -60,6 +77,8 @@ namespace PathologicalGames
             var item = items.Find(i => i.spawned && ReferenceEquals(i.instance, instance));
             if (item == null) { Debug.LogWarning("SpawnPool " + poolName + ": " + (instance != null ? instance.name : "null") + " is not spawned here"); return; }
             item.spawned = false;
+            items.Remove(item);
+            items.Add(item);
             instance.gameObject.SendMessage("OnDespawned", SendMessageOptions.DontRequireReceiver);
             instance.SetParent(transform);
             instance.gameObject.SetActive(false);

@@ -43,6 +43,7 @@ namespace UnityEngine
                 behaviours.Add(mb);
                 if (c.go.activeInHierarchy) Activate(mb);
             }
+            else if (c is ParticleSystem ps && !c.go.isAsset && c.go.activeInHierarchy) ps.OnEnable();
         }
 
         static void Activate(MonoBehaviour mb)
@@ -79,6 +80,7 @@ namespace UnityEngine
         {
             foreach (var c in go.components.ToArray())
                 if (c is MonoBehaviour mb && !mb.destroyed && go.activeInHierarchy) Activate(mb);
+                else if (c is ParticleSystem ps) ps.OnEnable();
             foreach (var child in go.transform.children.ToArray())
                 if (child.go.activeInHierarchy) ActivateTree(child.go);
         }

@@ -1,0 +1,193 @@
+// host: does Unity's part, builds the scene `level` in code: the match-3 board with its cameras and the
+// `BoardItems` pool, the level's interface (top bar, objectives, start overlay, hint, shuffle), its dialogs and tutorial.
+using System.Linq;
+using PathologicalGames;
+using UnityEngine;
+using B = Build;
+
+public static class LevelScene
+{
+    public static void Build()
+    {
+        var level = B.Obj("level");
+        level.Add<StartPlayer>(); // before the scene's other scripts wake: they read the player
+        var lv = level.Add<Level>();
+        lv.btBackToEditor = level.Button("btBackToEditor", "backtoeditor", level, "BackToEditor", 400, 330).gameObject;
+
+        var uiCamera = B.Camera("CameraInterface");
+        var boardCamera = Cam("CameraBoard");
+        boardCamera.Add<BoardCamera>().selectedCamera = boardCamera.GetComponent<tk2dCamera>();
+
+        // The pool lists its prefabs, as the scene's SpawnPool does (built once as assets, kept until the engine resets);
+        // tokens are preloaded beyond a board's worth, so a despawned one still shrinking is not reused at once.
+        var pool = B.Obj("BoardItems").Add<SpawnPool>();
+        pool.poolName = "BoardItems";
+        foreach (var p in LevelPrefabs.Pool)
+        {
+            string path = "BoardItems/" + p.Key;
+            if (Resources.Load<GameObject>(path) == null) EngineHost.RegisterPrefab(path, p.Value);
+            pool.AddPrefab(Resources.Load<GameObject>(path).transform, p.Key == "Token" ? 100 : 0);
+        }
+
+        // Tabs sit at (80 col, 80 (13 - row)): this centres a 9 x 9 board on the board camera.
+        var boardObject = B.Obj("Board", null, -320, -720);
+        var board = boardObject.Add<Board>();
+        board.BoardCamera = boardCamera.GetComponent<Camera>();
+        board.CameraBackground = Cam("CameraBackground").GetComponent<tk2dCamera>();
+        board.Foco = boardObject.Sprite("Foco", "focus").gameObject;
+        board.Foco.GetComponent<Renderer>().enabled = false;
+        board.cachedTrasnform = boardObject.transform;
+
+        var ui = Interface(level, uiCamera);
+        Tutorial(ui);
+    }
+
+    static GameObject Cam(string name)
+    {
+        var go = B.Obj(name);
+        go.transform.localPosition = new Vector3(0, 0, -10);
+        go.Add<Camera>();
+        go.Add<tk2dCamera>();
+        return go;
+    }
+
+    static LabelIncreasing Counter(GameObject parent, string name)
+    {
+        var label = parent.Label(name, null, 40, 0);
+        var counter = label.gameObject.Add<LabelIncreasing>();
+        counter.label = label;
+        return counter;
+    }
+
+    static GameObject Interface(GameObject level, GameObject uiCamera)
+    {
+        var go = B.Obj("LevelInterface");
+        var li = go.Add<LevelInterface>();
+        li.CameraInterface = uiCamera.GetComponent<tk2dCamera>();
+        li.topBar = go.Child("topBar", 0, 340);
+        li.labelLevel = li.topBar.Label("labelLevel", null, -420, 0);
+        li.topBar.Child<LevelObjectives>("Objectives");
+        li.RewardCoin = li.topBar.Sprite("RewardCoin", "coin", 220, 0).gameObject;
+        li.RewardCoinLabel = Counter(li.RewardCoin, "RewardCoinLabel");
+        li.GemLabel = li.topBar.Sprite("GemLabel", "gem", 340, 0).gameObject;
+        li.RewardGemLabel = Counter(li.GemLabel, "RewardGemLabel");
+        li.topBar.Button("btMenu", "menu", go, "Menu", 460, 0);
+        li.TimeLeft = go.Child("TimeLeft", 0, 280);
+        li.TimeLeftLabel = li.TimeLeft.Label("TimeLeftLabel");
+        li.HintArrow = go.Child<HintArrow>("HintArrow");
+        li.HintArrow.Arrow = li.HintArrow.gameObject.Sprite("Arrow", "hint_arrow");
+        li.HintArrow.gameObject.SetActive(false);
+        li.AutoShuffle = go.Child<AutoShuffle>("AutoShuffle");
+        li.AutoShuffle.gameObject.Label("label", "shuffling");
+        li.AutoShuffle.gameObject.SetActive(false);
+        li.Black = go.Fade("Black");
+        // The "click to start" cover: a click on it calls Level.FadeOutBlack.
+        li.BlackLevelStart = go.Fade("BlackLevelStart", false);
+        li.BlackLevelStart.gameObject.Add<BoxCollider>().size = new Vector3(1024, 768, 1);
+        B.Wire(li.BlackLevelStart.gameObject.Add<tk2dUIItem>(), level, "FadeOutBlack");
+        li.LabelClickToStart = li.BlackLevelStart.gameObject.Label("LabelClickToStart", "clicktostart").gameObject;
+        li.formMenu = Menu(go);
+        li.formTimeOver = TimeOver(go);
+        li.formLevelCompleted = LevelCompleted(go, level);
+        return go;
+    }
+
+    /// <summary>The level menu (Escape or the menu button): back, restart, to the garden, options, help on/off.</summary>
+    static GameObject Menu(GameObject ui)
+    {
+        var d = B.Dialog("formMenu", ui, "menu");
+        var f = d.Add<formMenu>();
+        var back = d.HoverButton("btBack", "back", ui, "Back", 0, 100);
+        d.HoverButton("btRestart", "restart", ui, "RestartLevel", 0, 50);
+        d.HoverButton("btBackToGarden", "backtogarden", ui, "BackToGarden", 0, 0);
+        f.btOptions = d.Button("btOptions", "options", null, null, 0, -50); // formMenu hooks it
+        HelpToggle(d, ui, 0, -100);
+        B.Keys(d, back, back);
+        return d;
+    }
+
+    static tk2dUIToggleButton HelpToggle(GameObject dialog, GameObject ui, float x, float y)
+    {
+        var help = dialog.Toggle<tk2dUIToggleButton>("cbShowHelp", "showhelp", x, y);
+        help.IsOn = true; // a new player's help is on
+        help.gameObject.Add<ShowsHelpSetting>();
+        help.sendMessageTarget = ui;
+        help.SendMessageOnToggleMethodName = "ChangeShowHelp";
+        return help;
+    }
+
+    static GameObject TimeOver(GameObject ui)
+    {
+        var d = B.Dialog("formTimeOver", ui, "timeover");
+        d.Label("message", "timeovermessage", 0, 60);
+        var relaxed = d.HoverButton("btRelaxedMode", "relaxedmode", ui, "RelaxedMode", 0, 0);
+        d.HoverButton("btRestart", "restart", ui, "RestartLevel", 0, -50);
+        d.HoverButton("btBackToGarden", "backtogarden", ui, "BackToGarden", 0, -100);
+        B.Keys(d, relaxed, null);
+        return d;
+    }
+
+    /// <summary>The level-completed dialog, plain: its counters and objective rows, and Continue (Level.BackToEditor: next level, garden).</summary>
+    static GameObject LevelCompleted(GameObject ui, GameObject level)
+    {
+        var d = B.Dialog("formLevelCompleted", ui);
+        var f = d.Add<formLevelCompleted>();
+        f.labelTitle = d.Label("labelTitle", null, 0, 150);
+        f.lbLevelGem = d.Child("GemRow", 0, -60).Label("lbLevelGem"); // its row hides when the level has no gems
+        f.Objectives = Enumerable.Range(0, 4).Select(i => d.Child<ObjectiveCompleted>("Objective" + (i + 1), -150 + 100 * i, 40)).ToArray();
+        foreach (var o in f.Objectives) B.FillReferences(o);
+        var go = d.HoverButton("btContinue", "continue", level, "BackToEditor", 0, -150);
+        f.btContinue = go.gameObject;
+        B.Keys(d, go, null);
+        B.FillReferences(f);
+        return d;
+    }
+
+    static void Tutorial(GameObject ui)
+    {
+        var go = B.Obj("LevelTutorial");
+        var t = go.Add<LevelTutorial>();
+        t.formTutorial = B.Dialog("formTutorial", go);
+        t.labelTutorial = Speech(t.formTutorial, "labelTutorial");
+        t.cbShowHelp = HelpToggle(t.formTutorial, ui, 0, -100);
+        B.Keys(t.formTutorial, t.formTutorial.HoverButton("btClose", "close", go, "CloseTutorial", 0, -150), null);
+        t.formTutorialImage = B.Dialog("formTutorialImage", go);
+        t.TutorialSprite = t.formTutorialImage.Sprite("TutorialSprite", "tutorial", -200, 0);
+        t.labelTutorialImage = Speech(t.formTutorialImage, "labelTutorialImage");
+        t.cbShowHelpImage = HelpToggle(t.formTutorialImage, ui, 0, -100);
+        B.Keys(t.formTutorialImage, t.formTutorialImage.HoverButton("btClose", "close", go, "CloseTutorial", 0, -150), null);
+        // The arrow the first tutorial points at the objectives with.
+        var arrow = ui.transform.Find("topBar").gameObject.Sprite("ArrowObjectives", "tutorial_arrow", 0, -60).gameObject;
+        t.ArrowObjectives = arrow.Add<TutoritalItem>();
+        arrow.SetActive(false);
+    }
+
+    static SpeakDialog Speech(GameObject dialog, string name)
+    {
+        var s = dialog.Child<SpeakDialog>(name, 50, 40);
+        s.Dialog = s.gameObject;
+        s.Label = s.gameObject.Label("label");
+        return s;
+    }
+}
+
+/// <summary>Host: a game started at this scene (no menu, no garden before it) plays as the save's first player, or a new one.</summary>
+public class StartPlayer : MonoBehaviour
+{
+    void Awake()
+    {
+        var save = Main.main.SaveData;
+        if (Main.main.player != null) return;
+        if (save.playerList.Count == 0) save.playerList.Add(new Player("Player"));
+        save.ActivePlayerIndex = 0;
+    }
+}
+
+/// <summary>Host: a help toggle shows the player's setting each time its dialog opens (other dialogs change it too).</summary>
+public class ShowsHelpSetting : MonoBehaviour
+{
+    void OnEnable()
+    {
+        if (Main.main && Main.main.player != null) GetComponent<tk2dUIToggleButton>().IsOn = Main.main.player.ShowHelp;
+    }
+}
