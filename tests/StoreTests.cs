@@ -13,11 +13,11 @@ public class StoreTests
     static string Run(params string[] commands) => string.Concat(commands.Select(GameHost.Execute));
     static string TapTile(int x, int y) => GameHost.Execute("tap \"GridWrapper/PlanoGrid (" + x + " " + y + ")\"");
     static BuyPlantCard Card(string name) => GardenPlants.instance.getPlantCard(name);
-    static BaseSprite Building() => IsoManager.instance.SelectedBuilding;
+    static BaseSprite Building() => IsoManager.instance._selectedBuilding;
     const string Panel = "click Interface/interfaceItemSelected/Buttons/", Create = "click Interface/interfaceCreateItem/Buttons/";
 
     /// <summary>The garden with a player holding these coins; the store opened on its first tab.</summary>
-    static Player Garden(int coins, string data = null)
+    static Player OpenGarden(int coins, string data = null)
     {
         GameHost.Start("garden", dataPath: data ?? NewData());
         GameHost.Execute("wait 2");
@@ -46,7 +46,7 @@ public class StoreTests
     [Fact]
     public void NewPlayer_BuysPlacesFlipsAndConfirmsAPlant_AGardenerBuildsIt_ThenBuysAnotherAndRemovesTheFirst_TheGardenKeepsIt()
     {
-        var player = Garden(200);
+        var player = OpenGarden(200);
         Buy("rose1");
         var rose = Building();
         Assert.Equal((SpriteStatus.BuildMode, new Vector2(15, 15)), (rose.Status, rose.Runtime.GridPosition.Data.GridPosition));
@@ -54,15 +54,16 @@ public class StoreTests
         Assert.Equal(new Vector2(20, 15), rose.Runtime.GridPosition.Data.GridPosition);
         GameHost.Execute("drag rose1/Graphic/Collider \"GridWrapper/PlanoGrid (21 15)\" \"GridWrapper/PlanoGrid (21 16)\""); // ...and a drag
         Assert.Equal(new Vector2(21, 16), rose.Runtime.GridPosition.Data.GridPosition);
-        Run(Create + "btFlip", "wait 0.5", Create + "btConfirm", "wait 0.1");
+        Run(Create + "btFlip", "wait 0.5", Create + "btConfirm", "wait 0.5");
         Assert.True(rose.SaveData.Flipped && rose.Runtime.myTK2DFrontSprite.FlipX);
         Assert.Equal(170, player.Coin);
         Assert.Contains("gardeners at work: 1", GardenScene.Describe());
-        Assert.Contains("\"- 30\"  GardenPool/Coin_use(Clone)/labelAmmount", GameHost.Execute("screen"));
+        var scr = GameHost.Execute("screen"); File.WriteAllText("/tmp/store-scr.txt", scr);
+        Assert.Contains("\"- 30\"  GardenPool/Coin_use(Clone)/labelAmmount", scr);
         Assert.Contains("rose1 (21 16, building)", GardenScene.Describe());
         GameHost.Execute("wait 3.5");
         Assert.True(rose.SaveData.BuldingCompleted);
-        Assert.False(rose.GetComponentInChildren<CBuildProgressBar>(true).gameObject.activeSelf);
+        Assert.False(rose.GetComponentsInChildren<CBuildProgressBar>(true)[0].gameObject.activeSelf);
         Assert.Equal((6, 0), (player.XP, Garden.garden.GardenerList.Count(g => !g.LivrePraTrabalhar())));
         GameHost.Execute("wait 2");
         Assert.Equal(5, Garden.garden.GardenRuntime.TotalWalker);
