@@ -20,7 +20,7 @@ public static class GameHost
         { "splash", SplashScene.Build }, { "loading", LoadingScene.Build },
         { "mainmenu", MainMenuScene.Build }, { "musicsfx", MusicSfxScene.Build },
         { "credits", CreditsScene.Build },
-        { "level", LevelScene.Build },
+        { "level", LevelScene.Build }, { "editor", EditorScene.Build },
         { "garden", GardenScene.Build },
     };
     static readonly Dictionary<string, Func<GameObject>> prefabs = new Dictionary<string, Func<GameObject>>
@@ -66,7 +66,7 @@ public static class GameHost
     /// <summary>A first scene other than splash holds the Main object itself (Main.Awake allows it): made before the scene's objects, it wakes first.</summary>
     static Action HoldingMain(Action build) => () => { if (!Main.main) MainPrefab.MainObject(); build(); };
 
-    /// <summary>Runs one command of the player (wait, click, rclick, drag, tap, key, hold, release, type, screen, board, quit) and returns what it printed.</summary>
+    /// <summary>Runs one command of the player (wait, click, rclick, drag, rdrag, tap, key, hold, release, type, screen, board, quit) and returns what it printed.</summary>
     public static string Execute(string commandLine)
     {
         var line = commandLine.Trim();
@@ -82,6 +82,7 @@ public static class GameHost
             case "click": Pointer.Click(Unquote(rest), 0); break;
             case "rclick": Pointer.Click(Unquote(rest), 1); break;
             case "drag": Pointer.Drag(Words(rest)); break;
+            case "rdrag": Pointer.Drag(Words(rest), 1); break;
             case "tap": Pointer.Tap(Unquote(rest)); break;
             case "key": case "hold": case "release":
                 if (rest.Length == 1 && char.IsDigit(rest[0])) rest = "Alpha" + rest;
@@ -98,7 +99,7 @@ public static class GameHost
             case "screen": Observer.Screen(); break;
             case "board": Print(Observer.Board()); break;
             case "quit": Guard(Application.Quit); break;
-            default: Print("unknown command: " + cmd + " (wait S, click [PATH], rclick PATH, drag PATH PATH..., tap PATH, key NAME, hold NAME, release NAME, type PATH TEXT|VALUE, screen, board, quit)"); break;
+            default: Print("unknown command: " + cmd + " (wait S, click [PATH], rclick PATH, drag PATH PATH..., rdrag PATH PATH..., tap PATH, key NAME, hold NAME, release NAME, type PATH TEXT|VALUE, screen, board, quit)"); break;
         }
         if (EngineHost.QuitRequested && !quitTold)
         {

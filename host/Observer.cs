@@ -51,7 +51,7 @@ static class Observer
 
     static Camera[] cameras = new Camera[0]; // the enabled cameras, taken once per frame
 
-    /// <summary>Shown: active, its renderer on, not scaled to nothing, and inside a camera's view.</summary>
+    /// <summary>Shown: active, its renderer on, not scaled to nothing nor turned edge-on, and inside a camera's view.</summary>
     static bool Visible(GameObject go)
     {
         if (!go.activeInHierarchy) return false;
@@ -59,6 +59,7 @@ static class Observer
         if (r != null && !r.enabled) return false;
         var scale = go.transform.lossyScale;
         if (scale.x == 0 || scale.y == 0) return false;
+        if (Mathf.Abs(go.transform.forward.z) < 0.01f) return false; // turned edge-on (the editor's token panel, put away)
         if (cameras.Length == 0) return true;
         foreach (var c in cameras)
         {
@@ -123,7 +124,7 @@ static class Observer
     {
         var type = mb.GetType();
         if (!mouseHandlers.TryGetValue(type, out var has))
-            mouseHandlers[type] = has = new[] { "OnMouseDown", "OnMouseUp", "OnMouseUpAsButton" }.Any(n =>
+            mouseHandlers[type] = has = new[] { "OnMouseDown", "OnMouseUp", "OnMouseUpAsButton", "OnMouseEnter" }.Any(n =>
                 type.GetMethod(n, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null);
         return has;
     });

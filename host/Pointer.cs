@@ -127,8 +127,9 @@ static class Pointer
         GameHost.Step();
     }
 
-    /// <summary>Press on the first object, move onto each next one (a frame each, an EasyTouch drag each), release on the last.</summary>
-    internal static void Drag(List<string> paths)
+    /// <summary>Press on the first object, move onto each next one (a frame each, an EasyTouch drag each), release on the last;
+    /// with button 1, the right button held instead (no touch drag).</summary>
+    internal static void Drag(List<string> paths, int button = 0)
     {
         if (paths.Count < 2) { GameHost.Print("drag needs two paths or more"); return; }
         var objects = paths.Select(p => Find(p.Trim('"'))).ToList();
@@ -136,17 +137,17 @@ static class Pointer
         if (missing >= 0) { GameHost.Print("nothing at " + paths[missing]); return; }
         if (Target(paths[0].Trim('"')) == null) return;
         MoveTo(objects[0]);
-        Down(objects[0], 0);
+        Down(objects[0], button);
         GameHost.Step();
         foreach (var go in objects.Skip(1))
         {
             var from = (Vector2)EngineHost.MousePosition;
             MoveTo(go);
             // the game's touch layer sees the same finger move (EasyTouch turns mouse drags into its gestures)
-            GameHost.Guard(() => EasyTouch.RaiseDrag(objects[0], from, EngineHost.MousePosition));
+            if (button == 0) GameHost.Guard(() => EasyTouch.RaiseDrag(objects[0], from, EngineHost.MousePosition));
             GameHost.Step();
         }
-        Up(0);
+        Up(button);
         GameHost.Step();
     }
 

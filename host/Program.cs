@@ -1,4 +1,4 @@
-// host: the console start — `dotnet run --project host [scene] [--debug] [--external-translation] [--data DIR]`, then one command a line.
+// host: the console start — `dotnet run --project host [scene] [--debug] [--external-translation] [--data DIR] [--assets DIR]`, then one command a line.
 using System;
 
 public static class Program
@@ -12,11 +12,12 @@ public static class Program
             if (args[i] == "--debug") debug = true;
             else if (args[i] == "--external-translation") external = true;
             else if (args[i] == "--data" && i + 1 < args.Length) data = args[++i];
-            else if (args[i].StartsWith("--")) { Console.Error.WriteLine("options: [scene] [--debug] [--external-translation] [--data DIR]"); return 2; }
+            else if (args[i] == "--assets" && i + 1 < args.Length) UnityEngine.EngineHost.DataPath = args[++i]; // Application.dataPath: where the editor saves levels
+            else if (args[i].StartsWith("--")) { Console.Error.WriteLine("options: [scene] [--debug] [--external-translation] [--data DIR] [--assets DIR]"); return 2; }
             else scene = args[i];
         }
         if (string.IsNullOrEmpty(data)) data = null;
-        Console.WriteLine("commands: wait S, click [PATH], rclick PATH, drag PATH PATH..., tap PATH, key NAME, hold NAME, release NAME, type PATH TEXT|VALUE, screen, board, quit");
+        Console.WriteLine("commands: wait S, click [PATH], rclick PATH, drag PATH PATH..., rdrag PATH PATH..., tap PATH, key NAME, hold NAME, release NAME, type PATH TEXT|VALUE, screen, board, quit");
         GameHost.Live = Console.Out;
         GameHost.Start(scene, debug, external, data);
         string line;

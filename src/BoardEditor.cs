@@ -244,7 +244,7 @@ public class BoardEditor : MonoBehaviour{
                             LastTabEdited.SpawnToken(false, TipoToken.Token);
                             // Ice and chains are normal tokens with a PresoPattern sprite name on
                             // top, not token types of their own.
-                            LastTabEdited.Token.PresoPattern = "ice1";
+                            LastTabEdited.Token.PresoPattern = "ice2";
                             break;
                         case EditorOperation.Chain1:
                             SetLastTabVisible();

@@ -16,19 +16,18 @@ public class StoreTests
     static BaseSprite Building() => IsoManager.instance._selectedBuilding;
     const string Panel = "click Interface/interfaceItemSelected/Buttons/", Create = "click Interface/interfaceCreateItem/Buttons/";
 
-    /// <summary>The garden with a player holding these coins; the store opened on its first tab.</summary>
+    /// <summary>The garden with a player holding these coins.</summary>
     static Player OpenGarden(int coins, string data = null)
     {
         GameHost.Start("garden", dataPath: data ?? NewData());
         GameHost.Execute("wait 2");
         Main.main.player.Coin = coins;
-        Run("click Interface/btStore", "wait 1.5");
         return Main.main.player;
     }
 
-    /// <summary>Turns the card of the first tab and presses its buy button.</summary>
-    static void Buy(string name) => Run("click Interface/dialogStore/GardenPlantsGroup/" + name, "wait 1",
-        "click Interface/dialogStore/GardenPlantsGroup/" + name + "/BackCard/btBuy", "wait 1.5");
+    /// <summary>Opens the store, turns the card (first tab) and presses its buy button.</summary>
+    static string Buy(string name) => Run("click Interface/btStore", "wait 1.5", "click Interface/dialogStore/GardenPlantsGroup/" + name,
+        "wait 1", "click Interface/dialogStore/GardenPlantsGroup/" + name + "/BackCard/btBuy", "wait 1.5");
 
     /// <summary>A finished plant on tile (x, y), put there as the garden's load puts a bought item.</summary>
     static CSprite Plant(string name, int x, int y)
@@ -58,32 +57,36 @@ public class StoreTests
         Assert.True(rose.SaveData.Flipped && rose.Runtime.myTK2DFrontSprite.FlipX);
         Assert.Equal(170, player.Coin);
         Assert.Contains("gardeners at work: 1", GardenScene.Describe());
-        var scr = GameHost.Execute("screen"); File.WriteAllText("/tmp/store-scr.txt", scr);
-        Assert.Contains("\"- 30\"  GardenPool/Coin_use(Clone)/labelAmmount", scr);
+        Assert.Equal("- 30", EngineHost.FindPath("GardenPool/Coin_use(Clone)/labelAmmount").GetComponent<TMPro.TextMeshPro>().text);
         Assert.Contains("rose1 (21 16, building)", GardenScene.Describe());
-        GameHost.Execute("wait 3.5");
+        GameHost.Execute("wait 2.2"); // the gardener hurries over from the castle and plants while the bar counts down
+        var gardener = Garden.garden.GardenerList.Single(g => !g.LivrePraTrabalhar());
+        Assert.Equal((Tile(21, 16), false, rose), (gardener.Path.CTileNow, gardener.Path.Playing, gardener.ObjetoAcaoAtual));
+        GameHost.Execute("wait 0.5");
         Assert.True(rose.SaveData.BuldingCompleted);
         Assert.False(rose.GetComponentsInChildren<CBuildProgressBar>(true)[0].gameObject.activeSelf);
-        Assert.Equal((6, 0), (player.XP, Garden.garden.GardenerList.Count(g => !g.LivrePraTrabalhar())));
+        Assert.Equal((6, true), (player.XP, gardener.LivrePraTrabalhar()));
         GameHost.Execute("wait 2");
         Assert.Equal(5, Garden.garden.GardenRuntime.TotalWalker);
 
-        // tapped, the finished plant opens its panel: buy another starts beside it
+        // tapped, the finished plant pulses and opens its panel; it follows a drag; buy another starts beside it
         var screen = GameHost.Execute("tap rose1/Graphic/Collider") + GameHost.Execute("wait 1");
         Assert.Contains("dialog opens: Interface/interfaceItemSelected  (Red roses | Remove | x3 | 0 | Flip | Buy another | x30 | 6)", screen);
+        Assert.Equal(0.8f, rose.Runtime.myTK2DFrontSprite.color.a, 3);
+        GameHost.Execute("drag rose1/Graphic/Collider \"GridWrapper/PlanoGrid (22 16)\"");
+        Assert.Equal((rose, true), (Tile(22, 16).GameObjectBuilt, Tile(21, 16).isEmpty()));
         Run(Panel + "btBuyAnother", "wait 1");
         var second = Building();
-        Assert.Equal(1, (second.Runtime.GridPosition.Data.GridPosition - new Vector2(21, 16)).magnitude);
+        var at = second.Runtime.GridPosition.Data.GridPosition;
+        Assert.Equal(1, (at - new Vector2(22, 16)).magnitude);
         Run(Create + "btConfirm", "wait 3.5");
         Assert.Equal(140, player.Coin);
-        var at = second.Runtime.GridPosition.Data.GridPosition;
 
         // the first one removed for its remove price (10% of 30): a gardener clears it, the tile is free again
         Run("tap rose1/Graphic/Collider", "wait 1", Panel + "btRemove", "wait 1");
-        Assert.Equal(137, player.Coin);
-        Assert.Equal(rose, Tile(21, 16).GameObjectBuilt);
+        Assert.Equal((137, rose), (player.Coin, Tile(22, 16).GameObjectBuilt));
         GameHost.Execute("wait 3");
-        Assert.True(!rose && Tile(21, 16).isEmpty());
+        Assert.True(!rose && Tile(22, 16).isEmpty());
 
         // the scenery is not the player's: a tap on the castle selects nothing
         Run("tap IsoObjectsWrapper/Scenario/castle/Graphic/Collider", "wait 0.5");
@@ -94,6 +97,99 @@ public class StoreTests
         Assert.Equal("garden", Application.loadedLevelName);
         var again = Tile((int)at.x, (int)at.y).GameObjectBuilt;
         Assert.Equal(("rose1", true), (again.MyName, again.SaveData.BuldingCompleted));
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void Cards_LockedOnesShowTheirLevel_UnaffordableOnesOrAtTheirMaximum_SayNotEnough()
+    {
+        var player = OpenGarden(0);
+        Assert.Contains("tree1 is disabled", Buy("tree1")); // level 2: locked, it never turns
+        var tree = Card("tree1");
+        Assert.Equal(("Unlocks at level 2", true, false), (tree.Interface.Unlock_Level.text, tree.Interface.Unlock_Level.gameObject.activeSelf, tree.BaseInterface.BackCard.activeSelf));
+        Buy("bush1"); // 20 coins, none held
+        var bush = Card("bush1").BaseInterface;
+        Assert.Equal(("Not enough coins", Vector3.one), (bush.labelNotEnough.text, bush.labelNotEnough.transform.localScale));
+        Assert.Null(Building());
+        player.Coin = 100;
+        Plant("rose1", 20, 15);
+        Card("rose1").QtdeMaxima = 1; // one placed of at most one
+        Buy("rose1");
+        Assert.True(Card("rose1").BaseInterface.labelNotEnough.gameObject.activeSelf);
+        Assert.Equal((ActiveOperationType.Normal, 100), (IsoManager.instance.ActiveOperation, player.Coin));
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void Confirming_ChargesOnlyOnceAGardenerIsFree_CancellingChargesNothing()
+    {
+        var player = OpenGarden(100);
+        Buy("rose1");
+        var rose = Building();
+        foreach (var g in Garden.garden.GardenerList) g.ObjetoAcaoAtual = Tile(25, 11).GameObjectBuilt; // all five at work
+        Run(Create + "btConfirm", "wait 0.5");
+        Assert.Equal((100, SpriteStatus.BuildMode), (player.Coin, rose.Status));
+        Run(Create + "btCancel", "wait 0.5");
+        Assert.True(!rose && !Building() && Tile(15, 15).isEmpty());
+        var gardener = Garden.garden.GardenerList[2];
+        gardener.ObjetoAcaoAtual = null;
+        Buy("rose1");
+        rose = Building();
+        Run(Create + "btConfirm", "wait 0.5");
+        Assert.Equal((70, SpriteStatus.Placed), (player.Coin, rose.Status));
+        Assert.Equal((rose, rose), (gardener.ObjetoAcaoAtual, Tile(15, 15).GameObjectBuilt));
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void ABuild_EndsWhenTheGameClockPassesItsBuildTime_WithItsXP_AndCountsAsAPlant()
+    {
+        var player = OpenGarden(100);
+        Buy("rose1");
+        var rose = Building();
+        Run(Create + "btConfirm", "wait 0.5");
+        var bar = rose.GetComponentsInChildren<CBuildProgressBar>(true)[0];
+        Assert.Equal((true, "02s", false), (bar.gameObject.activeSelf, bar.labelTime.text, rose.SaveData.BuldingCompleted));
+        Assert.Equal(rose.SaveData.TimeStarted.AddSeconds(3), rose.SaveData.TimeWillComplete);
+        GameEconomy.CurrentTime = rose.SaveData.TimeWillComplete; // the clock, not the frames, ends it
+        GameHost.Execute("wait 0.1");
+        Assert.Equal((true, false, 6), (rose.SaveData.BuldingCompleted, bar.gameObject.activeSelf, player.XP));
+        Assert.True(Garden.garden.GardenerList.All(g => g.LivrePraTrabalhar()));
+        GameHost.Execute("wait 1");
+        Assert.Equal(1, Garden.garden.GardenRuntime.Plants);
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void Removing_NeedsTheRemovePrice_ThenAGardenerClearsTheTileOverTheRemoveTime()
+    {
+        var player = OpenGarden(2);
+        var rose = Plant("rose1", 20, 15);
+        Run("tap rose1/Graphic/Collider", "wait 1");
+        Assert.Contains("btRemove is disabled", GameHost.Execute(Panel + "btRemove")); // 10% of 30 is 3
+        player.Coin = 3;
+        Run("wait 0.1", Panel + "btRemove", "wait 1");
+        Assert.Equal((0, "build_remove_bar", rose), (player.Coin, rose.GetComponentsInChildren<CBuildProgressBar>(true)[0].spriteBar.CurrentSprite.name, Tile(20, 15).GameObjectBuilt));
+        Assert.Contains("gardeners at work: 1", GardenScene.Describe());
+        GameHost.Execute("wait 2.5");
+        Assert.True(!rose && Tile(20, 15).isEmpty() && Garden.garden.GardenerList.All(g => g.LivrePraTrabalhar()));
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void AHalfBuiltItem_IsSavedWithItsTileSideAndClock_AndGoesOnBuildingOnTheNextVisit()
+    {
+        var data = NewData();
+        OpenGarden(100, data);
+        Buy("rose1");
+        Run(Create + "btFlip", "wait 0.5", Create + "btConfirm", "wait 1");
+        Main.main.Save(); // what leaving the garden does; the next start reads it back
+        OpenGarden(100, data);
+        var rose = Tile(15, 15).GameObjectBuilt;
+        Assert.Equal(("rose1", true, true, false), (rose.MyName, rose.SaveData.Flipped, rose.Runtime.myTK2DFrontSprite.FlipX, rose.SaveData.BuldingCompleted));
+        Assert.Equal(3, (rose.SaveData.TimeWillComplete - rose.SaveData.TimeStarted).TotalSeconds, 2);
+        GameHost.Execute("wait " + ((rose.SaveData.TimeWillComplete - GameEconomy.CurrentTime).TotalSeconds + 0.1).ToString(System.Globalization.CultureInfo.InvariantCulture));
+        Assert.True(rose.SaveData.BuldingCompleted);
         Assert.Empty(EngineHost.Exceptions);
     }
 }

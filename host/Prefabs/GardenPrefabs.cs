@@ -125,6 +125,7 @@ public static class GardenPrefabs
     static GameObject Gardener()
     {
         var go = Walking("Gardener");
+        go.GetComponent<MovePathGrid>().Velocidade = 512; // a gardener hurries: four tiles a second, a visitor strolls one
         go.Add<Gardener>();
         return go;
     }

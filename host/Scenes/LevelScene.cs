@@ -15,8 +15,19 @@ public static class LevelScene
         lv.btBackToEditor = level.Button("btBackToEditor", "backtoeditor", level, "BackToEditor", 400, 330).gameObject;
 
         var uiCamera = B.Camera("CameraInterface");
+        // Tabs sit at (80 col, 80 (13 - row)): this centres a 9 x 9 board on the board camera.
+        BoardWithPool(-320, -720);
+
+        var ui = Interface(level, uiCamera);
+        Tutorial(ui);
+    }
+
+    /// <summary>The board at (x, y) with its cameras (the board camera at that zoom) and the BoardItems pool; the editor's scene has the same.</summary>
+    public static Board BoardWithPool(float x, float y, float zoom = 1)
+    {
         var boardCamera = Cam("CameraBoard");
         boardCamera.Add<BoardCamera>().selectedCamera = boardCamera.GetComponent<tk2dCamera>();
+        boardCamera.GetComponent<tk2dCamera>().ZoomFactor = zoom;
 
         // The pool lists its prefabs, as the scene's SpawnPool does (built once as assets, kept until the engine resets);
         // tokens are preloaded beyond a board's worth, so a despawned one still shrinking is not reused at once.
@@ -29,17 +40,14 @@ public static class LevelScene
             pool.AddPrefab(Resources.Load<GameObject>(path).transform, p.Key == "Token" ? 100 : 0);
         }
 
-        // Tabs sit at (80 col, 80 (13 - row)): this centres a 9 x 9 board on the board camera.
-        var boardObject = B.Obj("Board", null, -320, -720);
+        var boardObject = B.Obj("Board", null, x, y);
         var board = boardObject.Add<Board>();
         board.BoardCamera = boardCamera.GetComponent<Camera>();
         board.CameraBackground = Cam("CameraBackground").GetComponent<tk2dCamera>();
         board.Foco = boardObject.Sprite("Foco", "focus").gameObject;
         board.Foco.GetComponent<Renderer>().enabled = false;
         board.cachedTrasnform = boardObject.transform;
-
-        var ui = Interface(level, uiCamera);
-        Tutorial(ui);
+        return board;
     }
 
     static GameObject Cam(string name)
@@ -127,20 +135,44 @@ public static class LevelScene
         return d;
     }
 
-    /// <summary>The level-completed dialog, plain: its counters and objective rows, and Continue (Level.BackToEditor: next level, garden).</summary>
+    /// <summary>The level-completed dialog: play time, time limit (and timed gold), moves, four objective rows, the gold and
+    /// gems won, the XP label, leaves, and Continue (Level.BackToEditor: the next level, the garden).</summary>
     static GameObject LevelCompleted(GameObject ui, GameObject level)
     {
         var d = B.Dialog("formLevelCompleted", ui);
         var f = d.Add<formLevelCompleted>();
         f.labelTitle = d.Label("labelTitle", null, 0, 150);
-        f.lbLevelGem = d.Child("GemRow", 0, -60).Label("lbLevelGem"); // its row hides when the level has no gems
-        f.Objectives = Enumerable.Range(0, 4).Select(i => d.Child<ObjectiveCompleted>("Objective" + (i + 1), -150 + 100 * i, 40)).ToArray();
-        foreach (var o in f.Objectives) B.FillReferences(o);
+        foreach (var (term, y) in new[] { ("resulttime", 100), ("resulttimelimit", 70), ("resultmoves", 40) }) d.Label(term, term, -100, y);
+        f.lbTime = d.Label("lbTime", null, 60, 100);
+        f.lbTimeLimit = d.Label("lbTimeLimit", null, 60, 70);
+        f.labelTimeGold = d.Label("labelTimeGold", null, 160, 70);
+        f.lbMovements = d.Label("lbMovements", null, 60, 40);
+        f.Objectives = Enumerable.Range(0, 4).Select(i => ObjectiveRow(d, i)).ToArray();
+        // The coins and gems fly to 50 left of these labels: onto their icons.
+        f.lbLevelGold = d.Sprite("GoldRow", "coin", -100, -60).gameObject.Label("lbLevelGold", null, 50, 0);
+        f.lbLevelGem = d.Sprite("GemRow", "gem", 60, -60).gameObject.Label("lbLevelGem", null, 50, 0); // the row hides when the level has no gems
+        f.lbLevelXP = d.Sprite("lbLevelXP", "xp", -40, -100).gameObject;
+        f.lbLevelXP.Label("label", "levelxp", 50, 0);
+        f.lbLevelXPMax = d.Sprite("lbLevelXPMax", "xp", -40, -100).gameObject; // at the top XP level, with 100 gold
+        f.lbLevelXPMax.Label("label", "maxxp", 50, 0);
+        f.Leaves1 = d.Sprite("Leaves1", "leaves", -300, 0).gameObject;
+        f.Leaves2 = d.Sprite("Leaves2", "leaves", 300, 0).gameObject;
+        f.Leaves1.SetActive(false);
+        f.Leaves2.SetActive(false);
         var go = d.HoverButton("btContinue", "continue", level, "BackToEditor", 0, -150);
         f.btContinue = go.gameObject;
         B.Keys(d, go, null);
-        B.FillReferences(f);
         return d;
+    }
+
+    /// <summary>One objective's row on the results (hidden until it pops in): its sprite and its count.</summary>
+    static ObjectiveCompleted ObjectiveRow(GameObject dialog, int i)
+    {
+        var row = dialog.Child<ObjectiveCompleted>("Objective" + (i + 1), -225 + 150 * i, -10);
+        row.spriteObjective = row.gameObject.Sprite("spriteObjective", "goal");
+        row.labelQtde = row.gameObject.Label("labelQtde", null, 40, 0);
+        row.gameObject.SetActive(false);
+        return row;
     }
 
     static void Tutorial(GameObject ui)
