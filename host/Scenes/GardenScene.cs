@@ -14,8 +14,7 @@ public static class GardenScene
 
     public static void Build()
     {
-        // A game started at this scene holds Main itself, and plays with an editor player when the save has none.
-        if (!Main.main) { MainPrefab.MainObject(); B.Obj("EditorPlayer").Add<EditorPlayer>(); }
+        B.Obj("StartPlayer").Add<StartPlayer>(); // a game started here plays as the save's first player, or an editor player
         // IsoManager first: its Start picks day or night before UIScript shows the matching button.
         var manager = B.Obj("IsoManager");
         var iso = manager.Add<IsoManager>();
@@ -379,17 +378,6 @@ public static class GardenScene
                 runs.Add(horizontal ? t.x + ".." + end.x + " " + t.y : end == t ? t.x + " " + t.y : t.x + " " + t.y + ".." + end.y);
             }
         return string.Join(", ", runs);
-    }
-}
-
-/// <summary>The player a garden started by itself plays with (the editor's "Player(Editor)"), added once Main has read the save.</summary>
-public class EditorPlayer : MonoBehaviour
-{
-    void Awake()
-    {
-        if (Main.main.player != null) return;
-        Main.main.SaveData.playerList.Add(new Player("Player(Editor)"));
-        Main.main.SaveData.ActivePlayerIndex = Main.main.SaveData.playerList.Count - 1;
     }
 }
 

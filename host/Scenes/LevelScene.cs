@@ -203,14 +203,14 @@ public static class LevelScene
     }
 }
 
-/// <summary>Host: a game started at this scene (no menu, no garden before it) plays as the save's first player, or a new one.</summary>
+/// <summary>Host: a game started at a scene after the menu plays as the save's first player, or the editor's "Player(Editor)".</summary>
 public class StartPlayer : MonoBehaviour
 {
     void Awake()
     {
         var save = Main.main.SaveData;
         if (Main.main.player != null) return;
-        if (save.playerList.Count == 0) save.playerList.Add(new Player("Player"));
+        if (save.playerList.Count == 0) save.playerList.Add(new Player("Player(Editor)"));
         save.ActivePlayerIndex = 0;
     }
 }
