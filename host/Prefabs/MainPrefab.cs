@@ -13,6 +13,10 @@ public static class MainPrefab
         var main = go.Add<Main>();
         main.MainConfig = go.Add<MainConfig>();
         main.MainConfig.ExternalTranslation = ExternalTranslation;
+        // the frame rate in a corner, shown by development builds only
+        var fps = go.Child<ShowFPS>("FPS", -480, 360);
+        fps.Label = fps.gameObject.Add<tk2dTextMesh>();
+        fps.gameObject.SetActive(Debug.isDebugBuild);
         return go;
     }
 

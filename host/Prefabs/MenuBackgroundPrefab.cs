@@ -11,6 +11,8 @@ public static class MenuBackgroundPrefab
         background.Bat = go.Sprite("Bat", "bat", 300, 250).gameObject;
         background.BatAnim = go.Sprite("BatAnim", "bat_fly", 300, 250).gameObject;
         background.BatAnim.SetActive(false);
+        // a butterfly idling by the title, now and then playing one of its four flights (Animator parameter ActualAnim)
+        go.Sprite("ButterFly", "butterfly", -300, 250).gameObject.Add<Animator>().gameObject.Add<ButterFly>();
         return go;
     }
 }

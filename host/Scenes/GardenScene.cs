@@ -56,7 +56,12 @@ public static class GardenScene
                 t.Sprite("Even", "tile_even").gameObject.SetActive((x + y) % 2 == 0);
                 t.Sprite("Odd", "tile_odd").gameObject.SetActive((x + y) % 2 != 0);
                 t.Sprite("MyGraphic", "s");
+                // the tile's grid position, a development aid the scene keeps switched off
+                t.Child<tk2dTextMesh>("DebugLabel", 0, 0).gameObject.Add<PlanoGridDebugLabel>().gameObject.SetActive(false);
             }
+        // the grid's layout as the scene file keeps it (StartGrid laid the tiles out in the editor)
+        var layout = grid.Add<StartGrid>();
+        (layout.isoManagerScript, layout.TileSize, layout.floor) = (iso, new Vector2(128, 128), tiles);
         B.Obj("IsoObjectsWrapper").tag = "IsoObjectsWrapper";
         iso.IsoWidth = iso.IsoHeight = 30 * 128;
         iso.LayerMaskDefault = -1;
@@ -94,7 +99,9 @@ public static class GardenScene
         fit.InterfaceBackground = top.Child<tk2dSlicedSprite>("Background");
         fit.InterfaceBackground.dimensions = new Vector2(1024, 70);
         s.labellevel = top.Label("labellevel", null, -440, 0);
-        top.Sprite("coin", "coin", -330, 0);
+        // the coin icon glows while the player's coins are counting up
+        var glow = top.Sprite("coin", "coin", -330, 0).gameObject.Add<GlowCoin>();
+        glow.Glow = (glow.GlowSprite = glow.gameObject.Sprite("Glow", "coin_glow").gameObject.Add<Glow>()).gameObject;
         top.Label("labelCoin", null, -290, 0).gameObject.Add<PlayerLabel>().Info = PlayerLabelInfo.Coin;
         top.Sprite("gem", "gem", -210, 0);
         top.Label("labelGem", null, -170, 0).gameObject.Add<PlayerLabel>().Info = PlayerLabelInfo.Gem;

@@ -94,14 +94,14 @@ public static class LevelScene
         li.BlackLevelStart.gameObject.Add<BoxCollider>().size = new Vector3(1024, 768, 1);
         B.Wire(li.BlackLevelStart.gameObject.Add<tk2dUIItem>(), level, "FadeOutBlack");
         li.LabelClickToStart = li.BlackLevelStart.gameObject.Label("LabelClickToStart", "clicktostart").gameObject;
-        li.formMenu = Menu(go);
+        li.formMenu = Menu(go, Help(go));
         li.formTimeOver = TimeOver(go);
         li.formLevelCompleted = LevelCompleted(go, level);
         return go;
     }
 
-    /// <summary>The level menu (Escape or the menu button): back, restart, to the garden, options, help on/off.</summary>
-    static GameObject Menu(GameObject ui)
+    /// <summary>The level menu (Escape or the menu button): back, restart, to the garden, options, help on/off, the help dialog.</summary>
+    static GameObject Menu(GameObject ui, formHelp help)
     {
         var d = B.Dialog("formMenu", ui, "menu");
         var f = d.Add<formMenu>();
@@ -110,18 +110,56 @@ public static class LevelScene
         d.HoverButton("btBackToGarden", "backtogarden", ui, "BackToGarden", 0, 0);
         f.btOptions = d.Button("btOptions", "options", null, null, 0, -50); // formMenu hooks it
         HelpToggle(d, ui, 0, -100);
+        var btHelp = d.HoverButton("btHelp", null, null, null, 0, -150).uiItem;
+        btHelp.GetComponentsInChildren<TMPro.TextMeshPro>(true)[0].text = "?";
+        btHelp.OnClick += () => help.Show(null);
         B.Keys(d, back, back);
         return d;
     }
 
-    static tk2dUIToggleButton HelpToggle(GameObject dialog, GameObject ui, float x, float y)
+    static tk2dUIToggleButton HelpToggle(GameObject dialog, GameObject ui, float x, float y, string method = "ChangeShowHelp")
     {
         var help = dialog.Toggle<tk2dUIToggleButton>("cbShowHelp", "showhelp", x, y);
         help.IsOn = true; // a new player's help is on
         help.gameObject.Add<ShowsHelpSetting>();
         help.sendMessageTarget = ui;
-        help.SendMessageOnToggleMethodName = "ChangeShowHelp";
+        help.SendMessageOnToggleMethodName = method;
         return help;
+    }
+
+    /// <summary>The help dialog: its text, three pages of tips (PageControl, a tab each), the arrows its video points with
+    /// (hidden until faded in), help on/off, close.</summary>
+    static formHelp Help(GameObject ui)
+    {
+        var d = B.Dialog("formHelp", ui);
+        var f = d.Add<formHelp>();
+        f.labelHelp = d.Label("labelHelp", "tip1", 0, 110);
+        var pages = d.Child<PageControl>("Pages", 0, 60);
+        pages.Groups = new[] { "tip2", "tip5", "tip6" }.Select((tip, i) => Page(d, pages.gameObject, i, tip)).ToList();
+        SpriteFadeInOut Arrow(string name, float x, float y)
+        {
+            var a = d.Child<SpriteFadeInOut>(name, x, y);
+            B.Sprite(a.gameObject, "help_arrow", Color.white).gameObject.SetActive(false);
+            return a;
+        }
+        (f.ArrowTaskBar, f.ArrowShuffle, f.ArrowRotate, f.ArrowTimer) =
+            (Arrow("ArrowTaskBar", 0, 300), Arrow("ArrowShuffle", -450, 0), Arrow("ArrowRotate", 450, 0), Arrow("ArrowTimer", 0, 240));
+        HelpToggle(d, d, 0, -100, "HelpToggle");
+        var close = d.HoverButton("btClose", "close", d, "CloseHelpVideo", 0, -150);
+        B.Keys(d, close, close);
+        return f;
+    }
+
+    /// <summary>A tab of the help's pages (its bar, clicked to show it) and the page's content below.</summary>
+    static PageControlPage Page(GameObject dialog, GameObject pages, int i, string tip)
+    {
+        var bar = pages.Child<tk2dSlicedSprite>("Page" + (i + 1), -100 + 100 * i, 0).gameObject;
+        bar.Add<BoxCollider>();
+        B.Wire(bar.Add<tk2dUIItem>(), bar, "ActivatePage");
+        bar.Label("label").text = (i + 1).ToString();
+        var page = bar.Add<PageControlPage>();
+        page.PageContent = dialog.Label("Content" + (i + 1), tip, 0, 10).gameObject;
+        return page;
     }
 
     static GameObject TimeOver(GameObject ui)
@@ -150,6 +188,8 @@ public static class LevelScene
         f.Objectives = Enumerable.Range(0, 4).Select(i => ObjectiveRow(d, i)).ToArray();
         // The coins and gems fly to 50 left of these labels: onto their icons.
         f.lbLevelGold = d.Sprite("GoldRow", "coin", -100, -60).gameObject.Label("lbLevelGold", null, 50, 0);
+        var counter = f.lbLevelGold.gameObject.Add<labelCounter>(); // counts a value up when given one (the dialog sets the text itself)
+        (counter.label, counter.StringFormat) = (f.lbLevelGold, " x {0:0}");
         f.lbLevelGem = d.Sprite("GemRow", "gem", 60, -60).gameObject.Label("lbLevelGem", null, 50, 0); // the row hides when the level has no gems
         f.lbLevelXP = d.Sprite("lbLevelXP", "xp", -40, -100).gameObject;
         f.lbLevelXP.Label("label", "levelxp", 50, 0);
