@@ -18,11 +18,9 @@ namespace UnityEngine
         public static string loadedLevelName => Engine.LoadedLevelName;
         public static int loadedLevel => Engine.LoadedLevel;
         public static void LoadLevel(string name) => Engine.RequestLoad(name, false);
-        public static void LoadLevel(int index) => Engine.RequestLoad(NameOf(index), false);
         public static void LoadLevelAdditive(string name) => Engine.RequestLoad(name, true);
         public static AsyncOperation LoadLevelAsync(string name) => Engine.RequestLoadAsync(name, false);
         public static AsyncOperation LoadLevelAdditiveAsync(string name) => Engine.RequestLoadAsync(name, true);
-        static string NameOf(int index) => index >= 0 && index < Engine.Scenes.Count ? Engine.Scenes[index].name : "#" + index;
 
         public static SystemLanguage systemLanguage
         {

@@ -11,15 +11,10 @@ namespace UnityEngine
         static string Text(object message) => message == null ? "Null" : message.ToString();
 
         public static void Log(object message) => EngineHost.LogHandler?.Invoke(LogType.Log, Text(message));
-        public static void Log(object message, Object context) => Log(message);
         public static void LogWarning(object message) => EngineHost.LogHandler?.Invoke(LogType.Warning, Text(message));
-        public static void LogWarning(object message, Object context) => LogWarning(message);
         public static void LogError(object message) => EngineHost.LogHandler?.Invoke(LogType.Error, Text(message));
-        public static void LogError(object message, Object context) => LogError(message);
-        public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
         public static void LogException(Exception exception) =>
             EngineHost.LogHandler?.Invoke(LogType.Exception, exception.GetType().Name + ": " + exception.Message + "\n" + exception.StackTrace
                 + (exception.InnerException != null ? "\n---> " + exception.InnerException : ""));
-        public static void LogException(Exception exception, Object context) => LogException(exception);
     }
 }

@@ -245,8 +245,9 @@ namespace UnityEngine
 
         static void Pass(int which)
         {
-            foreach (var mb in behaviours.ToArray())
+            for (int i = 0, n = behaviours.Count; i < n; i++) // behaviours added meanwhile wait for the next pass
             {
+                var mb = behaviours[i];
                 if (!mb.running || mb.destroyed) continue;
                 if (!mb.started)
                 {
@@ -263,8 +264,9 @@ namespace UnityEngine
 
         static void RunCoroutines()
         {
-            foreach (var c in Routines.ToArray())
+            for (int i = 0, n = Routines.Count; i < n; i++)
             {
+                var c = Routines[i];
                 if (c.done) continue;
                 if (c.owner.destroyed) c.Stop();
                 else if (c.Ready) c.Step();
@@ -295,7 +297,6 @@ namespace UnityEngine
             }
             Objects.RemoveAll(g => g.destroyed);
             behaviours.RemoveAll(b => b.destroyed);
-            Invokes.RemoveAll(i => i.target.destroyed);
         }
 
         internal static void Quit()

@@ -28,7 +28,6 @@ namespace UnityEngine
         public GameObject gameObject => this;
         public string tag { get; set; } = "Untagged";
         public int layer { get; set; }
-        public bool CompareTag(string t) => tag == t;
 
         public bool activeSelf => active;
         public bool activeInHierarchy
@@ -67,22 +66,14 @@ namespace UnityEngine
             return null;
         }
         public T GetComponent<T>() { foreach (var c in components) if (c is T t) return t; return default; }
-        public Component[] GetComponents(Type type) => components.Where(type.IsInstanceOfType).ToArray();
         public T[] GetComponents<T>() => components.OfType<T>().ToArray();
 
         public T GetComponentInChildren<T>() => GetComponentsInChildren<T>(false).FirstOrDefault();
-        public Component GetComponentInChildren(Type type) => GetComponentsInChildren(type, false).FirstOrDefault();
         public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
             var list = new List<T>();
             Collect(this, includeInactive, c => { if (c is T t) list.Add(t); });
-            return list.ToArray();
-        }
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
-        {
-            var list = new List<Component>();
-            Collect(this, includeInactive, c => { if (type.IsInstanceOfType(c)) list.Add(c); });
             return list.ToArray();
         }
         static void Collect(GameObject go, bool includeInactive, Action<Component> add)
@@ -137,7 +128,6 @@ namespace UnityEngine
             }
             return null;
         }
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
         public static GameObject FindGameObjectWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
         public static GameObject[] FindGameObjectsWithTag(string tag) =>
             Engine.Objects.Where(g => !g.destroyed && g.tag == tag && g.activeInHierarchy).ToArray();

@@ -32,8 +32,6 @@ namespace UnityEngine
         public static bool GetKey(KeyCode key) => now.Contains(key);
         public static bool GetKeyDown(KeyCode key) => now.Contains(key) && !before.Contains(key);
         public static bool GetKeyUp(KeyCode key) => !now.Contains(key) && before.Contains(key);
-        public static bool GetKey(string name) => GetKey(KeyFromName(name));
-        public static bool GetKeyDown(string name) => GetKeyDown(KeyFromName(name));
         public static bool GetKeyUp(string name) => GetKeyUp(KeyFromName(name));
         public static bool GetMouseButton(int button) => GetKey(KeyCode.Mouse0 + button);
         public static bool GetMouseButtonDown(int button) => GetKeyDown(KeyCode.Mouse0 + button);
@@ -50,7 +48,6 @@ namespace UnityEngine
             if (axisName == "Mouse Y") return mouseDelta.y * 0.1f;
             return 0f;
         }
-        public static float GetAxisRaw(string axisName) => GetAxis(axisName);
 
         /// Unity's key names: "a", "1", "left", "left ctrl", "escape", "f5", "mouse 0", "[1]"...
         static KeyCode KeyFromName(string name)

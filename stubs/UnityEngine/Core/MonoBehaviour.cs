@@ -45,16 +45,10 @@ namespace UnityEngine
         }
 
         public void StopCoroutine(string methodName) { foreach (var c in routines.ToArray()) if (c.methodName == methodName) c.Stop(); }
-        public void StopCoroutine(IEnumerator routine) { foreach (var c in routines.ToArray()) if (c.routine == routine) c.Stop(); }
-        public void StopCoroutine(Coroutine routine) { if (routine != null && routine.owner == this) routine.Stop(); }
         public void StopAllCoroutines() { foreach (var c in routines.ToArray()) c.Stop(); }
 
         public void Invoke(string methodName, float time) => Engine.Invokes.Add(new Engine.Invocation(this, methodName, Time.timeD + time));
-        public void CancelInvoke() => Engine.Invokes.RemoveAll(i => i.target == this);
         public void CancelInvoke(string methodName) => Engine.Invokes.RemoveAll(i => i.target == this && i.method == methodName);
-        public bool IsInvoking(string methodName) => Engine.Invokes.Exists(i => i.target == this && i.method == methodName);
-
-        public static void print(object message) => Debug.Log(message);
     }
 
     /// Finds and calls messages by reflection (private ones included), cached per type.

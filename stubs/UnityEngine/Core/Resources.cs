@@ -11,7 +11,6 @@ namespace UnityEngine
     {
         readonly byte[] data;
         internal TextAsset(byte[] data) { this.data = data; }
-        public byte[] bytes => data;
         public string text => new UTF8Encoding(false).GetString(data).TrimStart('\uFEFF');
         public override string ToString() => text;
     }

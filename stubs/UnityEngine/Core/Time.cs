@@ -4,24 +4,20 @@ namespace UnityEngine
     public static class Time
     {
         internal const float FrameStep = 0.02f;
-        internal static double timeD, unscaledD, fixedAccum;
+        internal static double timeD, fixedAccum;
         static bool inFixed;
 
         public static float timeScale { get; set; } = 1f;
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float deltaTime => inFixed ? fixedDeltaTime : FrameStep * timeScale;
-        public static float unscaledDeltaTime => FrameStep;
         public static float smoothDeltaTime => deltaTime;
         public static float time => (float)timeD;
-        public static float unscaledTime => (float)unscaledD;
-        public static float realtimeSinceStartup => (float)unscaledD;
         public static int frameCount { get; private set; }
 
         internal static void NextFrame()
         {
             frameCount++;
             timeD += 0.02 * timeScale;
-            unscaledD += 0.02;
             fixedAccum += 0.02 * timeScale;
         }
 
@@ -39,7 +35,7 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            timeD = unscaledD = fixedAccum = 0; inFixed = false;
+            timeD = fixedAccum = 0; inFixed = false;
             timeScale = 1f; fixedDeltaTime = 0.02f; frameCount = 0;
         }
     }

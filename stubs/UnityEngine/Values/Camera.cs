@@ -13,9 +13,7 @@ namespace UnityEngine
 
         public bool orthographic = true; // only the orthographic projection is modelled
         public float orthographicSize = 5f;
-        public float depth;
         public float nearClipPlane = 0.3f, farClipPlane = 1000f;
-        public Color backgroundColor = new Color(0.19215687f, 0.3019608f, 0.4745098f, 0f);
         public int cullingMask = -1;
 
         /// <summary>The first enabled, active camera tagged "MainCamera".</summary>
@@ -38,8 +36,7 @@ namespace UnityEngine
             get
             {
                 s_all.RemoveAll(c => c == null);
-                var roots = new HashSet<GameObject>(EngineHost.SceneObjects);
-                return s_all.FindAll(c => c.enabled && c.gameObject.activeInHierarchy && roots.Contains(c.transform.root.gameObject)).ToArray();
+                return s_all.FindAll(c => c.enabled && !c.go.isAsset && c.go.activeInHierarchy).ToArray();
             }
         }
 

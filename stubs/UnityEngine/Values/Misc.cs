@@ -15,21 +15,9 @@ namespace UnityEngine
         public static implicit operator LayerMask(int v) => new LayerMask { m_Mask = v };
 
         public static int NameToLayer(string name) => string.IsNullOrEmpty(name) ? -1 : Array.IndexOf(s_names, name);
-        public static int GetMask(params string[] names)
-        {
-            int m = 0;
-            foreach (var n in names) { int l = NameToLayer(n); if (l >= 0) m |= 1 << l; }
-            return m;
-        }
     }
 
-    public class AudioListener : Behaviour
-    {
-        static float s_volume = 1f; static bool s_pause;
-        static AudioListener() { EngineHost.OnReset += () => { s_volume = 1f; s_pause = false; }; }
-        public static float volume { get => s_volume; set => s_volume = value; }
-        public static bool pause { get => s_pause; set => s_pause = value; }
-    }
+    public class AudioListener : Behaviour { }
 
     // Unity 5's values.
     public enum RuntimePlatform

@@ -30,7 +30,6 @@ namespace UnityEngine
                 return to <= from ? 0 : Math.Min(maxParticles, (int)Math.Ceiling((to - from) * emissionRate));
             }
         }
-        public bool isPlaying => Emitting;
 
         public void Play() => Play(true);
         public void Play(bool withChildren)
@@ -44,13 +43,6 @@ namespace UnityEngine
             if (Emitting) m_stop = Time.time;
             if (withChildren) foreach (var c in Children()) c.Stop(false);
         }
-        public void Clear() => Clear(true);
-        public void Clear(bool withChildren)
-        {
-            if (!Emitting) m_start = float.NaN; else m_start = m_stop = Time.time;
-            if (withChildren) foreach (var c in Children()) c.Clear(false);
-        }
-        public bool IsAlive() => IsAlive(true);
         public bool IsAlive(bool withChildren)
         {
             if (Emitting || particleCount > 0) return true;

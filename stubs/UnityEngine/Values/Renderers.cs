@@ -7,7 +7,6 @@ namespace UnityEngine
     {
         public bool enabled { get; set; } = true;
         public int sortingOrder { get; set; }
-        public string sortingLayerName { get; set; } = "Default";
         /// <summary>True when enabled, active and inside the view of an enabled scene camera.</summary>
         public bool isVisible
         {
@@ -26,6 +25,5 @@ namespace UnityEngine
     {
         public Sprite sprite { get; set; }
         public Color color { get; set; } = Color.white;
-        public bool flipX { get; set; }
     }
 }

@@ -23,7 +23,6 @@ namespace UnityEngine
         public static bool fullScreen { get => s_full; set => s_full = value; }
         /// <summary>The desktop's resolution (default 1280x960; the setter stands for the machine the game runs on).</summary>
         public static Resolution currentResolution { get => s_desktop; set => s_desktop = value; }
-        public static float dpi => 96f;
         public static void SetResolution(int w, int h, bool full) { s_w = w; s_h = h; s_full = full; }
     }
 
