@@ -12,8 +12,6 @@ public class tk2dSpriteAnimationClip
     /// <summary>The sprite name shown by each frame (null: the sprite is left as it is).</summary>
     public string[] frames = new string[0];
     public WrapMode wrapMode = WrapMode.Loop;
-
-    public float Duration => fps > 0 ? frames.Length / fps : 0;
 }
 
 /// <summary>A library of clips, kept on a prefab (Resources.Load(path, typeof(tk2dSpriteAnimation)) returns this component).</summary>
@@ -37,11 +35,8 @@ public class tk2dSpriteAnimator : MonoBehaviour
     public Action<tk2dSpriteAnimator, tk2dSpriteAnimationClip> AnimationCompleted;
 
     public tk2dSpriteAnimation Library { get => library; set => library = value; }
-    public int DefaultClipId { get => defaultClipId; set => defaultClipId = value; }
-    public tk2dSpriteAnimationClip DefaultClip =>
+    tk2dSpriteAnimationClip DefaultClip =>
         library != null && defaultClipId >= 0 && defaultClipId < library.clips.Length ? library.clips[defaultClipId] : null;
-    public tk2dSpriteAnimationClip CurrentClip => currentClip;
-    public bool Playing => playing;
     public float ClipFps { get => clipFps > 0 ? clipFps : currentClip != null ? currentClip.fps : 0; set => clipFps = value; }
 
     public tk2dBaseSprite Sprite

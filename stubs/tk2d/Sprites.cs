@@ -56,7 +56,6 @@ public class tk2dBaseSprite : MonoBehaviour
     public tk2dSpriteCollectionData Collection => collection ? collection : tk2dSpriteCollectionData.Default;
     public int spriteId { get => _spriteId; set => _spriteId = value; }
     public tk2dSpriteDefinition CurrentSprite => Collection.Get(_spriteId);
-    public int GetSpriteIdByName(string name) => Collection.GetSpriteIdByName(name);
 
     public bool SetSprite(string spriteName) { _spriteId = Collection.GetSpriteIdByName(spriteName); return true; }
     public bool SetSprite(int newSpriteId) { _spriteId = newSpriteId; return true; }

@@ -52,8 +52,6 @@ public class tk2dUIToggleButtonGroup : MonoBehaviour
     [SerializeField] int selectedIndex;
     public GameObject sendMessageTarget;
     public string SendMessageOnChangeMethodName = "";
-    /// <summary>Raised when another button becomes the selected one, by a click or by SelectedIndex.</summary>
-    public event Action<tk2dUIToggleButtonGroup> OnChange;
 
     bool setup;
 
@@ -96,9 +94,8 @@ public class tk2dUIToggleButtonGroup : MonoBehaviour
         selectedIndex = Array.IndexOf(toggleBtns, btn);
         foreach (var b in toggleBtns) if (b != null && b != btn) b.IsOn = false;
         if (setup) return;
-        OnChange?.Invoke(this);
-        if (sendMessageTarget != null && !string.IsNullOrEmpty(SendMessageOnChangeMethodName))
-            sendMessageTarget.SendMessage(SendMessageOnChangeMethodName, this);
+        // the change message: another button became the selected one, by a click or by SelectedIndex
+        tk2dUIBaseItemControl.SendTo(sendMessageTarget, SendMessageOnChangeMethodName, this);
     }
 }
 
@@ -119,8 +116,7 @@ public class tk2dUIScrollbar : MonoBehaviour
             if (percent == value) return;
             percent = value;
             OnScroll?.Invoke(this);
-            if (sendMessageTarget != null && !string.IsNullOrEmpty(SendMessageOnScrollMethodName))
-                sendMessageTarget.SendMessage(SendMessageOnScrollMethodName, this);
+            tk2dUIBaseItemControl.SendTo(sendMessageTarget, SendMessageOnScrollMethodName, this);
         }
     }
 }
@@ -131,12 +127,10 @@ public class tk2dUITextInput : MonoBehaviour
     public int maxCharacterLength = 30;
     public GameObject sendMessageTarget;
     public string SendMessageOnTextChangeMethodName = "";
-    public event Action<tk2dUITextInput> OnTextChange;
 
-    public bool IsFocus { get; private set; }
-    public void SetFocus() => IsFocus = true;
+    public void SetFocus() { }
 
-    /// <summary>The text, cut to maxCharacterLength; a change raises OnTextChange and the change message.</summary>
+    /// <summary>The text, cut to maxCharacterLength; a change sends the change message.</summary>
     public string Text
     {
         get => text;
@@ -146,9 +140,7 @@ public class tk2dUITextInput : MonoBehaviour
             if (value.Length > maxCharacterLength) value = value.Substring(0, maxCharacterLength);
             if (text == value) return;
             text = value;
-            OnTextChange?.Invoke(this);
-            if (sendMessageTarget != null && !string.IsNullOrEmpty(SendMessageOnTextChangeMethodName))
-                sendMessageTarget.SendMessage(SendMessageOnTextChangeMethodName, this);
+            tk2dUIBaseItemControl.SendTo(sendMessageTarget, SendMessageOnTextChangeMethodName, this);
         }
     }
 }

@@ -7,25 +7,17 @@ public class tk2dUIItem : MonoBehaviour
     /// <summary>Object whose methods named below are called with SendMessage (the item as argument).</summary>
     public GameObject sendMessageTarget;
     public string SendMessageOnDownMethodName = "";
-    public string SendMessageOnUpMethodName = "";
     public string SendMessageOnClickMethodName = "";
     public string SendMessageOnReleaseMethodName = "";
-    public string SendMessageOnHoverOverMethodName = "";
-    public string SendMessageOnHoverOutMethodName = "";
 
-    public event Action OnDown, OnUp, OnClick, OnRelease, OnHoverOver, OnHoverOut;
+    public event Action OnDown, OnClick, OnRelease, OnHoverOver, OnHoverOut;
     public event Action<tk2dUIItem> OnClickUIItem, OnReleaseUIItem;
 
     bool isPressed, isHoverOver;
-    public bool IsPressed => isPressed;
 
     bool Live => this && enabled && gameObject.activeInHierarchy;
 
-    void Send(string methodName)
-    {
-        if (sendMessageTarget != null && !string.IsNullOrEmpty(methodName))
-            sendMessageTarget.SendMessage(methodName, this);
-    }
+    void Send(string methodName) => tk2dUIBaseItemControl.SendTo(sendMessageTarget, methodName, this);
 
     /// <summary>The press (for the host): OnDown and its message. Nothing on an inactive or disabled item.</summary>
     public void SimulateDown()
@@ -36,14 +28,12 @@ public class tk2dUIItem : MonoBehaviour
         Send(SendMessageOnDownMethodName);
     }
 
-    /// <summary>The release of a press (for the host): OnUp, then OnClick if released over the item, then OnRelease,
+    /// <summary>The release of a press (for the host): OnClick if released over the item, then OnRelease,
     /// each with its message. Nothing if the item was not pressed.</summary>
     public void SimulateUp(bool over = true)
     {
         if (!isPressed) return;
         isPressed = false;
-        OnUp?.Invoke();
-        Send(SendMessageOnUpMethodName);
         if (over)
         {
             OnClick?.Invoke();
@@ -68,8 +58,7 @@ public class tk2dUIItem : MonoBehaviour
     {
         if (over == isHoverOver || (over && !Live)) return;
         isHoverOver = over;
-        if (over) { OnHoverOver?.Invoke(); Send(SendMessageOnHoverOverMethodName); }
-        else { OnHoverOut?.Invoke(); Send(SendMessageOnHoverOutMethodName); }
+        if (over) OnHoverOver?.Invoke(); else OnHoverOut?.Invoke();
     }
 }
 
@@ -91,9 +80,11 @@ public class tk2dUIBaseItemControl : MonoBehaviour
         set { if (uiItem != null) uiItem.sendMessageTarget = value; }
     }
 
-    protected void DoSendMessage(string methodName, object param)
+    protected void DoSendMessage(string methodName, object param) => SendTo(sendMessageTarget, methodName, param);
+
+    /// <summary>Calls the named method on target; nothing without a target or a name.</summary>
+    internal static void SendTo(GameObject target, string methodName, object param)
     {
-        var target = sendMessageTarget;
         if (target != null && !string.IsNullOrEmpty(methodName)) target.SendMessage(methodName, param);
     }
 

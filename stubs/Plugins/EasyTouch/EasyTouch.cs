@@ -1,4 +1,5 @@
 // Replacement of EasyTouch (Hedgehog Team): the static gesture events, raised by the host's touch input.
+using System;
 using UnityEngine;
 
 public class Gesture
@@ -11,31 +12,12 @@ public class Gesture
 
 public class EasyTouch : MonoBehaviour
 {
-    public delegate void TouchStartHandler(Gesture gesture);
-    public delegate void TouchUpHandler(Gesture gesture);
-    public delegate void SimpleTapHandler(Gesture gesture);
-    public delegate void DragStartHandler(Gesture gesture);
-    public delegate void DragHandler(Gesture gesture);
-    public delegate void DragEndHandler(Gesture gesture);
-    public delegate void Drag2FingersHandler(Gesture gesture);
-    public delegate void SwipeHandler(Gesture gesture);
-    public delegate void Swipe2FingersHandler(Gesture gesture);
+    /// <summary>The one handler type a caller names; the other events take any Action&lt;Gesture&gt;.</summary>
     public delegate void PinchInHandler(Gesture gesture);
-    public delegate void PinchOutHandler(Gesture gesture);
-    public delegate void PinchEndHandler(Gesture gesture);
 
-    public static event TouchStartHandler On_TouchStart;
-    public static event TouchUpHandler On_TouchUp;
-    public static event SimpleTapHandler On_SimpleTap;
-    public static event DragStartHandler On_DragStart;
-    public static event DragHandler On_Drag;
-    public static event DragEndHandler On_DragEnd;
-    public static event Drag2FingersHandler On_Drag2Fingers;
-    public static event SwipeHandler On_Swipe;
-    public static event Swipe2FingersHandler On_Swipe2Fingers;
+    public static event Action<Gesture> On_TouchStart, On_TouchUp, On_SimpleTap, On_DragStart, On_Drag, On_DragEnd,
+        On_Drag2Fingers, On_Swipe, On_Swipe2Fingers, On_PinchOut, On_PinchEnd;
     public static event PinchInHandler On_PinchIn;
-    public static event PinchOutHandler On_PinchOut;
-    public static event PinchEndHandler On_PinchEnd;
 
     /// <summary>Layers whose objects a touch can pick (all by default).</summary>
     public static int PickableLayers = -1;
@@ -76,24 +58,5 @@ public class EasyTouch : MonoBehaviour
         g.position = to; g.deltaPosition = to - from; g.swipeVector = to - from;
         if (fingers >= 2) On_Drag2Fingers?.Invoke(g); else On_Drag?.Invoke(g);
         On_DragEnd?.Invoke(g); On_TouchUp?.Invoke(g);
-    }
-
-    /// <summary>A swipe from `from` to `to`: TouchStart, Swipe (Swipe2Fingers with two fingers), TouchUp.</summary>
-    public static void RaiseSwipe(GameObject picked, Vector2 from, Vector2 to, int fingers = 1)
-    {
-        var g = Make(picked, from, fingers);
-        On_TouchStart?.Invoke(g);
-        g.position = to; g.deltaPosition = to - from; g.swipeVector = to - from;
-        if (fingers >= 2) On_Swipe2Fingers?.Invoke(g); else On_Swipe?.Invoke(g);
-        On_TouchUp?.Invoke(g);
-    }
-
-    /// <summary>A pinch changing the fingers' distance by `delta` pixels (negative: in, positive: out), then PinchEnd.</summary>
-    public static void RaisePinch(float delta, Vector2 center)
-    {
-        var g = Make(null, center, 2);
-        g.deltaPinch = Mathf.Abs(delta);
-        if (delta < 0) On_PinchIn?.Invoke(g); else On_PinchOut?.Invoke(g);
-        On_PinchEnd?.Invoke(g);
     }
 }

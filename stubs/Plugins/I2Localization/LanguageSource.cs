@@ -6,11 +6,11 @@ namespace I2.Loc
 {
     public enum eSpreadsheetUpdateMode { Replace, Merge }
 
-    public class LanguageData { public string Name, Code; }
+    public class LanguageData { public string Name; }
 
     public class TermData
     {
-        public string Term, Type, Description;
+        public string Term;
         public List<string> Languages = new List<string>();
     }
 
@@ -31,11 +31,11 @@ namespace I2.Loc
             var cols = new int[header.Count];
             for (int c = 3; c < header.Count; c++)
             {
-                string name = header[c].Trim(), code = null;
+                string name = header[c].Trim();
                 int br = name.IndexOf('[');
-                if (br > 0 && name.EndsWith("]")) { code = name.Substring(br + 1, name.Length - br - 2); name = name.Substring(0, br).Trim(); }
+                if (br > 0 && name.EndsWith("]")) name = name.Substring(0, br).Trim();
                 cols[c] = mLanguages.FindIndex(l => l.Name == name);
-                if (cols[c] < 0) { cols[c] = mLanguages.Count; mLanguages.Add(new LanguageData { Name = name, Code = code }); }
+                if (cols[c] < 0) { cols[c] = mLanguages.Count; mLanguages.Add(new LanguageData { Name = name }); }
             }
             RebuildIndex();
             for (int r = 1; r < rows.Count; r++)
@@ -49,8 +49,6 @@ namespace I2.Loc
                     mTerms.Add(term);
                     index[key] = term;
                 }
-                term.Type = row.Count > 1 ? row[1] : "Text";
-                term.Description = row.Count > 2 ? row[2] : "";
                 for (int c = 3; c < header.Count; c++)
                 {
                     while (term.Languages.Count <= cols[c]) term.Languages.Add("");

@@ -24,7 +24,7 @@ namespace I2.Loc
             var source = new LanguageSource();
             var asset = Resources.Load("I2Languages") as TextAsset;
             if (asset != null) source.Import_CSV(string.Empty, asset.text, eSpreadsheetUpdateMode.Replace, ';');
-            if (source.mLanguages.Count == 0) source.mLanguages.Add(new LanguageData { Name = "English", Code = "en" });
+            if (source.mLanguages.Count == 0) source.mLanguages.Add(new LanguageData { Name = "English" });
             sources = new List<LanguageSource> { source };
             currentLanguage = source.mLanguages[0].Name;
         }

@@ -9,8 +9,6 @@ namespace DarkTonic.MasterAudio
         static MasterAudio instance;
         /// <summary>Every sound name asked to play, in order.</summary>
         public static readonly List<string> History = new List<string>();
-        /// <summary>Playlist volumes set by FadePlaylistToVolume (reached at once).</summary>
-        public static readonly Dictionary<string, float> PlaylistVolumes = new Dictionary<string, float>();
         public static float MasterVolumeLevel { get; set; } = 1f;
         public static float PlaylistMasterVolume { get; set; } = 1f;
         public static bool IsWarming => false;
@@ -20,7 +18,7 @@ namespace DarkTonic.MasterAudio
         {
             EngineHost.OnReset += () =>
             {
-                instance = null; History.Clear(); PlaylistVolumes.Clear();
+                instance = null; History.Clear();
                 MasterVolumeLevel = 1f; PlaylistMasterVolume = 1f;
             };
         }
@@ -36,9 +34,6 @@ namespace DarkTonic.MasterAudio
 
         public static void StopAllOfSound(string sType) { }
 
-        public static void FadePlaylistToVolume(string playlistName, float targetVolume, float fadeTime)
-        {
-            PlaylistVolumes[playlistName] = targetVolume;
-        }
+        public static void FadePlaylistToVolume(string playlistName, float targetVolume, float fadeTime) { }
     }
 }

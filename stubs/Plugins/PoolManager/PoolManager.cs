@@ -14,7 +14,6 @@ namespace PathologicalGames
     {
         readonly Dictionary<string, SpawnPool> pools = new Dictionary<string, SpawnPool>();
         public SpawnPool this[string poolName] => pools[poolName];
-        public bool ContainsKey(string poolName) => pools.ContainsKey(poolName);
         internal void Add(SpawnPool pool) => pools[pool.poolName] = pool;
         internal void Remove(SpawnPool pool)
         {
