@@ -139,14 +139,16 @@ public static class Build
         keys.CancelButton = cancel;
     }
 
-    /// <summary>A camera as the game's scenes have it: tk2d camera, KeepAspect, audio listener, tagged MainCamera.</summary>
-    public static GameObject Camera(string name = "Camera")
+    /// <summary>A camera as the game's scenes have it: tk2d camera, KeepAspect, audio listener, tagged MainCamera
+    /// (not main, as the board's cameras: the tk2d camera only).</summary>
+    public static GameObject Camera(string name = "Camera", bool main = true)
     {
         var go = Obj(name);
-        go.tag = "MainCamera";
+        if (main) go.tag = "MainCamera";
         go.transform.localPosition = new Vector3(0, 0, -10);
         go.AddComponent<Camera>();
         go.AddComponent<tk2dCamera>();
+        if (!main) return go;
         go.AddComponent<KeepAspect>();
         go.AddComponent<AudioListener>();
         return go;

@@ -30,20 +30,13 @@ public static class GameHost
         { "Prefabs/formQuitGame", FormPrefabs.QuitGame }, { "Prefabs/formExtras", FormPrefabs.Extras },
         { "MainMenuBackground", MenuBackgroundPrefab.Build },
         GardenPrefabs.All(), // the garden's prefabs: tiles' hover mark, gardener, walker, items, scenery, fences, animations...
-        { "Prefabs/LevelObjective", LevelPrefabs.LevelObjective },
-        { "Prefabs/Backgrounds/bk1", () => LevelPrefabs.Background(1) },
-        { "Prefabs/Backgrounds/bk2", () => LevelPrefabs.Background(2) },
-        { "Prefabs/Backgrounds/bk3", () => LevelPrefabs.Background(3) },
-        { "Prefabs/Backgrounds/bk4", () => LevelPrefabs.Background(4) },
-        { "Prefabs/Backgrounds/bk5", () => LevelPrefabs.Background(5) },
-        { "Prefabs/Backgrounds/bk6", () => LevelPrefabs.Background(6) },
-        { "Prefabs/Backgrounds/bk7", () => LevelPrefabs.Background(7) },
+        LevelPrefabs.All(), // the level's prefabs: the BoardItems pool's, the objectives' icon, the backgrounds
     };
 
-    /// <summary>A fresh engine and game, the scenes and prefabs registered, the first scene loaded and its first frame run.</summary>
     /// <summary>When set (the tests), each start seeds the game's random numbers with it, so a run can be repeated.</summary>
     public static int? Seed;
 
+    /// <summary>A fresh engine and game, the scenes and prefabs registered, the first scene loaded and its first frame run.</summary>
     public static string Start(string firstScene = "splash", bool debugBuild = false, bool externalTranslation = false, string dataPath = null)
     {
         EngineHost.Reset();

@@ -28,16 +28,20 @@ static class Observer
         loaded.Add((name, EngineHost.SceneObjects.Where(g => !before.Contains(g)).ToList()));
     };
 
-    static IEnumerable<GameObject> All()
+    /// <summary>Every scene object, tree by tree, each with whether it is active in the hierarchy (its parent's state and its own).</summary>
+    static IEnumerable<(GameObject go, bool active)> Tree()
     {
-        var stack = new Stack<Transform>(EngineHost.SceneObjects.Reverse().Select(g => g.transform));
+        var stack = new Stack<(Transform, bool)>(EngineHost.SceneObjects.Reverse().Select(g => (g.transform, true)));
         while (stack.Count > 0)
         {
-            var t = stack.Pop();
-            yield return t.gameObject;
-            for (int i = t.childCount - 1; i >= 0; i--) stack.Push(t.GetChild(i));
+            var (t, parentActive) = stack.Pop();
+            bool active = parentActive && t.gameObject.activeSelf;
+            yield return (t.gameObject, active);
+            for (int i = t.childCount - 1; i >= 0; i--) stack.Push((t.GetChild(i), active));
         }
     }
+
+    static IEnumerable<GameObject> All() => Tree().Select(n => n.go);
 
     internal static string Path(GameObject go)
     {
@@ -47,7 +51,8 @@ static class Observer
     }
 
     static bool IsDialog(GameObject go) =>
-        go.name.StartsWith("form") || go.name.StartsWith("dialog") || go.name.StartsWith("interface") || Utils.ModalDialogs.Contains(go);
+        go.name.StartsWith("form", StringComparison.Ordinal) || go.name.StartsWith("dialog", StringComparison.Ordinal)
+        || go.name.StartsWith("interface", StringComparison.Ordinal) || Utils.ModalDialogs.Contains(go);
 
     static Camera[] cameras = new Camera[0]; // the enabled cameras, taken once per frame
 
@@ -82,11 +87,10 @@ static class Observer
     internal static void AfterFrame()
     {
         cameras = Camera.allCameras;
-        foreach (var go in All())
+        foreach (var (go, active) in Tree())
         {
             if (IsDialog(go))
             {
-                bool active = go.activeInHierarchy;
                 if (!dialogs.TryGetValue(go, out var was)) dialogs[go] = active;
                 else if (was != active)
                 {
@@ -95,7 +99,7 @@ static class Observer
                     GameHost.Print((active ? "dialog opens: " : "dialog closes: ") + Path(go) + (texts != "" ? "  (" + texts + ")" : ""));
                 }
             }
-            var text = Text(go.GetComponent<TextMeshPro>());
+            var text = active ? Text(go.GetComponent<TextMeshPro>()) : null; // an inactive object shows no text: no need to look
             if (text == null) continue;
             if (!labels.TryGetValue(go, out var s)) { labels[go] = new Seen { shown = text }; continue; }
             if (text == s.shown) { s.pending = null; continue; }

@@ -1,7 +1,8 @@
-// host: does Unity's part, builds in code the prefabs of the match-3 level: the `BoardItems` pool's prefabs (the level
-// scene registers them as `BoardItems/<name>`), `Prefabs/LevelObjective` and `Prefabs/Backgrounds/bk1`..`bk7`.
+// host: does Unity's part, builds in code the prefabs of the match-3 level: the `BoardItems` pool's prefabs (registered
+// as `BoardItems/<name>`), `Prefabs/LevelObjective` and `Prefabs/Backgrounds/bk1`..`bk7`.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using B = Build;
@@ -26,6 +27,14 @@ public static class LevelPrefabs
     };
 
     static LevelPrefabs() { foreach (var e in Effects) Pool[e] = () => Effect(e); }
+
+    /// <summary>Every level prefab by its Resources path.</summary>
+    public static IEnumerable<(string path, Func<GameObject> build)> All()
+    {
+        foreach (var p in Pool) yield return ("BoardItems/" + p.Key, p.Value);
+        yield return ("Prefabs/LevelObjective", LevelObjective);
+        foreach (var i in Enumerable.Range(1, 7)) yield return ("Prefabs/Backgrounds/bk" + i, () => Background(i));
+    }
 
     /// <summary>A pooled object: its sprite (and collider) on the root, its script, then children for its other references.</summary>
     static T Root<T>(string name, string sprite, params string[] keepEmpty) where T : MonoBehaviour

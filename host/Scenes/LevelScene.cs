@@ -25,38 +25,25 @@ public static class LevelScene
     /// <summary>The board at (x, y) with its cameras (the board camera at that zoom) and the BoardItems pool; the editor's scene has the same.</summary>
     public static Board BoardWithPool(float x, float y, float zoom = 1)
     {
-        var boardCamera = Cam("CameraBoard");
+        var boardCamera = B.Camera("CameraBoard", false);
         boardCamera.Add<BoardCamera>().selectedCamera = boardCamera.GetComponent<tk2dCamera>();
         boardCamera.GetComponent<tk2dCamera>().ZoomFactor = zoom;
 
-        // The pool lists its prefabs, as the scene's SpawnPool does (built once as assets, kept until the engine resets);
+        // The pool lists its prefabs (BoardItems/<name>), as the scene's SpawnPool does (built once as assets, kept until the engine resets);
         // tokens are preloaded beyond a board's worth, so a despawned one still shrinking is not reused at once.
         var pool = B.Obj("BoardItems").Add<SpawnPool>();
         pool.poolName = "BoardItems";
         foreach (var p in LevelPrefabs.Pool)
-        {
-            string path = "BoardItems/" + p.Key;
-            if (Resources.Load<GameObject>(path) == null) EngineHost.RegisterPrefab(path, p.Value);
-            pool.AddPrefab(Resources.Load<GameObject>(path).transform, p.Key == "Token" ? 100 : 0);
-        }
+            pool.AddPrefab(Resources.Load<GameObject>("BoardItems/" + p.Key).transform, p.Key == "Token" ? 100 : 0);
 
         var boardObject = B.Obj("Board", null, x, y);
         var board = boardObject.Add<Board>();
         board.BoardCamera = boardCamera.GetComponent<Camera>();
-        board.CameraBackground = Cam("CameraBackground").GetComponent<tk2dCamera>();
+        board.CameraBackground = B.Camera("CameraBackground", false).GetComponent<tk2dCamera>();
         board.Foco = boardObject.Sprite("Foco", "focus").gameObject;
         board.Foco.GetComponent<Renderer>().enabled = false;
         board.cachedTrasnform = boardObject.transform;
         return board;
-    }
-
-    static GameObject Cam(string name)
-    {
-        var go = B.Obj(name);
-        go.transform.localPosition = new Vector3(0, 0, -10);
-        go.Add<Camera>();
-        go.Add<tk2dCamera>();
-        return go;
     }
 
     static LabelIncreasing Counter(GameObject parent, string name)
