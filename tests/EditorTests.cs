@@ -1,14 +1,12 @@
 // The job "paint a level in the board editor, save it, step through levels, play-test it", and the editor's rules:
 // a special painted twice is cleared, the right button erases, the limits step by 10 / 1 (Ctrl) / 100 (Alt) and stop at 0.
 // The editor saves under Application.dataPath: the tests point it at a copy of src/Resources, never at the shipped levels.
-using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
 
-public class EditorTests : IDisposable
+public class EditorTests : TestGame
 {
-    readonly string data = Path.Combine(Path.GetTempPath(), "game-editor-" + Guid.NewGuid().ToString("N"));
     readonly string shipped = EngineHost.DataPath;
 
     public EditorTests()
@@ -22,13 +20,12 @@ public class EditorTests : IDisposable
         EngineHost.DataPath = Path.Combine(data, "assets");
     }
 
-    public void Dispose()
+    public override void Dispose()
     {
         EngineHost.DataPath = shipped;
-        if (Directory.Exists(data)) Directory.Delete(data, true);
+        base.Dispose();
     }
 
-    static void Run(params string[] commands) { foreach (var c in commands) GameHost.Execute(c); }
     static BoardEditor E => BoardEditor.instance;
     static BoardTab Tab(int col, int row) => Board.board.Tabs[col, row];
     static TipoToken? Kind(int col, int row) => Tab(col, row).Token ? Tab(col, row).Token.Info.TipoToken : (TipoToken?)null;

@@ -1,17 +1,12 @@
 // The job "finish a level": the results dialog counts up, Continue brings the rewards back to the garden; and the reward rules.
 using System;
 using System.IO;
-using System.Linq;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-public class FinishTests : IDisposable
+public class FinishTests : TestGame
 {
-    readonly string data = Path.Combine(Path.GetTempPath(), "game-finish-" + Guid.NewGuid().ToString("N"));
-    public void Dispose() { if (Directory.Exists(data)) Directory.Delete(data, true); }
-
-    static string Run(params string[] commands) => string.Concat(commands.Select(GameHost.Execute));
     static Board B => Board.board;
     static void Until(Func<bool> done) { for (int i = 0; i < 300 && !done(); i++) Run("wait 0.1"); }
     const string Form = "LevelInterface/formLevelCompleted/";

@@ -1,35 +1,17 @@
 // The job "the garden": Play opens it, visitors walk its road, day and night, XP and level-up, its menu; and the rules under it.
-using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using DarkTonic.MasterAudio;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-public class GardenTests
+public class GardenTests : TestGame
 {
-    static string NewData() => Path.Combine(Path.GetTempPath(), "game-garden-" + Guid.NewGuid().ToString("N"));
-
-    /// <summary>A finished plant on tile (x, y), put there as the garden's load puts a bought item.</summary>
-    static void Plant(string name, int x, int y)
-    {
-        var go = (GameObject)Object.Instantiate(Resources.Load("Prefabs/Garden/Items/" + name));
-        var snap = go.GetComponent<CTileSnap>();
-        snap.Data.GridPosition = new Vector2(x, y);
-        snap.Loaded();
-        var sprite = go.GetComponent<CSprite>();
-        sprite.SaveData.BuldingCompleted = true;
-        sprite.Loaded();
-    }
-
-    static CTile Tile(int x, int y) => IsoManager.instance.GetCTile(x, y);
-
     [Fact]
     public void NewPlayer_PlaysIntoTheGarden_VisitorsWalkTheRoad_NightAndDay_MenuSavesAndComesBack()
     {
-        GameHost.Start("mainmenu", dataPath: NewData());
+        GameHost.Start("mainmenu", dataPath: data);
         GameHost.Execute("wait 3");
         GameHost.Execute("type mainmenu/formCreatePlayer/edName Ann");
         GameHost.Execute("click mainmenu/formCreatePlayer/btOk");
@@ -92,7 +74,7 @@ public class GardenTests
     [Fact]
     public void Visitors_ComeWithAPlant_AsManyAsTheRoadAllows_PeopleByDay_HalloweenByNight()
     {
-        GameHost.Start("garden", dataPath: NewData());
+        GameHost.Start("garden", dataPath: data);
         var runtime = Garden.garden.GardenRuntime;
         GameHost.Execute("wait 1");
         Assert.Equal(0, runtime.TotalWalker); // no plant yet
@@ -105,7 +87,6 @@ public class GardenTests
         Assert.Equal((5, 4, 1), (runtime.Visitors.TotalVisitors, runtime.Visitors.People, runtime.Visitors.Halloween));
         Assert.Equal(0, runtime.TotalWalker);
         Plant("bush1", 20, 15);
-        GameHost.Execute("wait 1.1");
         Assert.Equal(5, runtime.TotalWalker);
         Assert.Equal(4, Object.FindObjectsOfType<Walker>().Count(w => w.Config.VisitorType == VisitorType.People));
         Assert.Empty(EngineHost.Exceptions);
@@ -114,7 +95,7 @@ public class GardenTests
     [Fact]
     public void WaitingXP_IsCreditedAfterTwoSeconds_AndLevelingUpShowsTheCardsItUnlocks()
     {
-        GameHost.Start("garden", dataPath: NewData());
+        GameHost.Start("garden", dataPath: data);
         var player = Main.main.player;
         player.XPToReceive = 60;
         GameHost.Execute("wait 1.5");
@@ -134,7 +115,7 @@ public class GardenTests
     [Fact]
     public void OnlyRoadRoutes_GoRoundByTheRoad_OthersCrossTheGrass()
     {
-        GameHost.Start("garden", dataPath: NewData());
+        GameHost.Start("garden", dataPath: data);
         List<CTile> Walk(bool onlyRoad)
         {
             var mover = new GameObject("mover").AddComponent<MovePathGrid>();
@@ -163,7 +144,7 @@ public class GardenTests
     [Fact]
     public void Fences_TakeTheShapeThatJoinsTheirNeighbours()
     {
-        GameHost.Start("garden", dataPath: NewData());
+        GameHost.Start("garden", dataPath: data);
         Fence At(int x, int y) => Fence.FenceList.FirstOrDefault(f => f.Snap.Data.GridPosition == new Vector2(x, y));
         GameHost.Execute("wait 1");
         Assert.Equal(7, Fence.FenceList.Count);

@@ -1,19 +1,14 @@
 // The job "play a match-3 level", and the rules the board rests on: swaps, gravity and refill, obstacles, bombs,
 // objectives, hint and shuffle, timed mode. Tokens are painted in a pattern with no run, so each swap does one known thing.
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class LevelTests : IDisposable
+public class LevelTests : TestGame
 {
-    readonly string data = Path.Combine(Path.GetTempPath(), "game-level-" + Guid.NewGuid().ToString("N"));
-    public void Dispose() { if (Directory.Exists(data)) Directory.Delete(data, true); }
-
     static readonly string[] Others = { "blue", "green", "yellow", "purple" }; // level files' tokens after red (Token1's goal)
 
-    static void Run(params string[] commands) { foreach (var c in commands) GameHost.Execute(c); }
     static Board B => Board.board;
     static Token T(int col, int row) => B.Tabs[col, row].Token;
 

@@ -1,5 +1,4 @@
 // Options, saving and resuming, language, quit, extras and credits: the jobs and the rules they rest on.
-using System;
 using System.IO;
 using System.Linq;
 using I2.Loc;
@@ -8,11 +7,8 @@ using UnityEngine;
 using Xunit;
 using static ProfileTests;
 
-public class OptionsTests : IDisposable
+public class OptionsTests : TestGame
 {
-    readonly string data = Path.Combine(Path.GetTempPath(), "game-options-" + Guid.NewGuid().ToString("N"));
-    public void Dispose() { if (Directory.Exists(data)) Directory.Delete(data, true); }
-
     string SaveFile => Path.Combine(data, "save.dat");
     static SaveData Save => Main.main.SaveData;
     static interfaceOptions Options => Main.main.formOptions.GetComponent<interfaceOptions>();

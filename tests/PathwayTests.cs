@@ -1,25 +1,20 @@
 // The job "pathways and ponds": pave and unpave tiles, ponds and bridges; and the rules under it.
-using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-public class PathwayTests
+public class PathwayTests : TestGame
 {
-    static string NewData() => Path.Combine(Path.GetTempPath(), "game-pathway-" + Guid.NewGuid().ToString("N"));
-    static CTile Tile(int x, int y) => IsoManager.instance.GetCTile(x, y);
-    static string Run(params string[] commands) => string.Concat(commands.Select(GameHost.Execute));
     static void Tap(params (int x, int y)[] tiles) { foreach (var (x, y) in tiles) GameHost.Execute("tap \"GridWrapper/PlanoGrid (" + x + " " + y + ")\""); }
     static string Sprite(int x, int y) => Tile(x, y).transform.Find("MyGraphic").gameObject.activeSelf ? Tile(x, y).transform.Find("MyGraphic").GetComponent<tk2dSprite>().CurrentSprite.name : "-";
     static string Sprites(params (int x, int y)[] tiles) => string.Join(" ", tiles.Select(t => Sprite(t.x, t.y)));
     const string Back = "click Interface/interfacePathway/btBack", Confirm = "click Interface/interfaceCreateItem/Buttons/btConfirm";
 
     /// <summary>The garden with a level-3 player (ponds and bridges unlocked) holding these coins.</summary>
-    static Player OpenGarden(int coins, string data = null)
+    Player OpenGarden(int coins)
     {
-        GameHost.Start("garden", dataPath: data ?? NewData());
+        GameHost.Start("garden", dataPath: data);
         GameHost.Execute("wait 2");
         (Main.main.player.Coin, Main.main.player.XPLevel) = (coins, 3);
         return Main.main.player;
@@ -42,8 +37,7 @@ public class PathwayTests
     [Fact]
     public void PathwayMode_PavesFourTilesInARow_DeleteClearsOne_PondCardPavesPonds_ABuiltBridgeLetsWalkersCross_TheGardenKeepsIt()
     {
-        var data = NewData();
-        var player = OpenGarden(1000, data);
+        var player = OpenGarden(1000);
         var said = Run("click Interface/btBuyPathway", "wait 1");
         Assert.Contains("dialog opens: Interface/interfacePathway  (Pathway | Delete | Pathway | 32/450 | x5 | x1 | Close)", said);
         Assert.Equal(ActiveOperationType.BuildingRoad, IsoManager.instance.ActiveOperation);
@@ -74,7 +68,7 @@ public class PathwayTests
         Assert.True(Walkable((20, 19), (20, 21)));
 
         Main.main.Save(); // what leaving the garden does; the next start reads it back
-        OpenGarden(1000, data);
+        OpenGarden(1000);
         Assert.Equal((36, 2, "bridge1"), (Garden.garden.GardenPathWay.Count, Garden.garden.GardenPool.Count, Tile(20, 20).GameObjectBuilt.MyName));
         Assert.Equal("s0000 - s0100 s0001 p0100 p0001", Sprites((19, 15), (20, 15), (21, 15), (22, 15), (20, 20), (21, 20)));
         Assert.True(Walkable((20, 19), (20, 21)));

@@ -1,15 +1,11 @@
 // Player profiles in the main menu: create (name rules, game mode), switch, delete; the four-player and one-player limits.
-using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class ProfileTests : IDisposable
+public class ProfileTests : TestGame
 {
-    readonly string data = Path.Combine(Path.GetTempPath(), "game-profiles-" + Guid.NewGuid().ToString("N"));
-    public void Dispose() { if (Directory.Exists(data)) Directory.Delete(data, true); }
-
     /// <summary>A start at the main menu (a game started there holds Main), with its dialogs settled.</summary>
     internal static void Menu(string data)
     {
@@ -17,8 +13,6 @@ public class ProfileTests : IDisposable
         GameHost.Start("mainmenu", dataPath: data);
         GameHost.Execute("wait 3.5");
     }
-
-    internal static void Run(params string[] commands) { foreach (var c in commands) GameHost.Execute(c); }
 
     /// <summary>Types a name in the open create-player dialog and presses OK.</summary>
     static void TypeName(string name) => Run("type mainmenu/formCreatePlayer/edName \"" + name + "\"", "click mainmenu/formCreatePlayer/btOk", "wait 2");

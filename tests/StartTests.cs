@@ -1,15 +1,12 @@
 // The job "start the game": splash, loading screen, click to continue, main menu with the create-player dialog for a new install.
-using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
-public class StartTests
+public class StartTests : TestGame
 {
     [Fact]
     public void NewInstall_ReachesMainMenu_WithCreatePlayerDialog()
     {
-        var data = Path.Combine(Path.GetTempPath(), "game-start-" + Guid.NewGuid().ToString("N"));
         GameHost.Start(dataPath: data);
         for (int i = 0; i < 60 && !(LoadingScreen.instance && LoadingScreen.instance.LoadingCompleted); i++) GameHost.Execute("wait 0.5");
         Assert.True(LoadingScreen.instance.LoadingCompleted, "the loading screen never offered to continue");
@@ -23,6 +20,5 @@ public class StartTests
         Assert.Contains(MainMenu.instance.formCreatePlayer, Utils.ModalDialogs);
         Assert.Contains("mainmenu/interfaceBase/btPlay  \"Play\"", GameHost.Execute("screen"));
         Assert.Empty(EngineHost.Exceptions);
-        Directory.Delete(data, true);
     }
 }

@@ -1,25 +1,19 @@
 // The job "the store": buy an item, place it, a gardener builds it; select, move, flip, remove, buy another; and the rules under it.
-using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
-using Object = UnityEngine.Object;
 
-public class StoreTests
+public class StoreTests : TestGame
 {
-    static string NewData() => Path.Combine(Path.GetTempPath(), "game-store-" + Guid.NewGuid().ToString("N"));
-    static CTile Tile(int x, int y) => IsoManager.instance.GetCTile(x, y);
-    static string Run(params string[] commands) => string.Concat(commands.Select(GameHost.Execute));
     static string TapTile(int x, int y) => GameHost.Execute("tap \"GridWrapper/PlanoGrid (" + x + " " + y + ")\"");
     static BuyPlantCard Card(string name) => GardenPlants.instance.getPlantCard(name);
     static BaseSprite Building() => IsoManager.instance._selectedBuilding;
     const string Panel = "click Interface/interfaceItemSelected/Buttons/", Create = "click Interface/interfaceCreateItem/Buttons/";
 
     /// <summary>The garden with a player holding these coins.</summary>
-    static Player OpenGarden(int coins, string data = null)
+    Player OpenGarden(int coins)
     {
-        GameHost.Start("garden", dataPath: data ?? NewData());
+        GameHost.Start("garden", dataPath: data);
         GameHost.Execute("wait 2");
         Main.main.player.Coin = coins;
         return Main.main.player;
@@ -28,19 +22,6 @@ public class StoreTests
     /// <summary>Opens the store, turns the card (first tab) and presses its buy button.</summary>
     static string Buy(string name) => Run("click Interface/btStore", "wait 1.5", "click Interface/dialogStore/GardenPlantsGroup/" + name,
         "wait 1", "click Interface/dialogStore/GardenPlantsGroup/" + name + "/BackCard/btBuy", "wait 1.5");
-
-    /// <summary>A finished plant on tile (x, y), put there as the garden's load puts a bought item.</summary>
-    static CSprite Plant(string name, int x, int y)
-    {
-        var go = (GameObject)Object.Instantiate(Resources.Load("Prefabs/Garden/Items/" + name));
-        go.GetComponent<CTileSnap>().Data.GridPosition = new Vector2(x, y);
-        go.GetComponent<CTileSnap>().Loaded();
-        var sprite = go.GetComponent<CSprite>();
-        sprite.SaveData.BuldingCompleted = true;
-        sprite.Loaded();
-        GameHost.Execute("wait 1.1"); // placed, and counted by the garden's once-a-second count
-        return sprite;
-    }
 
     [Fact]
     public void NewPlayer_BuysPlacesFlipsAndConfirmsAPlant_AGardenerBuildsIt_ThenBuysAnotherAndRemovesTheFirst_TheGardenKeepsIt()
@@ -179,12 +160,11 @@ public class StoreTests
     [Fact]
     public void AHalfBuiltItem_IsSavedWithItsTileSideAndClock_AndGoesOnBuildingOnTheNextVisit()
     {
-        var data = NewData();
-        OpenGarden(100, data);
+        OpenGarden(100);
         Buy("rose1");
         Run(Create + "btFlip", "wait 0.5", Create + "btConfirm", "wait 1");
         Main.main.Save(); // what leaving the garden does; the next start reads it back
-        OpenGarden(100, data);
+        OpenGarden(100);
         var rose = Tile(15, 15).GameObjectBuilt;
         Assert.Equal(("rose1", true, true, false), (rose.MyName, rose.SaveData.Flipped, rose.Runtime.myTK2DFrontSprite.FlipX, rose.SaveData.BuldingCompleted));
         Assert.Equal(3, (rose.SaveData.TimeWillComplete - rose.SaveData.TimeStarted).TotalSeconds, 2);
