@@ -33,14 +33,10 @@ public static class GameHost
         LevelPrefabs.All(), // the level's prefabs: the BoardItems pool's, the objectives' icon, the backgrounds
     };
 
-    /// <summary>When set (the tests), each start seeds the game's random numbers with it, so a run can be repeated.</summary>
-    public static int? Seed;
-
     /// <summary>A fresh engine and game, the scenes and prefabs registered, the first scene loaded and its first frame run.</summary>
     public static string Start(string firstScene = "splash", bool debugBuild = false, bool externalTranslation = false, string dataPath = null)
     {
         EngineHost.Reset();
-        if (Seed.HasValue) UnityEngine.Random.seed = Seed.Value;
         ResetGameStatics();
         Pointer.Reset();
         Observer.Reset();

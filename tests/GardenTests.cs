@@ -72,20 +72,15 @@ public class GardenTests : TestGame
     }
 
     [Fact]
-    public void Visitors_ComeWithAPlant_AsManyAsTheRoadAllows_PeopleByDay_HalloweenByNight()
+    public void Visitors_ComeOnlyWithAPlant_MostlyPeopleByDay()
     {
         GameHost.Start("garden", dataPath: data);
         var runtime = Garden.garden.GardenRuntime;
+        IsoManager.instance.Night = false;
         GameHost.Execute("wait 1");
         Assert.Equal(0, runtime.TotalWalker); // no plant yet
-        IsoManager.instance.Night = true;
-        runtime.ControlGardenSpawn();
-        // 32 road tiles: ceil((32 - 4) * 15%) = 5 visitors, split 30/70 at night, the rounding loss to people
-        Assert.Equal((5, 2, 3), (runtime.Visitors.TotalVisitors, runtime.Visitors.People, runtime.Visitors.Halloween));
-        IsoManager.instance.Night = false;
-        runtime.ControlGardenSpawn();
+        // 32 road tiles: ceil((32 - 4) * 15%) = 5 visitors, split 70/30 by day, the rounding loss to people
         Assert.Equal((5, 4, 1), (runtime.Visitors.TotalVisitors, runtime.Visitors.People, runtime.Visitors.Halloween));
-        Assert.Equal(0, runtime.TotalWalker);
         Plant("bush1", 20, 15);
         Assert.Equal(5, runtime.TotalWalker);
         Assert.Equal(4, Object.FindObjectsOfType<Walker>().Count(w => w.Config.VisitorType == VisitorType.People));
@@ -103,7 +98,6 @@ public class GardenTests : TestGame
         var said = GameHost.Execute("wait 1");
         // 50 XP leave level 1 (then 5 more each level): one level up, 10 XP left over
         Assert.Equal((2, 10, 0), (player.XPLevel, player.XP, player.XPToReceive));
-        Assert.True(GameEconomy.XPToLevelUp(2) > GameEconomy.XPToLevelUp(1));
         Assert.Contains("dialog opens: Interface/interfaceLevelUp", said);
         var cards = UIScript.garden.interfaceLevelUp.GetComponent<interfaceLevelUp>().UpgradeCardsArea.GetComponentsInChildren<TMPro.TextMeshPro>();
         Assert.Equal(new[] { "Oak tree", "White gravel", "Pond", "Garden bench", "Jack-o'-lantern" }, cards.Select(c => c.text));

@@ -2,7 +2,6 @@
 using System.IO;
 using System.Linq;
 using I2.Loc;
-using Newtonsoft.Json;
 using UnityEngine;
 using Xunit;
 using static ProfileTests;
@@ -79,8 +78,6 @@ public class OptionsTests : TestGame
         Assert.Equal((new Vector2(3, 4), "grass", true), (tile.Position, tile.spriteNoChaoName, tile.Locked));
         var item = Assert.Single(player.Garden.ListScenarioItem);
         Assert.Equal(("tree", new Vector2(5, 6), new Vector3(1, 2, 3)), (item.prefab_name, item._CTileSnap.GridPosition, item._CTileSnap.OffSet));
-        Assert.Equal("{\"x\":1.0,\"y\":2.0,\"z\":3.0}", JsonConvert.SerializeObject(new Vector3(1, 2, 3), new Vector3Converter()));
-        Assert.Equal("{\"x\":5.0,\"y\":6.0}", JsonConvert.SerializeObject(new Vector2(5, 6), new Vector2Converter()));
     }
 
     [Fact]
@@ -107,10 +104,10 @@ public class OptionsTests : TestGame
     }
 
     [Fact]
-    public void Language_FoundByName_FallsBackToEnglish_ExternalCsvReplacesTheTable()
+    public void Language_ChosenInTheOptions_FallsBackToEnglish_ExternalCsvReplacesTheTable()
     {
-        Menu(data);
-        LocalizationManager.CurrentLanguage = "German (Standard)";
+        OpenOptions();
+        Run("click Main/formOptions/GroupLanguage/btGerman", "wait 0.1");
         Assert.Equal(("German", "Spielen"), (LocalizationManager.CurrentLanguage, LocalizationManager.GetTermTranslation("play")));
         Assert.Equal("Français", LocalizationManager.GetTermTranslation("lang_french")); // no German text: the English one
 

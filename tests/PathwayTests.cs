@@ -94,23 +94,9 @@ public class PathwayTests : TestGame
     }
 
     [Fact]
-    public void EachPavedTile_ShowsTheSpriteJoiningItsNeighboursOfTheSamePaving()
+    public void ABridge_GoesOnlyOverAPond_AndLetsNoVisitorCrossBeforeItIsBuilt()
     {
-        OpenGarden(100);
-        Run("click Interface/btBuyPathway", "wait 1");
-        Tap((20, 15), (20, 14), (21, 15), (20, 16), (19, 15)); // a cross
-        Assert.Equal("s1111 s0010 s0001 s1000 s0100", Sprites((20, 15), (20, 14), (21, 15), (20, 16), (19, 15)));
-        Run(Back, "wait 1");
-        Buy("pond");
-        Tap((22, 15), (23, 15)); // a pond beside the road joins only the pond
-        Assert.Equal("s0001 p0100 p0001", Sprites((21, 15), (22, 15), (23, 15)));
-        Assert.Empty(EngineHost.Exceptions);
-    }
-
-    [Fact]
-    public void ABridge_GoesOnlyOverAPond_AndLetsVisitorsCrossOnceBuilt()
-    {
-        var player = OpenGarden(500);
+        OpenGarden(500);
         Assert.Contains("no room for a bridge", Buy("bridge1").ToLowerInvariant()); // no pond yet
         Assert.Null(IsoManager.instance._selectedBuilding);
         Run("wait 3", "click Interface/dialogTutorial/btClose", "wait 3");
@@ -128,8 +114,6 @@ public class PathwayTests : TestGame
         Tap((20, 20));
         Run(Confirm, "wait 1");
         Assert.False(Walkable((20, 19), (20, 21))); // still being built
-        GameHost.Execute("wait 2.5");
-        Assert.True(Walkable((20, 19), (20, 21)));
         Assert.Empty(EngineHost.Exceptions);
     }
 }

@@ -4,5 +4,5 @@ using System.Runtime.CompilerServices;
 static class Seed
 {
     [ModuleInitializer]
-    internal static void Fix() => GameHost.Seed = 1;
+    internal static void Fix() => UnityEngine.Random.FixedSeed = 1;
 }

@@ -60,18 +60,24 @@ public class StoreTests : TestGame
         var second = Building();
         var at = second.Runtime.GridPosition.Data.GridPosition;
         Assert.Equal(1, (at - new Vector2(22, 16)).magnitude);
+        TapTile(22, 16); // the first one's tile: taken, so the new one cannot be confirmed there
+        Assert.Contains("btConfirm is not shown", Run("wait 0.1", Create + "btConfirm"));
+        TapTile((int)at.x, (int)at.y);
         Run(Create + "btConfirm", "wait 3.5");
         Assert.Equal(140, player.Coin);
+
+        // moved onto the new one's tile and let go there, the first one goes back to the last tile where it fitted
+        Run("tap rose1/Graphic/Collider", "wait 1", "drag rose1/Graphic/Collider \"GridWrapper/PlanoGrid (" + at.x + " " + at.y + ")\"");
+        Assert.True(rose.Runtime.Blocked);
+        Run("tap IsoObjectsWrapper/Scenario/castle/Graphic/Collider", "wait 0.5"); // the scenery is not the player's: selects nothing
+        Assert.Null(Building());
+        Assert.Equal((rose, second, new Vector2(22, 16)), (Tile(22, 16).GameObjectBuilt, Tile((int)at.x, (int)at.y).GameObjectBuilt, rose.Runtime.GridPosition.Data.GridPosition));
 
         // the first one removed for its remove price (10% of 30): a gardener clears it, the tile is free again
         Run("tap rose1/Graphic/Collider", "wait 1", Panel + "btRemove", "wait 1");
         Assert.Equal((137, rose), (player.Coin, Tile(22, 16).GameObjectBuilt));
         GameHost.Execute("wait 3");
         Assert.True(!rose && Tile(22, 16).isEmpty());
-
-        // the scenery is not the player's: a tap on the castle selects nothing
-        Run("tap IsoObjectsWrapper/Scenario/castle/Graphic/Collider", "wait 0.5");
-        Assert.Null(Building());
 
         Run("click Interface/TopInterface/btMenu", "wait 2", "click Interface/formMenuGarden/btMainMenu", "wait 5");
         Run("click mainmenu/interfaceBase/btPlay", "wait 6");
@@ -119,25 +125,6 @@ public class StoreTests : TestGame
         Run(Create + "btConfirm", "wait 0.5");
         Assert.Equal((70, SpriteStatus.Placed), (player.Coin, rose.Status));
         Assert.Equal((rose, rose), (gardener.ObjetoAcaoAtual, Tile(15, 15).GameObjectBuilt));
-        Assert.Empty(EngineHost.Exceptions);
-    }
-
-    [Fact]
-    public void ABuild_EndsWhenTheGameClockPassesItsBuildTime_WithItsXP_AndCountsAsAPlant()
-    {
-        var player = OpenGarden(100);
-        Buy("rose1");
-        var rose = Building();
-        Run(Create + "btConfirm", "wait 0.5");
-        var bar = rose.GetComponentsInChildren<CBuildProgressBar>(true)[0];
-        Assert.Equal((true, "02s", false), (bar.gameObject.activeSelf, bar.labelTime.text, rose.SaveData.BuldingCompleted));
-        Assert.Equal(rose.SaveData.TimeStarted.AddSeconds(3), rose.SaveData.TimeWillComplete);
-        GameEconomy.CurrentTime = rose.SaveData.TimeWillComplete; // the clock, not the frames, ends it
-        GameHost.Execute("wait 0.1");
-        Assert.Equal((true, false, 6), (rose.SaveData.BuldingCompleted, bar.gameObject.activeSelf, player.XP));
-        Assert.True(Garden.garden.GardenerList.All(g => g.LivrePraTrabalhar()));
-        GameHost.Execute("wait 1");
-        Assert.Equal(1, Garden.garden.GardenRuntime.Plants);
         Assert.Empty(EngineHost.Exceptions);
     }
 

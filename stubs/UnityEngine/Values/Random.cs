@@ -10,8 +10,10 @@ namespace UnityEngine
 
         static Random() { EngineHost.OnReset += () => InitState(Environment.TickCount); }
 
+        /// <summary>When set (the tests), every seeding starts from this seed instead, so a run repeats.</summary>
+        public static int? FixedSeed;
         public static int seed { get => s_seed; set => InitState(value); }
-        static void InitState(int value) { s_seed = value; s_rng = new System.Random(value); }
+        static void InitState(int value) { s_seed = FixedSeed ?? value; s_rng = new System.Random(s_seed); }
 
         /// <summary>Integer overload: min inclusive, max exclusive (returns min when they are equal).</summary>
         public static int Range(int min, int max)
