@@ -26,9 +26,11 @@ public class OptionsTests : TestGame
         Assert.Equal(0.7f, Options.MusicVolume.Value);
         Assert.Equal(Save.FullScreen, Options.cbFullScreen.IsOn);
         Assert.Equal("Untimed", Options.labelGameMode.text);
+        Assert.Equal((true, false), (Main.main.GameCursor.gameObject.activeSelf, Cursor.visible)); // the game cursor in place of the system one
         Run("type Main/formOptions/MusicVolume 0.2", "type Main/formOptions/SFXVolume 0.4", "click Main/formOptions/cbFullScreen",
-            "click Main/formOptions/cbShowHelp", "click Main/formOptions/GroupLanguage/btFrench", "wait 0.1");
+            "click Main/formOptions/cbShowHelp", "click Main/formOptions/cbCustomCursor", "click Main/formOptions/GroupLanguage/btFrench", "wait 0.1");
         Assert.Equal((0.2f, 0.4f, false, false), (Save.MusicVolume, Save.SfxVolume, Save.FullScreen, Main.main.player.ShowHelp));
+        Assert.Equal((false, true), (Main.main.GameCursor.gameObject.activeSelf, Cursor.visible));
         Assert.Equal(0.4f, DarkTonic.MasterAudio.MasterAudio.MasterVolumeLevel);
         Assert.Equal("French", LocalizationManager.CurrentLanguage);
         Assert.Equal("Jouer", EngineHost.FindPath("mainmenu/interfaceBase/btPlay/label").GetComponent<TMPro.TextMeshPro>().text);
@@ -40,6 +42,7 @@ public class OptionsTests : TestGame
         Assert.Equal((0.2f, 0.4f, false, false), (Save.MusicVolume, Save.SfxVolume, Save.FullScreen, Main.main.player.ShowHelp));
         Assert.Equal(("French", GameMode.gmPieceOfCake), (LocalizationManager.CurrentLanguage, Main.main.player.GameMode));
         Assert.False(Screen.fullScreen);
+        Assert.Equal((false, false, true), (Save.CustomCursor, Main.main.GameCursor.gameObject.activeSelf, Cursor.visible));
         Assert.Empty(EngineHost.Exceptions);
     }
 
@@ -139,7 +142,7 @@ public class OptionsTests : TestGame
         Menu(data);
         Create("Ann");
         Run("click mainmenu/interfaceBase/btExtras", "wait 2", "click Main/formExtras/btPrivacy", "click Main/formExtras/btMoreGames");
-        Assert.Equal(new[] { "http://www.studio.example/privacy/" }, EngineHost.OpenedUrls); // no more-games link for Linux
+        Assert.Equal(new[] { "http://www.studio.example/privacy/", "http://www.studio.example/games/" }, EngineHost.OpenedUrls);
         Assert.Contains(UnityEngine.Analytics.Analytics.Events, e => e.Key == "MoreGames");
         Run("click Main/formExtras/btCredits", "wait 4");
         Assert.Equal("credits", Application.loadedLevelName);

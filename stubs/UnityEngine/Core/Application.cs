@@ -9,7 +9,7 @@ namespace UnityEngine
         public static string dataPath => EngineHost.DataPath;
         public static string persistentDataPath => EngineHost.PersistentDataPath;
         public static string streamingAssetsPath => dataPath + "/StreamingAssets";
-        public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
+        public static RuntimePlatform platform => RuntimePlatform.WindowsPlayer;
         public static bool isEditor => false;
         public static bool isPlaying => true;
         public static int targetFrameRate { get; set; } = -1;
