@@ -127,8 +127,8 @@ static class Pointer
         GameHost.Step();
     }
 
-    /// <summary>Press on the first object, move onto each next one (a frame each, an EasyTouch drag each), release on the last;
-    /// with button 1, the right button held instead (no touch drag).</summary>
+    /// <summary>Press on the first object, move onto each next one (a frame each), release on the last: one EasyTouch drag
+    /// with a Drag for each move; with button 1, the right button held instead (no touch drag).</summary>
     internal static void Drag(List<string> paths, int button = 0)
     {
         if (paths.Count < 2) { GameHost.Print("drag needs two paths or more"); return; }
@@ -139,15 +139,16 @@ static class Pointer
         MoveTo(objects[0]);
         Down(objects[0], button);
         GameHost.Step();
+        // the game's touch layer sees the same finger (EasyTouch turns a mouse drag into its gesture)
+        if (button == 0) GameHost.Guard(() => EasyTouch.RaiseDragStart(objects[0], EngineHost.MousePosition));
         foreach (var go in objects.Skip(1))
         {
-            var from = (Vector2)EngineHost.MousePosition;
             MoveTo(go);
-            // the game's touch layer sees the same finger move (EasyTouch turns mouse drags into its gestures)
-            if (button == 0) GameHost.Guard(() => EasyTouch.RaiseDrag(objects[0], from, EngineHost.MousePosition));
+            if (button == 0) GameHost.Guard(() => EasyTouch.RaiseDrag(EngineHost.MousePosition));
             GameHost.Step();
         }
         Up(button);
+        if (button == 0) GameHost.Guard(EasyTouch.RaiseDragEnd);
         GameHost.Step();
     }
 

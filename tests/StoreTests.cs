@@ -54,13 +54,18 @@ public class StoreTests : TestGame
         var screen = GameHost.Execute("tap rose1/Graphic/Collider") + GameHost.Execute("wait 1");
         Assert.Contains("dialog opens: Interface/interfaceItemSelected  (Red roses | Remove | x3 | 0 | Flip | Buy another | x30 | 6)", screen);
         Assert.Equal(0.8f, rose.Runtime.myTK2DFrontSprite.color.a, 3);
-        GameHost.Execute("drag rose1/Graphic/Collider \"GridWrapper/PlanoGrid (22 16)\"");
-        Assert.Equal((rose, true), (Tile(22, 16).GameObjectBuilt, Tile(21, 16).isEmpty()));
+        var camera = CameraZoom.cameraZoom.ISOCamObject.transform.position;
+        Run("drag rose1/Graphic/Collider \"GridWrapper/PlanoGrid (20 16)\" \"GridWrapper/PlanoGrid (19 16)\" \"GridWrapper/PlanoGrid (18 16)\"", "wait 2");
+        Assert.InRange((CameraZoom.cameraZoom.ISOCamObject.transform.position - camera).magnitude, 0, 24); // still, give or take the first step's pan
+        Assert.Equal((rose, true), (Tile(18, 16).GameObjectBuilt, Tile(21, 16).isEmpty()));
+        screen = GameHost.Execute("screen");
+        foreach (var seen in new[] { "rose1/Graphic/Collider", "Interface/interfaceItemSelected/Buttons/btRemove", "Scenario/castle" })
+            Assert.Contains(seen, screen);
         Run(Panel + "btBuyAnother", "wait 1");
         var second = Building();
         var at = second.Runtime.GridPosition.Data.GridPosition;
-        Assert.Equal(1, (at - new Vector2(22, 16)).magnitude);
-        TapTile(22, 16); // the first one's tile: taken, so the new one cannot be confirmed there
+        Assert.Equal(1, (at - new Vector2(18, 16)).magnitude);
+        TapTile(18, 16); // the first one's tile: taken, so the new one cannot be confirmed there
         Assert.Contains("btConfirm is not shown", Run("wait 0.1", Create + "btConfirm"));
         TapTile((int)at.x, (int)at.y);
         Run(Create + "btConfirm", "wait 3.5");
@@ -71,13 +76,16 @@ public class StoreTests : TestGame
         Assert.True(rose.Runtime.Blocked);
         Run("tap IsoObjectsWrapper/Scenario/castle/Graphic/Collider", "wait 0.5"); // the scenery is not the player's: selects nothing
         Assert.Null(Building());
-        Assert.Equal((rose, second, new Vector2(22, 16)), (Tile(22, 16).GameObjectBuilt, Tile((int)at.x, (int)at.y).GameObjectBuilt, rose.Runtime.GridPosition.Data.GridPosition));
+        Assert.Equal((rose, second, new Vector2(18, 16)), (Tile(18, 16).GameObjectBuilt, Tile((int)at.x, (int)at.y).GameObjectBuilt, rose.Runtime.GridPosition.Data.GridPosition));
+        camera = CameraZoom.cameraZoom.ISOCamObject.transform.position;
+        Run("drag \"GridWrapper/PlanoGrid (20 13)\" \"GridWrapper/PlanoGrid (21 13)\"", "wait 1"); // nothing selected: a drag on the grass pans
+        Assert.True((CameraZoom.cameraZoom.ISOCamObject.transform.position - camera).magnitude > 24);
 
         // the first one removed for its remove price (10% of 30): a gardener clears it, the tile is free again
         Run("tap rose1/Graphic/Collider", "wait 1", Panel + "btRemove", "wait 1");
-        Assert.Equal((137, rose), (player.Coin, Tile(22, 16).GameObjectBuilt));
+        Assert.Equal((137, rose), (player.Coin, Tile(18, 16).GameObjectBuilt));
         GameHost.Execute("wait 3");
-        Assert.True(!rose && Tile(22, 16).isEmpty());
+        Assert.True(!rose && Tile(18, 16).isEmpty());
 
         Run("click Interface/TopInterface/btMenu", "wait 2", "click Interface/formMenuGarden/btMainMenu", "wait 5");
         Run("click mainmenu/interfaceBase/btPlay", "wait 6");

@@ -28,35 +28,48 @@ public class EasyTouch : MonoBehaviour
         {
             On_TouchStart = null; On_TouchUp = null; On_SimpleTap = null; On_DragStart = null; On_Drag = null;
             On_DragEnd = null; On_Drag2Fingers = null; On_Swipe = null; On_Swipe2Fingers = null;
-            On_PinchIn = null; On_PinchOut = null; On_PinchEnd = null; PickableLayers = -1;
+            On_PinchIn = null; On_PinchOut = null; On_PinchEnd = null; PickableLayers = -1; dragging = null;
         };
     }
 
     public static void SetPickableLayer(LayerMask mask) { PickableLayers = mask.value; }
 
-    static Gesture Make(GameObject picked, Vector2 pos, int fingers) => new Gesture
+    static Gesture Make(GameObject picked, Vector2 pos) => new Gesture
     {
         pickObject = picked != null && (PickableLayers & (1 << picked.layer)) != 0 ? picked : null,
-        position = pos, touchCount = fingers
+        position = pos
     };
 
-    // Host side: each call is one whole gesture, its events in the order a finger produces them.
+    // Host side: a finger's gestures, their events in the order the finger produces them.
 
     /// <summary>A tap on `picked` (null: nothing under the finger): TouchStart, TouchUp, SimpleTap.</summary>
     public static void RaiseTap(GameObject picked, Vector2 screenPos)
     {
-        var g = Make(picked, screenPos, 1);
+        var g = Make(picked, screenPos);
         On_TouchStart?.Invoke(g); On_TouchUp?.Invoke(g); On_SimpleTap?.Invoke(g);
     }
 
-    /// <summary>A drag from `from` to `to` starting on `picked`: TouchStart, DragStart, Drag (Drag2Fingers
-    /// with two fingers), DragEnd, TouchUp.</summary>
-    public static void RaiseDrag(GameObject picked, Vector2 from, Vector2 to, int fingers = 1)
+    static Gesture dragging;
+
+    /// <summary>A drag begins on `picked` (null: nothing under the finger): TouchStart, DragStart.</summary>
+    public static void RaiseDragStart(GameObject picked, Vector2 screenPos)
     {
-        var g = Make(picked, from, fingers);
-        On_TouchStart?.Invoke(g); On_DragStart?.Invoke(g);
-        g.position = to; g.deltaPosition = to - from; g.swipeVector = to - from;
-        if (fingers >= 2) On_Drag2Fingers?.Invoke(g); else On_Drag?.Invoke(g);
-        On_DragEnd?.Invoke(g); On_TouchUp?.Invoke(g);
+        dragging = Make(picked, screenPos);
+        On_TouchStart?.Invoke(dragging); On_DragStart?.Invoke(dragging);
+    }
+
+    /// <summary>The dragging finger moves to `screenPos`: Drag, with this move's delta.</summary>
+    public static void RaiseDrag(Vector2 screenPos)
+    {
+        dragging.deltaPosition = screenPos - dragging.position;
+        dragging.position = screenPos;
+        On_Drag?.Invoke(dragging);
+    }
+
+    /// <summary>The dragging finger is lifted: DragEnd, TouchUp.</summary>
+    public static void RaiseDragEnd()
+    {
+        On_DragEnd?.Invoke(dragging); On_TouchUp?.Invoke(dragging);
+        dragging = null;
     }
 }
