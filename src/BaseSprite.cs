@@ -55,7 +55,7 @@ public class BaseSpriteRuntime
 /// An object of the isometric garden: it is placed on one tile, selected, moved, flipped, built
 /// by a gardener over Information.TimeToBuild and removed by one over Information.TimeToRemove.
 /// </summary>
-public class BaseSprite : MonoBehaviour
+public abstract class BaseSprite : MonoBehaviour
 {
 	public string MyName = string.Empty;
 	public string MyPrefabName = string.Empty;
@@ -373,19 +373,9 @@ public class BaseSprite : MonoBehaviour
 		MasterAudio.PlaySound(FluffSFX);
 	}
 
-	public virtual bool Buy()
-	{
-		Place(true);
-		return true;
-	}
+	public abstract bool Buy();
 
-	internal virtual void BuyCancel()
-	{
-		PleaseRemove(true);
-	}
+	internal abstract void BuyCancel();
 
-	internal virtual bool PodeMostrarInterfaceRemover()
-	{
-		return Status == SpriteStatus.Selected;
-	}
+	internal abstract bool PodeMostrarInterfaceRemover();
 }

@@ -26,7 +26,7 @@ public class BuyCardInterface
 /// A card of the garden store. A click on the card turns it to its info face, where the buy button
 /// buys and the close button turns it back.
 /// </summary>
-public class BuyCard : MonoBehaviour
+public abstract class BuyCard : MonoBehaviour
 {
 	public string id;
 	public CSprite prefabObject;
@@ -76,17 +76,7 @@ public class BuyCard : MonoBehaviour
 		return Main.main.player.Coin >= prefabObject.Data.PriceCoin && Main.main.player.Gem >= prefabObject.Data.PriceGem;
 	}
 
-	/// <summary>
-	/// A null item buys even when money is short.
-	/// </summary>
-	public virtual void BuyItem(tk2dUIItem obj)
-	{
-		if (!TemDinheiroSuficiente() && obj != null)
-			return;
-		IsoManager.instance.prepareToBuildAndWaitPosition(prefabObject.MyPrefabName);
-		Utils.HideAllDialogs();
-		CloseInfo(null);
-	}
+	public abstract void BuyItem(tk2dUIItem obj);
 
 	/// <summary>
 	/// The delete card sells no object: it opens the paving mode with the delete toggle on.

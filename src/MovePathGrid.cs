@@ -72,16 +72,22 @@ public class MovePathGrid : MonoBehaviour
 			anterior[i] = -1;
 		}
 
-		PriorityQueue<int, int> fila = new PriorityQueue<int, int>();
+		// Cells reached but not yet settled; the cheapest of them is settled next.
+		List<int> abertos = new List<int>();
 		custo[origem] = 0;
-		fila.Enqueue(origem, 0);
+		abertos.Add(origem);
 		int[] dx = { 1, -1, 0, 0 }, dy = { 0, 0, 1, -1 };
-		while (fila.TryDequeue(out int atual, out int c))
+		while (abertos.Count > 0)
 		{
+			int melhor = 0;
+			for (int i = 1; i < abertos.Count; i++)
+				if (custo[abertos[i]] < custo[abertos[melhor]])
+					melhor = i;
+			int atual = abertos[melhor];
+			abertos.RemoveAt(melhor);
 			if (atual == alvo)
 				break;
-			if (c > custo[atual])
-				continue;
+			int c = custo[atual];
 			for (int k = 0; k < 4; k++)
 			{
 				int x = atual / h + dx[k], y = atual % h + dy[k];
@@ -94,9 +100,10 @@ public class MovePathGrid : MonoBehaviour
 				int novo = c + (vizinho == alvo ? 1 : code);
 				if (novo < custo[vizinho])
 				{
+					if (custo[vizinho] == int.MaxValue)
+						abertos.Add(vizinho);
 					custo[vizinho] = novo;
 					anterior[vizinho] = atual;
-					fila.Enqueue(vizinho, novo);
 				}
 			}
 		}

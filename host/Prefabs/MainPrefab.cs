@@ -6,13 +6,14 @@ public static class MainPrefab
     /// <summary>The Main prefab's inspector value MainConfig.ExternalTranslation (a start option).</summary>
     public static bool ExternalTranslation;
 
-    /// <summary>The game's persistent object: Main (save, volumes, cursor, forms) and MainConfig (language, publisher, cheats).</summary>
+    /// <summary>The game's persistent object: Main (save, volumes, cursor, forms), MainConfig (language, publisher, cheats) and Log (game starts, purchases).</summary>
     public static GameObject MainObject()
     {
         var go = Build.Obj("Main");
         var main = go.Add<Main>();
         main.MainConfig = go.Add<MainConfig>();
         main.MainConfig.ExternalTranslation = ExternalTranslation;
+        go.Add<Log>();
         // the frame rate in a corner, shown by development builds only
         var fps = go.Child<ShowFPS>("FPS", -480, 360);
         fps.Label = fps.gameObject.Add<tk2dTextMesh>();

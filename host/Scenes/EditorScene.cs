@@ -148,38 +148,3 @@ public static class EditorScene
         return d;
     }
 }
-
-/// <summary>Host: the editor's load and save-as dialogs (the scene's level-number field): Ok loads the typed level,
-/// or saves the board as it, then closes.</summary>
-public class EditorLevelForm : MonoBehaviour
-{
-    public tk2dUITextInput LevelInput;
-    public bool Save;
-
-    void OnEnable() => LevelInput.Text = Board.board && Board.board.Info.Level > 0 ? Board.board.Info.Level.ToString() : "";
-
-    public void Ok()
-    {
-        if (int.TryParse(LevelInput.Text, out int level) && level > 0)
-        {
-            if (!Save && BoardSaveLoad.Load(level)) Main.main.player.Level = level;
-            if (Save) { Board.board.Info.Level = level; BoardEditor.instance.SaveOk(); }
-        }
-        BoardEditor.instance.Close();
-    }
-}
-
-/// <summary>Host: the objectives dialog's rows, read from the board each time it opens (the editor rebuilds them on Save).</summary>
-public class EditorObjectives : MonoBehaviour
-{
-    public TextMeshPro[] Rows;
-
-    void OnEnable()
-    {
-        var o = Board.board.Objectives;
-        var rows = new[] { ("Token 1", o.Token1), ("Token 2", o.Token2), ("Token 3", o.Token3), ("Token 4", o.Token4),
-            ("Token 5", o.Token5), ("Special tiles", o.SpecialToken1), ("Butterflies", o.Butterfly), ("Gems", o.Gem) };
-        for (int i = 0; i < Rows.Length; i++)
-            Rows[i].text = rows[i].Item1 + ": " + (rows[i].Item2.spriteID != "" ? rows[i].Item2.spriteID + " " : "") + "x " + rows[i].Item2.Qtde;
-    }
-}
