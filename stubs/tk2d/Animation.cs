@@ -67,8 +67,6 @@ public class tk2dSpriteAnimator : MonoBehaviour
         ShowFrame(0);
     }
 
-    public void Stop() => playing = false;
-
     static tk2dSpriteAnimationClip Placeholder(string clipName) =>
         new tk2dSpriteAnimationClip { name = clipName, frames = new string[30], wrapMode = tk2dSpriteAnimationClip.WrapMode.Once };
 

@@ -58,7 +58,6 @@ public class tk2dBaseSprite : MonoBehaviour
     public tk2dSpriteDefinition CurrentSprite => Collection.Get(_spriteId);
 
     public bool SetSprite(string spriteName) { _spriteId = Collection.GetSpriteIdByName(spriteName); return true; }
-    public bool SetSprite(int newSpriteId) { _spriteId = newSpriteId; return true; }
     public bool SetSprite(tk2dSpriteCollectionData newCollection, string spriteName)
     {
         collection = newCollection;
@@ -98,10 +97,8 @@ public class tk2dClippedSprite : tk2dBaseSprite
 public class tk2dTextMesh : MonoBehaviour
 {
     [SerializeField] string _text = "";
-    [SerializeField] Color _color = Color.white;
 
     void Awake() => tk2dRenderers.Of(gameObject);
 
     public string text { get => _text; set => _text = value ?? ""; }
-    public Color color { get => _color; set => _color = value; }
 }

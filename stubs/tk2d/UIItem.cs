@@ -10,7 +10,7 @@ public class tk2dUIItem : MonoBehaviour
     public string SendMessageOnClickMethodName = "";
     public string SendMessageOnReleaseMethodName = "";
 
-    public event Action OnDown, OnClick, OnRelease, OnHoverOver, OnHoverOut;
+    public event Action OnClick, OnHoverOver, OnHoverOut;
     public event Action<tk2dUIItem> OnClickUIItem, OnReleaseUIItem;
 
     bool isPressed, isHoverOver;
@@ -19,16 +19,15 @@ public class tk2dUIItem : MonoBehaviour
 
     void Send(string methodName) => tk2dUIBaseItemControl.SendTo(sendMessageTarget, methodName, this);
 
-    /// <summary>The press (for the host): OnDown and its message. Nothing on an inactive or disabled item.</summary>
+    /// <summary>The press (for the host): its message. Nothing on an inactive or disabled item.</summary>
     public void SimulateDown()
     {
         if (!Live) return;
         isPressed = true;
-        OnDown?.Invoke();
         Send(SendMessageOnDownMethodName);
     }
 
-    /// <summary>The release of a press (for the host): OnClick if released over the item, then OnRelease,
+    /// <summary>The release of a press (for the host): OnClick if released over the item, then OnReleaseUIItem,
     /// each with its message. Nothing if the item was not pressed.</summary>
     public void SimulateUp(bool over = true)
     {
@@ -40,7 +39,6 @@ public class tk2dUIItem : MonoBehaviour
             OnClickUIItem?.Invoke(this);
             Send(SendMessageOnClickMethodName);
         }
-        OnRelease?.Invoke();
         OnReleaseUIItem?.Invoke(this);
         Send(SendMessageOnReleaseMethodName);
     }

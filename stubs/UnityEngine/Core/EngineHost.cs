@@ -40,8 +40,6 @@ namespace UnityEngine
         }
 
         public static void Frame() => Engine.Frame();
-        public static void Run(float seconds) { for (int i = 0, n = (int)Math.Round(seconds * 50f); i < n; i++) Engine.Frame(); }
-        public static int FrameCount => Time.frameCount;
 
         public static string DataPath { get; set; } = DefaultDataPath();
         static string persistent = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "unity3d-standin");
@@ -64,7 +62,6 @@ namespace UnityEngine
             else Input.held.Remove(KeyCode.Mouse0 + button);
         }
         public static Vector3 MousePosition { get => Input.mouse; set => Input.mouse = value; }
-        public static void SetAxis(string name, float value) => Input.axes[name] = value;
 
         public static IEnumerable<GameObject> SceneObjects =>
             Engine.Objects.Where(g => !g.destroyed && g.transform.parent == null).ToArray();

@@ -8,7 +8,6 @@ namespace UnityEngine
     {
         internal static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), pulses = new HashSet<KeyCode>();
         static HashSet<KeyCode> now = new HashSet<KeyCode>(), before = new HashSet<KeyCode>();
-        internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
         internal static Vector3 mouse;
         static Vector3 mouseBefore, mouseDelta;
 
@@ -25,7 +24,7 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            held.Clear(); pulses.Clear(); now.Clear(); before.Clear(); axes.Clear();
+            held.Clear(); pulses.Clear(); now.Clear(); before.Clear();
             mouse = mouseBefore = mouseDelta = Vector3.zero;
         }
 
@@ -43,7 +42,6 @@ namespace UnityEngine
 
         public static float GetAxis(string axisName)
         {
-            if (axes.TryGetValue(axisName, out var v)) return v;
             if (axisName == "Mouse X") return mouseDelta.x * 0.1f;
             if (axisName == "Mouse Y") return mouseDelta.y * 0.1f;
             return 0f;
