@@ -8,6 +8,7 @@ public class StoreTests : TestGame
     static string TapTile(int x, int y) => GameHost.Execute("tap \"GridWrapper/PlanoGrid (" + x + " " + y + ")\"");
     static BuyPlantCard Card(string name) => GardenPlants.instance.getPlantCard(name);
     static BaseSprite Building() => IsoManager.instance._selectedBuilding;
+    static Vector3 Camera() => CameraZoom.cameraZoom.ISOCamObject.transform.position;
     const string Panel = "click Interface/interfaceItemSelected/Buttons/", Create = "click Interface/interfaceCreateItem/Buttons/";
 
     /// <summary>The garden with a player holding these coins.</summary>
@@ -54,9 +55,9 @@ public class StoreTests : TestGame
         var screen = GameHost.Execute("tap rose1/Graphic/Collider") + GameHost.Execute("wait 1");
         Assert.Contains("dialog opens: Interface/interfaceItemSelected  (Red roses | Remove | x3 | 0 | Flip | Buy another | x30 | 6)", screen);
         Assert.Equal(0.8f, rose.Runtime.myTK2DFrontSprite.color.a, 3);
-        var camera = CameraZoom.cameraZoom.ISOCamObject.transform.position;
+        var camera = Camera();
         Run("drag rose1/Graphic/Collider \"GridWrapper/PlanoGrid (20 16)\" \"GridWrapper/PlanoGrid (19 16)\" \"GridWrapper/PlanoGrid (18 16)\"", "wait 2");
-        Assert.InRange((CameraZoom.cameraZoom.ISOCamObject.transform.position - camera).magnitude, 0, 24); // still, give or take the first step's pan
+        Assert.InRange((Camera() - camera).magnitude, 0, 24); // still, give or take the first step's pan
         Assert.Equal((rose, true), (Tile(18, 16).GameObjectBuilt, Tile(21, 16).isEmpty()));
         screen = GameHost.Execute("screen");
         foreach (var seen in new[] { "rose1/Graphic/Collider", "Interface/interfaceItemSelected/Buttons/btRemove", "Scenario/castle" })
@@ -77,9 +78,9 @@ public class StoreTests : TestGame
         Run("tap IsoObjectsWrapper/Scenario/castle/Graphic/Collider", "wait 0.5"); // the scenery is not the player's: selects nothing
         Assert.Null(Building());
         Assert.Equal((rose, second, new Vector2(18, 16)), (Tile(18, 16).GameObjectBuilt, Tile((int)at.x, (int)at.y).GameObjectBuilt, rose.Runtime.GridPosition.Data.GridPosition));
-        camera = CameraZoom.cameraZoom.ISOCamObject.transform.position;
+        camera = Camera();
         Run("drag \"GridWrapper/PlanoGrid (20 13)\" \"GridWrapper/PlanoGrid (21 13)\"", "wait 1"); // nothing selected: a drag on the grass pans
-        Assert.True((CameraZoom.cameraZoom.ISOCamObject.transform.position - camera).magnitude > 24);
+        Assert.True((Camera() - camera).magnitude > 24);
 
         // the first one removed for its remove price (10% of 30): a gardener clears it, the tile is free again
         Run("tap rose1/Graphic/Collider", "wait 1", Panel + "btRemove", "wait 1");
