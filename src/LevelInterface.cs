@@ -31,7 +31,7 @@ public class LevelInterface : MonoBehaviour
         instance = this;
     }
 
-    public void FixedUpdate()
+    public void Update()
     {
         // Escape opens the menu only while no modal dialog is open.
         if (Utils.ModalDialogs.Count <= 0)
@@ -41,7 +41,10 @@ public class LevelInterface : MonoBehaviour
                 Utils.ShowDialog(this.formMenu, 0, 1f);
             }
         }
+    }
 
+    public void FixedUpdate()
+    {
         TimeLeft.gameObject.SetActive(Main.main.player.GameMode == GameMode.gmTimed);
         RewardCoinLabel.SetValue(Board.board.Statistics.RewardsCoin);
         RewardGemLabel.SetValue(Board.board.Statistics.RewardsGem);

@@ -213,7 +213,7 @@ public class LevelTests : TestGame
     }
 
     [Fact]
-    public void TimedMode_TimeOverOpensTheDialog_RelaxedModeGoesOn()
+    public void TimedMode_TimeOverOpensTheDialog_RelaxedModeGoesOn_EscapeOpensTheMenu()
     {
         Play();
         Main.main.player.GameMode = GameMode.gmTimed;
@@ -226,6 +226,10 @@ public class LevelTests : TestGame
         Assert.Equal(GameMode.gmUntimed, Main.main.player.GameMode);
         Assert.False(LevelInterface.instance.formTimeOver.activeSelf);
         Assert.True(B.isPlaying());
+
+        Time.fixedDeltaTime = 1f; // frames outpace the fixed steps: the key's frame has none
+        Run("key Escape", "wait 1");
+        Assert.True(LevelInterface.instance.formMenu.activeSelf);
         Assert.Empty(EngineHost.Exceptions);
     }
 }
