@@ -71,11 +71,10 @@ public class LevelObjective : MonoBehaviour {
 	public void Glow()
 	{
 		// Skips while any tween is running on this object, so repeated hits don't stack scale
-		// tweens; the two yoyo loops return the scale to one.
-		if(!DOTween.IsTweening(transform.gameObject))
+		// tweens; the two yoyo loops return the icon to its own scale (0.75 when shrunk).
+		if(!DOTween.IsTweening(transform))
 		{
-			transform.localScale = Vector3.one;
-			transform.DOScale(new Vector3(1.1f,1.1f,1.1f),0.3f).SetEase(Ease.InOutBounce).SetLoops(2,LoopType.Yoyo);
+			transform.DOScale(transform.localScale*1.1f,0.3f).SetEase(Ease.InOutBounce).SetLoops(2,LoopType.Yoyo);
 		}
 	}
 }

@@ -43,7 +43,8 @@ public class EditorTests : TestGame
     {
         Open();
         Run("click editor/Tools/Pieces/btBox", "drag Board/Tab3_3 Board/Tab4_3",
-            "click editor/Tools/Cells/btSpecial1", "click Board/Tab5_5", "wait 0.2");
+            "click editor/Tools/Cells/btSpecial1", "click Board/Tab5_5", "click editor/Tools/Pieces/btButterfly", "click Board/Tab2_6",
+            "click editor/Tools/Pieces/btEarthGem", "click Board/Tab6_6", "wait 0.2");
         Assert.Equal(TipoToken.Box, Kind(3, 3));
         Assert.Equal(TipoToken.Box, Kind(4, 3));
         Assert.Null(Kind(5, 3)); // only the cells the pointer crossed
@@ -67,6 +68,11 @@ public class EditorTests : TestGame
         Assert.False(Board.board.EditorMode);
         Assert.Equal(TipoToken.Box, Kind(3, 3));
         Assert.Equal(1, Tab(5, 5).TokenSpecial);
+        var red = Board.board.TokenList.Find(t => t.tokenSprite.CurrentSprite.name == "red");
+        red.Mata(true);
+        Run("wait 2"); // it flies to its goal icon, which glows
+        Assert.Equal(1, Board.board.Objectives.Token1.QtdeCompleted);
+        Assert.All(LevelObjectives.instance.Objectives, o => Assert.Equal(0.75f, o.transform.localScale.x, 3)); // gold, butterfly, gem: icons shrunk
         Run("click level/btBackToEditor", "wait 1");
         Assert.Equal("editor", Application.loadedLevelName);
         Assert.Equal(TipoToken.Box, Kind(4, 3));
