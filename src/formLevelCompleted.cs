@@ -39,7 +39,7 @@ public class formLevelCompleted : MonoBehaviour
 
         // Started before instance is set, but the coroutine body runs before its first yield, so
         // Board calls happen now.
-        StartCoroutine("DoTheMagic", 0.5f);
+        StartCoroutine("DoTheMagic");
         Gold = Board.board.Info.LevelGold;
 
         // ObjectiveCompleted reads formLevelCompleted.instance.Gold.

@@ -22,6 +22,11 @@ namespace UnityEngine
                 Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
                 return null;
             }
+            if (value != null && m.GetParameters().Length == 0) // Unity refuses a value for a method that takes none
+            {
+                Debug.LogError("Failed to call function " + methodName + " of class " + GetType().Name + "\nCalling function " + methodName + " with 1 parameter but the function requires 0.");
+                return null;
+            }
             if (!CanStart()) return null;
             IEnumerator e;
             try { e = (IEnumerator)m.Invoke(this, BindingFlags.DoNotWrapExceptions, null, m.GetParameters().Length == 1 ? new[] { value } : null, null); }
