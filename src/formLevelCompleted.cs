@@ -150,8 +150,9 @@ public class formLevelCompleted : MonoBehaviour
             ObjectiveIndex++;
         }
 
-        // Waits until the last objective has popped in and counted, plus two seconds.
-        yield return new WaitForSeconds((Delay + 2f) / Turbo);
+        // Waits until the last objective has popped in and counted, plus two seconds (both
+        // divided by Turbo; Delay already is).
+        yield return new WaitForSeconds(Delay + 2f / Turbo);
 
         // At XP level 37 or more the max label shows and 100 gold is paid after it pops in.
         if (Main.main.player.XPLevel >= 37)
