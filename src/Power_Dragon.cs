@@ -38,7 +38,7 @@ public class Power_Dragon : MonoBehaviour {
 			if(Fire.particleCount<=10 && Tab.Token!=null && Matou == false)
 			{
 				// mataria os botões
-				if(Tab.Token.Anexasdoem.QuebraSeTiverAlgo()==false && Tab.Token.CheckPreso()==false)
+				if(Tab.QuebraSeTiverAlgo()==false && Tab.Token.CheckPreso()==false)
 				{
 					Tab.Token.Mata(false);
 				}
@@ -62,7 +62,8 @@ public class Power_Dragon : MonoBehaviour {
 		Tab = _tab;
 		
 		PowerPos = _position;
-		_tab.Token.transform.DOScale(Vector3.zero,0.5f).SetEase(Ease.InBounce);
+		if(_tab.Token!=null)
+			_tab.Token.transform.DOScale(Vector3.zero,0.5f).SetEase(Ease.InBounce);
 		AnimTempo = _tempo;
 		transform.DOMove(_tab.transform.position,0.5f).SetEase(Ease.OutSine);
 		// Stops pieces falling into the tab for one second while the token shrinks away.

@@ -165,7 +165,9 @@ public class LevelTests : TestGame
         Put(4, 4, TipoToken.SuperBomb);
         var gone = Mark(Enumerable.Range(1, 7).Where(i => i != 4).SelectMany(i => new[] { (i, 4), (4, i) }).ToArray());
         var kept = T(1, 7);
-        Run("wait 1", "click Board/Token4_4", "click Board/Token4_4", "wait 3");
+        Run("wait 1", "click Board/Token4_4");
+        T(1, 4).Despawn(); // a cell of its row left empty, as a match just before clears it
+        Run("click Board/Token4_4", "wait 3");
         Assert.True(gone());
         Assert.Same(kept, T(1, 7));
         Assert.Empty(EngineHost.Exceptions);
