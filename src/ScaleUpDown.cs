@@ -37,7 +37,7 @@ public class ScaleUpDown : MonoBehaviour {
 
     void Update()
     {
-           // When inactive, Scale is reset every frame to the resting value before the step below.
+           // When inactive, Scale is held at the resting value and the step below does not run.
            if (!Active) {
                if (PadraoMin)
                {
@@ -47,8 +47,7 @@ public class ScaleUpDown : MonoBehaviour {
                    Scale = new Vector3(MaxValue, MaxValue, MaxValue);
              }
            }
-
-        if (UpDown == 0)
+        else if (UpDown == 0)
         {
             // All three axes step equally at Speed per second. Only x is tested, so a non-uniform
             // scale turns uniform at the first bound.
