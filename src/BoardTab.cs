@@ -879,7 +879,6 @@ public class BoardTab : MonoBehaviour
 
 	public void OnMouseExit ()
 	{
-		TabFocused = this;
 		if (TabFocused == this) {
 			TabFocused = null;
 		}
