@@ -343,6 +343,9 @@ public class Token : MonoBehaviour
         CombinandoCom.Clear();
         CombinandoComColuna.Clear();
         CombinandoComLinha.Clear();
+        // The powered arrows' endless tweens end with the token, so a reused token starts none twice.
+        DOTween.Kill(PoweredArrowUp.transform);
+        DOTween.Kill(PoweredArrowDown.transform);
         
         Board.board.TokenList.Remove(this);
     }
@@ -642,7 +645,7 @@ public class Token : MonoBehaviour
 
             if (FazendoSwapCom.CombinandoComTotal > 0)
             {
-                TempoParado = -1;
+                FazendoSwapCom.TempoParado = -1;
             }
 
             if (Info.TipoToken == TipoToken.Bomb)
