@@ -83,6 +83,9 @@ public class GardenInterface : MonoBehaviour
         if (Visible)
             return;
 
+        // A Hide still under way (its tween and delayed deactivation) is cancelled first.
+        StopAllCoroutines();
+        DOTween.Kill(transform);
         gameObject.SetActive(true);
         gameObject.transform.localScale = Vector3.one;
 
@@ -136,7 +139,8 @@ public class GardenInterface : MonoBehaviour
 
         Visible = false;
         // The object must be active so the coroutine below can run; it is deactivated after the
-        // tween ends at 0.5 + Delay seconds.
+        // tween ends at 0.5 + Delay seconds. A Show tween still under way is cancelled first.
+        DOTween.Kill(transform);
         gameObject.SetActive(true);
 
         switch (Effect)
@@ -145,7 +149,7 @@ public class GardenInterface : MonoBehaviour
                 StartCoroutine(DelayedSetActive(gameObject, Delay));
                 break;
             case GardenInterfaceEffect.Pop:
-                transform.DOScale(Vector3.zero, 0.5f).SetDelay(Delay).SetEase(Ease.OutBack);
+                transform.DOScale(Vector3.zero, 0.5f).SetDelay(Delay).SetEase(Ease.InBack);
                 StartCoroutine(DelayedSetActive(gameObject, 0.5f + Delay));
                 break;
             case GardenInterfaceEffect.SlideLeft:
@@ -153,6 +157,7 @@ public class GardenInterface : MonoBehaviour
                 StartCoroutine(DelayedSetActive(gameObject, 0.5f + Delay));
                 break;
             case GardenInterfaceEffect.SlideTop:
+                StartCoroutine(DelayedSetActive(gameObject, Delay));
                 break;
             case GardenInterfaceEffect.SlideDown:
                 transform.DOMoveY(OriginalPosition.y - SlideSize, 0.5f).SetDelay(Delay).SetEase(Ease.InSine);

@@ -50,6 +50,10 @@ public class PathwayTests : TestGame
         Assert.Equal("s0000 - s0100 s0001", Sprites((19, 15), (20, 15), (21, 15), (22, 15)));
         Run(Back, "wait 1");
         Assert.Equal(ActiveOperationType.Normal, IsoManager.instance.ActiveOperation);
+        // closed and opened again at once, the panel stays open; one that shows in place closes too
+        Assert.DoesNotContain("dialog closes", Run("click Interface/btBuyPathway", "wait 0.3", Back, "wait 0.3", "click Interface/btBuyPathway", "wait 1.5"));
+        UIScript.garden.interfacePathway.Effect = GardenInterfaceEffect.SlideTop;
+        Assert.Contains("dialog closes: Interface/interfacePathway", Run(Back, "wait 1"));
 
         Assert.Contains("(Pathway | Delete | Pond | 0/225 | x10", Buy("pond"));
         Tap((20, 20), (21, 20));
