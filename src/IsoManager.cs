@@ -175,7 +175,8 @@ public class IsoManager : MonoBehaviour
 			    {
 				    if (OnlyRoad)
 				    {
-					    // Only a walker whose last valid tile matches this tile marks it 5.
+					    // A free road cell is 1; a walker whose last valid tile matches this tile marks it 5.
+					    _gridArrayPathFind[col, row] = 1;
 					    foreach (var movePathGrid in MovePathGrid.CoisasAndando)
 					    {
 						    if (movePathGrid.LastValidGridTile ==
@@ -327,7 +328,7 @@ public class IsoManager : MonoBehaviour
 
         // Returns false only when instantiation yields no GameObject. On success the hover preview
         // is destroyed, and the new object becomes the hover follower if selectBuild is set.
-        var newObject = Instantiate(Resources.Load(_myPrefabToBuildName)) as GameObject;
+        var newObject = Instantiate(Resources.Load("Prefabs/" + _myPrefabToBuildName)) as GameObject;
 
         if (newObject != null)
         {
@@ -387,7 +388,8 @@ public class IsoManager : MonoBehaviour
 			
         _myPrefabToBuildName = _PrefabName;
 
-        MouseHoverFollowing = Instantiate(Resources.Load("Prefabs/" + _myPrefabToBuildName)) as GameObject;
+        // Set through the field: the fluff sound plays once, below, when the preview is in place.
+        _mouseHoverFollowing = Instantiate(Resources.Load("Prefabs/" + _myPrefabToBuildName)) as GameObject;
 		var cSprite = MouseHoverFollowing.GetComponent<CSprite> ();
 		if (cSprite != null)
 			cSprite.Status = SpriteStatus.BuildMode;

@@ -49,9 +49,6 @@ public class MovePathGrid : MonoBehaviour
 
 		if (inicio != null && fim != null)
 		{
-			// The road-only scan leaves free road cells as the full scan wrote them, so that runs first.
-			if (OnlyRoad)
-				iso.GridArrayPathFind();
 			BuscaRota(iso.GridArrayPathFind(OnlyRoad), inicio, fim);
 		}
 		Playing = rota.Count > 0;
