@@ -234,8 +234,8 @@ public class Fence : MonoBehaviour
         Destroy(this.gameObject);
     }
     /// <summary>
-    /// True when the current shape no longer fits the links; an isolated fence is removed outside
-    /// the editor and reports false.
+    /// True when the current shape no longer fits the links (one missing or one too many); an
+    /// isolated fence is removed outside the editor and reports false.
     /// </summary>
     public bool NeedChangeName()
     {
@@ -252,19 +252,19 @@ public class Fence : MonoBehaviour
         {
             if (FenceName == "upleft")
             {
-                return Left == null || Down == null;
+                return Left == null || Down == null || Up != null || Right != null;
             }
             if (FenceName == "cross4")
             {
-                return Up == null || Down == null || Left == null;
+                return Up == null || Down == null || Left == null || Right != null;
             }
             if (FenceName == "downleft")
             {
-                return Up == null || Left == null;
+                return Up == null || Left == null || Down != null || Right != null;
             }
             if (FenceName == "cross1")
             {
-                return Right == null || Left == null || Down == null;
+                return Right == null || Left == null || Down == null || Up != null;
             }
             if (FenceName == "cross")
             {
@@ -272,19 +272,27 @@ public class Fence : MonoBehaviour
             }
             if (FenceName == "cross3")
             {
-                return Right == null || Left == null || Up == null;
+                return Right == null || Left == null || Up == null || Down != null;
             }
             if (FenceName == "upright")
             {
-                return Right == null || Down == null;
+                return Right == null || Down == null || Up != null || Left != null;
             }
             if (FenceName == "cross2")
             {
-                return Up == null || Down == null || Right == null;
+                return Up == null || Down == null || Right == null || Left != null;
             }
             if (FenceName == "downright")
             {
-                return Up == null || Right == null;
+                return Up == null || Right == null || Down != null || Left != null;
+            }
+            if (FenceName == "fence01")
+            {
+                return Right == null || Left == null || Up != null || Down != null;
+            }
+            if (FenceName == "fence02")
+            {
+                return Up == null || Down == null || Left != null || Right != null;
             }
             // An empty name always asks for a change; names not listed here report false.
             if (FenceName == string.Empty)

@@ -103,9 +103,11 @@ public class MultipleAnimation : MonoBehaviour
                 break;
         }
 
-        Animation.Sprite.color = new Color(Animation.Sprite.color.r, Animation.Sprite.color.g, Animation.Sprite.color.b, Alpha);
+        // A character that is not Visible is drawn fully transparent, shadow included.
+        var alpha = _visible ? Alpha : 0f;
+        Animation.Sprite.color = new Color(Animation.Sprite.color.r, Animation.Sprite.color.g, Animation.Sprite.color.b, alpha);
         // The shadow copies the sprite's RGB, not its own colour, and takes the same alpha.
-        Shadow.color = new Color(Animation.Sprite.color.r, Animation.Sprite.color.g, Animation.Sprite.color.b, Alpha);
+        Shadow.color = new Color(Animation.Sprite.color.r, Animation.Sprite.color.g, Animation.Sprite.color.b, alpha);
     }
 
     public bool Visible
@@ -135,8 +137,8 @@ public class MultipleAnimation : MonoBehaviour
         }
 
         // Applies the clip set in the inspector; the setter would skip it because the value is
-        // unchanged, but AdjustiVisibility still runs through Visible changes only.
-        ActiveAnimation = _activeAnimation;
+        // unchanged.
+        AdjustiVisibility();
     }
 
     private void Update()

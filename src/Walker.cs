@@ -102,14 +102,14 @@ public class Walker : MonoBehaviour
             }
 
             // The walker is removed once its tile has no road with sprite "s" and nothing built on
-            // it. Only this component is destroyed after 2 seconds, while the fade runs on the
-            // animation control.
+            // it. Its object is destroyed after 2 seconds, while the fade runs on the animation
+            // control.
             if (Path.CTileNow.PathWay == null || (Path.CTileNow.PathWay != null && Path.CTileNow.PathWay.SpriteName != "s"))
             {
                 if (Path.CTileNow.GameObjectBuilt == null)
                 {
                     animationControl.FadeOut();
-                    Destroy(this, 2f);
+                    Destroy(gameObject, 2f);
                 }
             }
 
@@ -174,9 +174,10 @@ public class Walker : MonoBehaviour
 
         Vector2 NewTile = Vector2.zero;
 
-        // Keeps drawing random road tiles until none is the destination of another mover. This
-        // never ends if every road tile is already taken.
-        while (FoundNotUsedGrid)
+        // Keeps drawing random road tiles until one is not the destination of another mover; after
+        // 100 draws (every road tile may be taken) the last one drawn is shared.
+        int draws = 0;
+        while (FoundNotUsedGrid && draws++ < 100)
         {
             FoundNotUsedGrid = false;
 

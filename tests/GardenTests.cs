@@ -84,6 +84,19 @@ public class GardenTests : TestGame
         Plant("bush1", 20, 15);
         Assert.Equal(5, runtime.TotalWalker);
         Assert.Equal(4, Object.FindObjectsOfType<Walker>().Count(w => w.Config.VisitorType == VisitorType.People));
+
+        // a visitor asleep is not drawn, nor its shadow
+        GameHost.Execute("wait 1");
+        var sleeper = Object.FindObjectsOfType<Walker>()[0];
+        sleeper.Status = WalkerMoveStatus.Sleeping;
+        GameHost.Execute("wait 0.1");
+        var look = sleeper.GetComponent<MultipleAnimation>();
+        Assert.Equal((0f, 0f), (look.Animation.Sprite.color.a, look.Shadow.color.a));
+        // every road tile the goal of some other mover: a visitor still sets off
+        foreach (var road in Garden.garden.GardenPathWay) new GameObject("mover").AddComponent<MovePathGrid>().Destino = road.GridPosition;
+        var walker = Object.FindObjectsOfType<Walker>()[1];
+        Assert.True(System.Threading.Tasks.Task.Run(() => walker.MoveToAnotherRandomPosition()).Wait(5000), "the visitor looks for a road tile for ever");
+        Assert.Equal(WalkerMoveStatus.Walking, walker.Status);
         Assert.Empty(EngineHost.Exceptions);
     }
 
@@ -149,6 +162,19 @@ public class GardenTests : TestGame
         Assert.Equal("fence_fence01", Tile(21, 8).GameObjectBuilt.MyName);
         Assert.Null(At(21, 10)); // a piece left alone is taken away
         Assert.Equal(5, Fence.FenceList.Count);
+        void Put(int x, int y)
+        {
+            var snap = ((GameObject)Object.Instantiate(Resources.Load("Prefabs/Garden/Fence/prefab_fence02"))).GetComponent<CTileSnap>();
+            snap.Data.GridPosition = new Vector2(x, y);
+            snap.Loaded();
+            GameHost.Execute("wait 1.5");
+        }
+        Put(23, 9);
+        Assert.Equal("upleft", At(23, 8).FenceName); // the row's end turns down to the new piece
+        Put(24, 8);
+        Assert.Equal("cross1", At(23, 8).FenceName); // and, the row going on, it becomes a T
+        Put(21, 9);
+        Assert.Equal("cross1", At(21, 8).FenceName); // the straight piece gets its foot back
         Assert.Empty(EngineHost.Exceptions);
     }
 }
