@@ -177,8 +177,9 @@ public class GardenRuntime
         if (totalOK < Visitors.TotalVisitors)
             Visitors.People = Visitors.People + (Visitors.TotalVisitors - totalOK);
 
+        // Fewer than 11 path tiles beyond the first four bring no visitors at all.
         if (Garden.garden.GardenPathWay.Count - 4 < 11)
-            totalOK = 0;
+            Visitors.TotalVisitors = Visitors.People = Visitors.Halloween = 0;
 
         Visitors.CheckSpawnVisitors();
 
@@ -315,8 +316,8 @@ public class Garden : MonoBehaviour
     }
 
     /// <summary>
-    /// Only the first free gardener gets the job. If none is free, the fallback delegate is never
-    /// called.
+    /// Only the first free gardener gets the job. If none is free, the fallback delegate is
+    /// called, when there is one.
     /// </summary>
     public void GardenerDisponivel(Gardener.OperacaoGardenerVaiFazer proximoTrabalho, Gardener.OperacaoGardenerVaiFazerNaoTiver seNaoTiverFazOQue)
     {
@@ -329,6 +330,8 @@ public class Garden : MonoBehaviour
                 return;
             }
         }
+        if (seNaoTiverFazOQue != null)
+            seNaoTiverFazOQue();
     }
 
     public void Save(bool _baseLevel = false)
@@ -427,7 +430,7 @@ public class SaveLoadGarden
     {
         //FIRST WE CLEAN ALL THE GARDEN - GARDENER
         foreach (var gardener in Garden.garden.GardenerList)
-            UnityEngine.Object.Destroy(gardener);
+            UnityEngine.Object.Destroy(gardener.gameObject);
 
         Garden.garden.GardenerList.Clear();
 
@@ -463,8 +466,9 @@ public class SaveLoadGarden
             cSprite.Loaded();
         }
 
-        var Scenario = new GameObject();
-        Scenario = UnityEngine.Object.Instantiate(Scenario);
+        var ScenarioTemplate = new GameObject();
+        var Scenario = UnityEngine.Object.Instantiate(ScenarioTemplate);
+        UnityEngine.Object.Destroy(ScenarioTemplate);
         Scenario.transform.parent = IsoManager.instance.objectsWrapper.transform;
         Scenario.name = "Scenario";
 

@@ -2,6 +2,7 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using Object = UnityEngine.Object;
 
 public class StoreTests : TestGame
 {
@@ -113,6 +114,9 @@ public class StoreTests : TestGame
         Buy("rose1");
         Assert.True(Card("rose1").BaseInterface.labelNotEnough.gameObject.activeSelf);
         Assert.Equal((ActiveOperationType.Normal, 100), (IsoManager.instance.ActiveOperation, player.Coin));
+        Buy("bush1"); // placed where it waits, as the store's own placing does
+        Assert.True(IsoManager.instance.PlaceBuild());
+        Assert.Contains(Object.FindObjectsOfType<CSprite>(), c => c.name == "build_bush1");
         Assert.Empty(EngineHost.Exceptions);
     }
 
@@ -122,11 +126,14 @@ public class StoreTests : TestGame
         var player = OpenGarden(100);
         Buy("rose1");
         var rose = Building();
-        foreach (var g in Garden.garden.GardenerList) g.ObjetoAcaoAtual = Tile(25, 11).GameObjectBuilt; // all five at work
-        Run(Create + "btConfirm", "wait 0.5");
-        Assert.Equal((100, SpriteStatus.BuildMode), (player.Coin, rose.Status));
         Run(Create + "btCancel", "wait 0.5");
         Assert.True(!rose && !Building() && Tile(15, 15).isEmpty());
+        Buy("rose1");
+        rose = Building();
+        foreach (var g in Garden.garden.GardenerList) g.ObjetoAcaoAtual = Tile(25, 11).GameObjectBuilt; // all five at work
+        Run(Create + "btConfirm", "wait 0.5"); // no gardener to build it: the purchase is given up
+        Assert.True(!rose && !Building() && Tile(15, 15).isEmpty() && IsoManager.instance.ActiveOperation == ActiveOperationType.Normal);
+        Assert.Equal(100, player.Coin);
         var gardener = Garden.garden.GardenerList[2];
         gardener.ObjetoAcaoAtual = null;
         Buy("rose1");
@@ -134,6 +141,14 @@ public class StoreTests : TestGame
         Run(Create + "btConfirm", "wait 0.5");
         Assert.Equal((70, SpriteStatus.Placed), (player.Coin, rose.Status));
         Assert.Equal((rose, rose), (gardener.ObjetoAcaoAtual, Tile(15, 15).GameObjectBuilt));
+
+        // the garden loaded again (its gardener drawn facing down from the start): five gardeners, waiting unseen
+        ((GameObject)Resources.Load("Prefabs/Garden/Gardener")).GetComponent<MultipleAnimation>()._activeAnimation = "Down";
+        Main.main.player.LoadGarden();
+        GameHost.Execute("wait 0.5");
+        var drawn = Object.FindObjectsOfType<MultipleAnimation>().Where(m => m.name == "Gardener(Clone)").ToList();
+        Assert.Equal(5, drawn.Count);
+        Assert.All(drawn, m => Assert.Equal(0f, m.Animation.Sprite.color.a));
         Assert.Empty(EngineHost.Exceptions);
     }
 
