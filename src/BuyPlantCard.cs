@@ -131,7 +131,7 @@ public class BuyPlantCard : BuyCard
         {
             // While the "not enough" animation is still running, further clicks are ignored so the
             // tweens don't stack.
-            if (DOTween.IsTweening(BaseInterface.labelNotEnough.gameObject))
+            if (DOTween.IsTweening(BaseInterface.labelNotEnough.transform))
                 return;
 
             BaseInterface.labelNotEnough.gameObject.SetActive(true);

@@ -21,7 +21,7 @@ public class DragObjectMobile : MonoBehaviour
 	{		
 		// Colliders sit two levels below their BaseSprite; if no sprite is found there, this
 		// object itself is used.
-		if (this.gameObject.transform.parent != null)
+		if (this.gameObject.transform.parent != null && this.gameObject.transform.parent.parent != null)
 		{
 			myRoot = this.gameObject.transform.parent.parent.gameObject;
 			rootSprite = myRoot.transform.GetComponent<BaseSprite>();

@@ -179,8 +179,9 @@ public class PulseSpriteColor : MonoBehaviour
             yield return null;
         }
 
-        // This resets the transform's scale, not the tk2d sprite scale that the loops animated,
-        // and the shrink loop can end slightly above OriginalScale.
+        // The shrink loop can end slightly above OriginalScale, so the sprite scale is set back to
+        // it exactly.
+        sprite.Runtime.myTK2DFrontSprite.scale = OriginalScale;
         transform.localScale = Vector3.one;
         isScaling = false;
         StopCoroutine("PulseSprite");
@@ -193,7 +194,7 @@ public class PulseSpriteColor : MonoBehaviour
     /// </summary>
     public void Pulse()
     {
-        StartCoroutine(PulseSprite());
+        StartCoroutine("PulseSprite");
     }
 
     /// <summary>
@@ -202,8 +203,9 @@ public class PulseSpriteColor : MonoBehaviour
     /// </summary>
     public void StopPulse()
     {
-        // Stopping by name only affects coroutines started by name; Pulse starts this one from an
-        // IEnumerator.
+        // Pulse starts the coroutine by name, so it stops by name; a stopped pulse lets the next
+        // one run.
         StopCoroutine("PulseSprite");
+        isScaling = false;
     }
 }

@@ -154,7 +154,7 @@ public class interfaceLevelUp : MonoBehaviour {
 		}
 		MasterAudio.PlaySound ("sfx_menu_in", 1, null, 0.1f);
 		MasterAudio.PlaySound ("sfx_menu_in", 1, null, 0.5f);
-		MasterAudio.PlaySound ("sfx_menu_in", 1, null, 1.9f);
+		MasterAudio.PlaySound ("sfx_menu_in", 1, null, 0.9f);
 		MasterAudio.PlaySound ("sfx_menu_in", 1, null, 1.3f);
 		MasterAudio.PlaySound ("sfx_menu_in", 1, null, 1.8f);
 		labelLevelUp.transform.DOScale (Vector3.one, 0.4f).SetDelay (0.1f).SetEase (Ease.OutBack);
