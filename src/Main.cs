@@ -344,11 +344,11 @@ public class Main : MonoBehaviour
 
     public void SetFullScreen(bool _fullScreen)
     {
-        // Nothing, including the saved flag, changes when the requested mode already matches the
+        // The saved flag always takes the mode; nothing else changes when it already matches the
         // screen.
+        SaveData.FullScreen = _fullScreen;
         if (Screen.fullScreen != _fullScreen)
         {
-            SaveData.FullScreen = _fullScreen;
             Screen.fullScreen = _fullScreen;
             NeedChangeResolution = true;
             // On macOS after loading, the resize is retried several times over roughly 1.7

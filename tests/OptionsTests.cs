@@ -43,6 +43,10 @@ public class OptionsTests : TestGame
         Assert.Equal(("French", GameMode.gmPieceOfCake), (LocalizationManager.CurrentLanguage, Main.main.player.GameMode));
         Assert.False(Screen.fullScreen);
         Assert.Equal((false, false, true), (Save.CustomCursor, Main.main.GameCursor.gameObject.activeSelf, Cursor.visible));
+        Screen.fullScreen = true; // the player's own switch back to full screen (Alt+Enter), after the first two seconds
+        Run("wait 1", "quit");
+        Menu(data);
+        Assert.True(Save.FullScreen);
         Assert.Empty(EngineHost.Exceptions);
     }
 
