@@ -92,8 +92,9 @@ public class SpriteFadeInOut : MonoBehaviour {
                     }
                     if (OnFadeIn != null)
                     {
-                        OnFadeIn();
+                        System.Action onFadeIn = OnFadeIn;
                         OnFadeIn = null;
+                        onFadeIn();
                     }
                 }
 
@@ -113,13 +114,18 @@ public class SpriteFadeInOut : MonoBehaviour {
 
                     if (OnFadeOut != null)
                     {
-                        OnFadeOut();
+                        System.Action onFadeOut = OnFadeOut;
                         OnFadeOut = null;
+                        onFadeOut();
                     }
 
                     // Runs after OnFadeOut, so the callback still sees the object active;
-                    // deactivating then drops it from the static list.
-                    gameObject.SetActive(false);
+                    // deactivating then drops it from the static list, unless the callback started
+                    // a new fade.
+                    if (status == 0)
+                    {
+                        gameObject.SetActive(false);
+                    }
                 }
 
             }

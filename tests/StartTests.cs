@@ -19,6 +19,13 @@ public class StartTests : TestGame
         Assert.True(MainMenu.instance.formCreatePlayer.activeInHierarchy);
         Assert.Contains(MainMenu.instance.formCreatePlayer, Utils.ModalDialogs);
         Assert.Contains("mainmenu/interfaceBase/btPlay  \"Play\"", GameHost.Execute("screen"));
+
+        // a fade whose end starts the next fade on the same sprite: each chained fade runs to its own end
+        var black = MainMenu.instance.Black;
+        bool faded = false;
+        black.FadeOut(() => black.FadeIn(() => black.FadeIn(() => faded = true)));
+        GameHost.Execute("wait 4");
+        Assert.True(faded && black.gameObject.activeSelf);
         Assert.Empty(EngineHost.Exceptions);
     }
 }
