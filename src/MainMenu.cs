@@ -108,9 +108,9 @@ public class MainMenu : MonoBehaviour {
 	}
 
 
-    void FixedUpdate()
+    void Update()
     {
-		// Refreshed every tick so a name or language change shows without reopening the menu.
+		// Refreshed every frame so a name or language change shows without reopening the menu.
 		if (Main.main.player != null)
 			edWelcome.text = string.Format (I2.Loc.LocalizationManager.GetTermTranslation("welcome"),Main.main.player.Name);
 

@@ -135,6 +135,10 @@ public class OptionsTests : TestGame
         Assert.True(Main.main.formQuitGame.activeSelf);
         Run("click Main/formQuitGame/btNo", "wait 1");
         Assert.False(Main.main.formQuitGame.activeSelf);
+        Time.fixedDeltaTime = 0.024f; // six frames to five fixed steps, as 60 frames a second (Main.Awake) to 50: this key's frame has none
+        Run("key Escape", "wait 2");
+        Assert.True(Main.main.formQuitGame.activeSelf);
+        Run("click Main/formQuitGame/btNo", "wait 1");
         Run("click mainmenu/interfaceBase/btQuit", "wait 2", "click Main/formQuitGame/btYes");
         Assert.True(GameHost.QuitRequested);
         Assert.True(File.Exists(SaveFile));
