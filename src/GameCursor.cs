@@ -28,7 +28,7 @@ public class GameCursor : MonoBehaviour
             LastScene = Application.loadedLevel;
         }
 
-        if (Input.GetAxis("Mouse X") != 0)
+        if (Input.GetAxis("Mouse X") != 0 || Input.GetAxis("Mouse Y") != 0)
             Renderer.enabled = true;
 
         if (Camera.main)
