@@ -32,9 +32,8 @@ public class MainConfig : MonoBehaviour
     {
         if (CheatMode)
         {
-            // GetKey is true every frame the key is held, so holding F5 flips the time scale
-            // between 1 and 5 each frame.
-            if (Input.GetKey(KeyCode.F5))
+            // Each press of F5 flips the time scale between 1 and 5, however long it is held.
+            if (Input.GetKeyDown(KeyCode.F5))
             {
                 Time.timeScale = Time.timeScale == 1.0f ? 5 : 1;
             }
