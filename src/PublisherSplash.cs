@@ -149,6 +149,11 @@ public class PublisherSplash : MonoBehaviour
                         Delay = 0f;
 
                         SplashNow = SplashNow + 1;
+                        // A missing second image is skipped, so the third still shows.
+                        if (SplashNow == 2 && !Splash2)
+                        {
+                            SplashNow = 3;
+                        }
                         if (SplashNow == 2 && Splash2)
                         {
     						Black.FadeIn(ShowSplash2);

@@ -157,6 +157,10 @@ public class Splash : MonoBehaviour
                         SplashNow = SplashNow + 1;
                         // A missing image is skipped; Delay has been set to 0 here, so the next
                         // check comes 4 s later.
+                        if (SplashNow == 2 && !Splash2)
+                        {
+                            SplashNow = 3;
+                        }
                         if (SplashNow == 2 && Splash2)
                         {
     						Black.FadeIn(ShowSplash2);
