@@ -134,12 +134,12 @@ public class SpriteFadeInOut : MonoBehaviour {
 
     public void FadeIn()
     {
+        // Activated first so a first Awake reads the authored alpha before it is zeroed.
+        gameObject.SetActive(true);
         _sprite = gameObject.GetComponent<tk2dSprite>();
         _sprite.color = new Color(_sprite.color.r, _sprite.color.g, _sprite.color.b, 0);
         FadeTickCount = 0;
         status = 1;
-
-        gameObject.SetActive(true);
     }
     public void FadeOut()
     {
