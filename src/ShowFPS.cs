@@ -21,8 +21,12 @@ public class ShowFPS : MonoBehaviour {
         timeleft -= Time.deltaTime;
         // Adds timeScale/deltaTime each frame, so the result is the mean of per-frame rates,
         // scaled by the time scale. Example: 0.5 timeScale at 60 fps shows 30.
-        accum += Time.timeScale/Time.deltaTime;
-        ++frames;
+        // Paused frames (no time passes) are left out of the mean.
+        if (Time.deltaTime > 0f)
+        {
+            accum += Time.timeScale/Time.deltaTime;
+            ++frames;
+        }
          
         // Refreshes every 0.5 s and averages only the frames from that window.
         if( timeleft <= 0.0 )
