@@ -20,6 +20,8 @@ public class MainMenu : MonoBehaviour {
 	public GameObject jack;
 	public GameObject princess;
     public GameObject BatSprite;
+	// No modal was open when the last frame ended.
+	private bool NoDialogLastFrame;
 
 
 	void Awake ()
@@ -108,18 +110,19 @@ public class MainMenu : MonoBehaviour {
 	}
 
 
-    void Update()
+    void LateUpdate()
     {
 		// Refreshed every frame so a name or language change shows without reopening the menu.
 		if (Main.main.player != null)
 			edWelcome.text = string.Format (I2.Loc.LocalizationManager.GetTermTranslation("welcome"),Main.main.player.Name);
 
 		// Escape opens the quit dialog only when no modal is open, so it cannot stack on another
-		// dialog.
+		// dialog, nor open as the Escape that closed a dialog this frame.
 		if (Utils.ModalDialogs.Count <= 0) {
-			if (Input.GetKeyDown(KeyCode.Escape))
+			if (Input.GetKeyDown(KeyCode.Escape) && NoDialogLastFrame)
 				Utils.ShowDialog (Main.main.formQuitGame, 0, 1f);
 		}
+		NoDialogLastFrame = Utils.ModalDialogs.Count <= 0;
     }
 	
 	/// <summary>
