@@ -25,6 +25,8 @@ public class LevelInterface : MonoBehaviour
     public SpriteFadeInOut BlackLevelStart;
     public GameObject LabelClickToStart;
     public AutoShuffle AutoShuffle;
+    // No modal was open when the last frame ended.
+    private bool NoDialogLastFrame;
 
     public void Awake()
     {
@@ -33,14 +35,16 @@ public class LevelInterface : MonoBehaviour
 
     public void Update()
     {
-        // Escape opens the menu only while no modal dialog is open.
+        // Escape opens the menu only while no modal dialog is open, nor as the Escape that closed a
+        // dialog this frame.
         if (Utils.ModalDialogs.Count <= 0)
         {
-            if (Input.GetKeyDown(KeyCode.Escape))
+            if (Input.GetKeyDown(KeyCode.Escape) && NoDialogLastFrame)
             {
                 Utils.ShowDialog(this.formMenu, 0, 1f);
             }
         }
+        NoDialogLastFrame = Utils.ModalDialogs.Count <= 0;
     }
 
     public void FixedUpdate()
