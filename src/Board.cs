@@ -84,10 +84,6 @@ public class Board : MonoBehaviour
 
 	public List<Token> WeedRight = new List<Token>();
 
-	public Board()
-	{
-	}
-
 	#endregion
 	public List<Token> TokenList = new List<Token>();
 
