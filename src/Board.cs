@@ -114,7 +114,7 @@ public class Board : MonoBehaviour
 		set
 		{
 			this._tokenSelecionado = value;
-			MasterAudio.PlaySound("sfx-token-click", 1f, new float?(), 0f, null, false);
+			MasterAudio.PlaySound("sfx-token-click");
 		}
 	}
 
@@ -283,7 +283,7 @@ public class Board : MonoBehaviour
 		this.Status = BoardStatus.bsCompleted;
 		LevelInterface.instance.Hide();
 		this.FadeOut();
-		MasterAudio.PlaySound("Queen's Garden Halloween - MFX 1 Victory", 1f, new float?(), 0f, null, false);
+		MasterAudio.PlaySound("Queen's Garden Halloween - MFX 1 Victory");
 		MasterAudio.FadePlaylistToVolume("Music", 0f, 0.2f);
 		// The level-complete dialog and victory music play only after the fade-out has started.
 		Utils.ShowDialog(LevelInterface.instance.formLevelCompleted, 3.5f, 1f, true);
@@ -814,7 +814,7 @@ public class Board : MonoBehaviour
 				item.FazShuffleCom(token);
 			}
 		}
-		MasterAudio.PlaySound("sfx-shuffle-used", 1f, new float?(), 0f, null, false);
+		MasterAudio.PlaySound("sfx-shuffle-used");
 	}
 
 	/// <summary>
@@ -963,7 +963,7 @@ public class Board : MonoBehaviour
 				}
 			}
 		}
-		MasterAudio.PlaySound("Queen's Garden Halloween - SFX 4 Board", 1f, new float?(), 0f, null, false);
+		MasterAudio.PlaySound("Queen's Garden Halloween - SFX 4 Board");
 	}
 
 	public void FadeOut()
@@ -985,13 +985,13 @@ public class Board : MonoBehaviour
 				}
 			}
 		}
-		MasterAudio.PlaySound("Queen's Garden Halloween - SFX 4 Board", 1f, new float?(), 0f, null, false);
+		MasterAudio.PlaySound("Queen's Garden Halloween - SFX 4 Board");
 	}
 
 	public void StartGame()
 	{
 		this.Status = BoardStatus.bsPlaying;
-		MasterAudio.PlaySound("sfx_menu_in", 1f, new float?(), 0f, null, false);
+		MasterAudio.PlaySound("sfx_menu_in");
 		this.TrocaRepetidos();
 		LevelInterface.instance.Show();
 	}
