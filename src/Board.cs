@@ -344,22 +344,15 @@ public class Board : MonoBehaviour
 		// the scene.
 		if (this.Tabs != null)
 		{
-			BoardTab[,] tabs = this.Tabs;
-			int length = tabs.GetLength(0);
-			int num = tabs.GetLength(1);
-			for (int i = 0; i < length; i++)
+			foreach (BoardTab boardTab in this.Tabs)
 			{
-				for (int j = 0; j < num; j++)
+				if (boardTab)
 				{
-					BoardTab boardTab = tabs[i, j];
-					if (boardTab)
+					if (boardTab.Token)
 					{
-						if (boardTab.Token)
-						{
-							PoolManager.Pools["BoardItems"].Despawn(boardTab.Token.transform);
-						}
-						PoolManager.Pools["BoardItems"].Despawn(boardTab.transform);
+						PoolManager.Pools["BoardItems"].Despawn(boardTab.Token.transform);
 					}
+					PoolManager.Pools["BoardItems"].Despawn(boardTab.transform);
 				}
 			}
 		}
@@ -946,21 +939,14 @@ public class Board : MonoBehaviour
 	public void FadeIn()
 	{
 		this.BoardCamera.enabled = true;
-		BoardTab[,] tabs = this.Tabs;
-		int length = tabs.GetLength(0);
-		int num = tabs.GetLength(1);
-		for (int i = 0; i < length; i++)
+		foreach (BoardTab boardTab in this.Tabs)
 		{
-			for (int j = 0; j < num; j++)
+			if (boardTab.Visible || boardTab.Border1 != string.Empty || boardTab.Border2 != string.Empty || boardTab.Quina1 || boardTab.Quina2 || boardTab.Quina3 || boardTab.Quina4)
 			{
-				BoardTab boardTab = tabs[i, j];
-				if (boardTab.Visible || boardTab.Border1 != string.Empty || boardTab.Border2 != string.Empty || boardTab.Quina1 || boardTab.Quina2 || boardTab.Quina3 || boardTab.Quina4)
-				{
-					// The delay grows with each tab's distance from the centre of the grid,
-					// divided by 10. For example, with 9 columns the centre column is 4, so tab
-					// (8,4) starts 0.4 s after the centre.
-					boardTab.FadeIn(Vector2.Distance(new Vector2((float)boardTab.Coluna, (float)boardTab.Linha), new Vector2((float)(this.Info.TotalColunas / 2), (float)(this.Info.TotalLinhas / 2))) / 10f);
-				}
+				// The delay grows with each tab's distance from the centre of the grid,
+				// divided by 10. For example, with 9 columns the centre column is 4, so tab
+				// (8,4) starts 0.4 s after the centre.
+				boardTab.FadeIn(Vector2.Distance(new Vector2((float)boardTab.Coluna, (float)boardTab.Linha), new Vector2((float)(this.Info.TotalColunas / 2), (float)(this.Info.TotalLinhas / 2))) / 10f);
 			}
 		}
 		MasterAudio.PlaySound("Queen's Garden Halloween - SFX 4 Board");
@@ -969,20 +955,13 @@ public class Board : MonoBehaviour
 	public void FadeOut()
 	{
 		this.Status = BoardStatus.bsNotCompleted;
-		BoardTab[,] tabs = this.Tabs;
-		int length = tabs.GetLength(0);
-		int num = tabs.GetLength(1);
-		for (int i = 0; i < length; i++)
+		foreach (BoardTab boardTab in this.Tabs)
 		{
-			for (int j = 0; j < num; j++)
+			if (boardTab.Visible || boardTab.Border1 != string.Empty || boardTab.Border2 != string.Empty || boardTab.Quina1 || boardTab.Quina2 || boardTab.Quina3 || boardTab.Quina4)
 			{
-				BoardTab boardTab = tabs[i, j];
-				if (boardTab.Visible || boardTab.Border1 != string.Empty || boardTab.Border2 != string.Empty || boardTab.Quina1 || boardTab.Quina2 || boardTab.Quina3 || boardTab.Quina4)
-				{
-					// Fades from the point (TotalColunas, 7). Setting bsNotCompleted first stops
-					// play logic and falling while the fade runs.
-					boardTab.FadeOut(Vector2.Distance(new Vector2((float)boardTab.Coluna, (float)boardTab.Linha), new Vector2((float)this.Info.TotalColunas, 7f)) / 10f);
-				}
+				// Fades from the point (TotalColunas, 7). Setting bsNotCompleted first stops
+				// play logic and falling while the fade runs.
+				boardTab.FadeOut(Vector2.Distance(new Vector2((float)boardTab.Coluna, (float)boardTab.Linha), new Vector2((float)this.Info.TotalColunas, 7f)) / 10f);
 			}
 		}
 		MasterAudio.PlaySound("Queen's Garden Halloween - SFX 4 Board");
@@ -1064,45 +1043,38 @@ public class Board : MonoBehaviour
 	{
 		float single = 0f;
 		float single1 = 0f;
-		BoardTab[,] tabs = Board.board.Tabs;
-		int length = tabs.GetLength(0);
-		int num = tabs.GetLength(1);
-		for (int i = 0; i < length; i++)
+		foreach (BoardTab boardTab in Board.board.Tabs)
 		{
-			for (int j = 0; j < num; j++)
+			if (boardTab.Token)
 			{
-				BoardTab boardTab = tabs[i, j];
-				if (boardTab.Token)
+				single = single + 1f;
+				if (boardTab.Token.PresoPattern == "chain_1")
 				{
-					single = single + 1f;
-					if (boardTab.Token.PresoPattern == "chain_1")
-					{
-						single1 = single1 + 1f;
-					}
-					if (boardTab.Token.PresoPattern == "chain_2")
-					{
-						single1 = single1 + 1f;
-					}
-					if (boardTab.Token.Info.TipoToken == TipoToken.Rock)
-					{
-						single1 = single1 + 1f;
-					}
-					if (boardTab.Token.Info.TipoToken == TipoToken.Box)
-					{
-						single1 = single1 + 1f;
-					}
-					if (boardTab.Token.Info.TipoToken == TipoToken.Earth)
-					{
-						single1 = single1 + 1f;
-					}
-					if (boardTab.Token.Info.TipoToken == TipoToken.EarthGem)
-					{
-						single1 = single1 + 1f;
-					}
-					if (boardTab.Token.Info.TipoToken == TipoToken.Weed)
-					{
-						single1 = single1 + 1f;
-					}
+					single1 = single1 + 1f;
+				}
+				if (boardTab.Token.PresoPattern == "chain_2")
+				{
+					single1 = single1 + 1f;
+				}
+				if (boardTab.Token.Info.TipoToken == TipoToken.Rock)
+				{
+					single1 = single1 + 1f;
+				}
+				if (boardTab.Token.Info.TipoToken == TipoToken.Box)
+				{
+					single1 = single1 + 1f;
+				}
+				if (boardTab.Token.Info.TipoToken == TipoToken.Earth)
+				{
+					single1 = single1 + 1f;
+				}
+				if (boardTab.Token.Info.TipoToken == TipoToken.EarthGem)
+				{
+					single1 = single1 + 1f;
+				}
+				if (boardTab.Token.Info.TipoToken == TipoToken.Weed)
+				{
+					single1 = single1 + 1f;
 				}
 			}
 		}
