@@ -136,7 +136,7 @@ public class Board : MonoBehaviour
 		// division before FloorToInt. Levels 0 to 131 add nothing, 132 to 263 double the gold, and
 		// 264 triples it. The result is also copied into the statistics so the reward shown
 		// matches it.
-		Board.board.Info.LevelGold = Board.board.Info.LevelGold + Board.board.Info.LevelGold * Mathf.FloorToInt((float)(Main.main.player.Level / 132));
+		Board.board.Info.LevelGold = Board.board.Info.LevelGold + Board.board.Info.LevelGold * Mathf.FloorToInt(Main.main.player.Level / 132);
 		this.Statistics.RewardsCoin = Board.board.Info.LevelGold;
 	}
 
@@ -296,11 +296,11 @@ public class Board : MonoBehaviour
 			if (File.Exists(str))
 			{
 				byte[] numArray = File.ReadAllBytes(str);
-				empty = Encoding.UTF8.GetString(numArray, 0, (int)numArray.Length);
+				empty = Encoding.UTF8.GetString(numArray, 0, numArray.Length);
 			}
 			else
 			{
-				empty = string.Format("{0};{1};{2};{3};{4};{5}", new object[] { "Level", "Total Gold", "Total Gems", "Time", "Movements", "Matchs\r\n" });
+				empty = string.Format("{0};{1};{2};{3};{4};{5}", "Level", "Total Gold", "Total Gems", "Time", "Movements", "Matchs\r\n");
 			}
 			empty = string.Concat(empty, this.Statistics.ToExcel());
 			byte[] bytes = Encoding.UTF8.GetBytes(empty);
@@ -946,7 +946,7 @@ public class Board : MonoBehaviour
 				// The delay grows with each tab's distance from the centre of the grid,
 				// divided by 10. For example, with 9 columns the centre column is 4, so tab
 				// (8,4) starts 0.4 s after the centre.
-				boardTab.FadeIn(Vector2.Distance(new Vector2((float)boardTab.Coluna, (float)boardTab.Linha), new Vector2((float)(this.Info.TotalColunas / 2), (float)(this.Info.TotalLinhas / 2))) / 10f);
+				boardTab.FadeIn(Vector2.Distance(new Vector2(boardTab.Coluna, boardTab.Linha), new Vector2(this.Info.TotalColunas / 2, this.Info.TotalLinhas / 2)) / 10f);
 			}
 		}
 		MasterAudio.PlaySound("Queen's Garden Halloween - SFX 4 Board");
@@ -961,7 +961,7 @@ public class Board : MonoBehaviour
 			{
 				// Fades from the point (TotalColunas, 7). Setting bsNotCompleted first stops
 				// play logic and falling while the fade runs.
-				boardTab.FadeOut(Vector2.Distance(new Vector2((float)boardTab.Coluna, (float)boardTab.Linha), new Vector2((float)this.Info.TotalColunas, 7f)) / 10f);
+				boardTab.FadeOut(Vector2.Distance(new Vector2(boardTab.Coluna, boardTab.Linha), new Vector2(this.Info.TotalColunas, 7f)) / 10f);
 			}
 		}
 		MasterAudio.PlaySound("Queen's Garden Halloween - SFX 4 Board");
