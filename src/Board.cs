@@ -156,9 +156,9 @@ public class Board : MonoBehaviour
 		{
 			this.Info.Background = this.Info.Background - 7;
 		}
-		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefabs/Backgrounds/bk" + this.Info.Background));
-		gameObject.transform.parent = this.CameraBackground.transform;
-		gameObject.transform.position = Vector3.zero;
+		GameObject background = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefabs/Backgrounds/bk" + this.Info.Background));
+		background.transform.parent = this.CameraBackground.transform;
+		background.transform.position = Vector3.zero;
 	}
 
 	private void Update()
@@ -291,20 +291,20 @@ public class Board : MonoBehaviour
 		// persistent data folder. The header is written only when the file does not exist yet.
 		if (UnityEngine.Debug.isDebugBuild)
 		{
-			string str = Path.Combine(Application.persistentDataPath, "log.csv");
-			string empty = string.Empty;
-			if (File.Exists(str))
+			string logPath = Path.Combine(Application.persistentDataPath, "log.csv");
+			string log = string.Empty;
+			if (File.Exists(logPath))
 			{
-				byte[] numArray = File.ReadAllBytes(str);
-				empty = Encoding.UTF8.GetString(numArray, 0, numArray.Length);
+				byte[] fileBytes = File.ReadAllBytes(logPath);
+				log = Encoding.UTF8.GetString(fileBytes, 0, fileBytes.Length);
 			}
 			else
 			{
-				empty = string.Format("{0};{1};{2};{3};{4};{5}", "Level", "Total Gold", "Total Gems", "Time", "Movements", "Matchs\r\n");
+				log = string.Format("{0};{1};{2};{3};{4};{5}", "Level", "Total Gold", "Total Gems", "Time", "Movements", "Matchs\r\n");
 			}
-			empty = string.Concat(empty, this.Statistics.ToExcel());
-			byte[] bytes = Encoding.UTF8.GetBytes(empty);
-			File.WriteAllBytes(str, bytes);
+			log = string.Concat(log, this.Statistics.ToExcel());
+			byte[] bytes = Encoding.UTF8.GetBytes(log);
+			File.WriteAllBytes(logPath, bytes);
 		}
 	}
 
