@@ -211,7 +211,7 @@ public class Board : MonoBehaviour
 			// completion, before finishing. This lets cascades settle first.
 			if (this.LastMovimentTickCount >= 1f || this.CompletedTickCount > 5f)
 			{
-				bool flag = false;
+				bool bombFired = false;
 				for (int i = 0; i < this.TokenList.Count; i++)
 				{
 					Token item = this.TokenList[i];
@@ -221,13 +221,13 @@ public class Board : MonoBehaviour
 					if (item.PoweredBomb)
 					{
 						item.Mata(false);
-						flag = true;
+						bombFired = true;
 						this.LastMovimentTickCount = -3f;
 					}
 				}
 				// After 5 seconds the level finishes regardless. Before that, it waits for both of
 				// these: no bomb fired this pass, and every coin-bonus effect has finished.
-				if (this.CompletedTickCount > 5f || (!flag && Board.InterfaceLiberadasMostrarLevelCompleted()))
+				if (this.CompletedTickCount > 5f || (!bombFired && Board.InterfaceLiberadasMostrarLevelCompleted()))
 				{
 					this.LevelCompleted();
 				}
@@ -363,10 +363,10 @@ public class Board : MonoBehaviour
 		{
 			for (int l = 0; l < this.Info.TotalLinhas; l++)
 			{
-				BoardTab component = PoolManager.Pools["BoardItems"].Spawn("Tab").GetComponent<BoardTab>();
-				component.transform.parent = base.transform;
-				component.Init(this, k, l);
-				this.Tabs[k, l] = component;
+				BoardTab tab = PoolManager.Pools["BoardItems"].Spawn("Tab").GetComponent<BoardTab>();
+				tab.transform.parent = base.transform;
+				tab.Init(this, k, l);
+				this.Tabs[k, l] = tab;
 			}
 		}
 		this.Objectives = new BoardObjectives();
@@ -405,12 +405,12 @@ public class Board : MonoBehaviour
 
 	public bool CheckTipoTokenInColunaLinha(int col, int row, TipoToken _tipo)
 	{
-		bool flag = false;
+		bool isTipo = false;
 		if (col >= 0 && row >= 0 && col <= this.Info.TotalColunas - 1 && row <= this.Info.TotalLinhas - 1 && this.Tabs[col, row].TemAlgo())
 		{
-			flag = this.Tabs[col, row].Token.Info.TipoToken == _tipo;
+			isTipo = this.Tabs[col, row].Token.Info.TipoToken == _tipo;
 		}
-		return flag;
+		return isTipo;
 	}
 
 	public BoardTab BoardTabinColunaLinha(int col, int row, bool _OnlyVisible = false)
@@ -430,7 +430,7 @@ public class Board : MonoBehaviour
 	/// </summary>
 	public void TrocaRepetidos()
 	{
-		int num;
+		int retyped;
 		for (int i = 1; i <= 5; i++)
 		{
 			for (int j = this.Info.TotalColunas - 1; j >= 0; j--)
@@ -441,7 +441,7 @@ public class Board : MonoBehaviour
 					{
 						do
 						{
-							num = -1;
+							retyped = -1;
 							Token token = this.Tabs[j, k].Token;
 							if (token)
 							{
@@ -449,17 +449,17 @@ public class Board : MonoBehaviour
 								{
 									this.Tabs[j + 1, k].Token.TrocaTipo(string.Empty);
 									this.Tabs[j + 2, k].Token.TrocaTipo(string.Empty);
-									num = 2;
+									retyped = 2;
 								}
 								if (this.BoardTokenInColunaLinha(j, k + 1, true) != null && this.BoardTokenInColunaLinha(j, k + 2, true) != null && this.BoardTokenInColunaLinha(j, k + 1, true).spriteId == token.spriteId && this.BoardTokenInColunaLinha(j, k + 2, true).spriteId == token.spriteId)
 								{
 									this.Tabs[j, k + 1].Token.TrocaTipo(string.Empty);
 									this.Tabs[j, k + 2].Token.TrocaTipo(string.Empty);
-									num = 2;
+									retyped = 2;
 								}
 							}
 						}
-						while (num > 0);
+						while (retyped > 0);
 					}
 				}
 			}
@@ -646,7 +646,7 @@ public class Board : MonoBehaviour
 	/// </summary>
 	private void CreateSpawn()
 	{
-		bool flag = false;
+		bool foundFirstVisible = false;
 		for (int i = 1; i <= this.Info.TotalColunas - 1; i++)
 		{
 			for (int j = 1; j <= this.Info.TotalLinhas - 1; j++)
@@ -656,22 +656,22 @@ public class Board : MonoBehaviour
 		}
 		for (int k = 1; k <= this.Info.TotalColunas - 1; k++)
 		{
-			flag = false;
+			foundFirstVisible = false;
 			for (int l = 1; l <= this.Info.TotalLinhas - 1; l++)
 			{
-				BoardTab item = this.Tabs[k, l];
-				if (!flag && item.Visible)
+				BoardTab tab = this.Tabs[k, l];
+				if (!foundFirstVisible && tab.Visible)
 				{
-					if (!item.NoSpawn)
+					if (!tab.NoSpawn)
 					{
-						item.Spawn = true;
+						tab.Spawn = true;
 					}
-					flag = true;
+					foundFirstVisible = true;
 				}
-				if (item.Visible && !this.BoardTabinColunaLinha(k - 1, l - 1, true) && !this.BoardTabinColunaLinha(k, l - 1, true) && !this.BoardTabinColunaLinha(k + 1, l - 1, true))
+				if (tab.Visible && !this.BoardTabinColunaLinha(k - 1, l - 1, true) && !this.BoardTabinColunaLinha(k, l - 1, true) && !this.BoardTabinColunaLinha(k + 1, l - 1, true))
 				{
-					item.Spawn = true;
-					flag = true;
+					tab.Spawn = true;
+					foundFirstVisible = true;
 				}
 			}
 		}
@@ -683,23 +683,23 @@ public class Board : MonoBehaviour
 	/// </summary>
 	private bool TemObjetoPodeCair(int AColuna, int ALinha)
 	{
-		bool flag = false;
+		bool canFall = false;
 		try
 		{
 			if (AColuna <= this.Info.TotalColunas - 1 && ALinha <= this.Info.TotalLinhas - 1 && this.Tabs[AColuna, ALinha] != null)
 			{
 				BoardTab tab = this.Tabs[AColuna, ALinha];
-				flag = tab.Visible;
-				flag = flag && tab.TemAlgo();
-				flag = flag && tab.Token.PodeCair();
-				flag = flag && tab.Token.Info.PodeCair;
+				canFall = tab.Visible;
+				canFall = canFall && tab.TemAlgo();
+				canFall = canFall && tab.Token.PodeCair();
+				canFall = canFall && tab.Token.Info.PodeCair;
 			}
 		}
 		catch
 		{
 			UnityEngine.Debug.Log(string.Concat(AColuna, " - ", ALinha));
 		}
-		return flag;
+		return canFall;
 	}
 
 	/// <summary>
@@ -710,22 +710,22 @@ public class Board : MonoBehaviour
 	{
 		this.NaoPodeReceberEsquerda.Clear();
 		this.NaoPodeReceberDireita.Clear();
-		bool flag = true;
-		while (flag)
+		bool moved = true;
+		while (moved)
 		{
-			flag = false;
+			moved = false;
 			for (int i = this.Info.TotalColunas - 1; i > 0; i--)
 			{
-				for (int num = 0; num < this.Info.TotalLinhas - 2; num++)
+				for (int row = 0; row < this.Info.TotalLinhas - 2; row++)
 				{
-					if (this.TemObjetoPodeCair(i, num))
+					if (this.TemObjetoPodeCair(i, row))
 					{
-						for (int j = num + 1; j <= num + 1; j++)
+						for (int j = row + 1; j <= row + 1; j++)
 						{
 							if (this.Tabs[i, j].PodeCairAqui())
 							{
-								this.DerrubaObjeto(this.Tabs[i, num].Token, i, num + 1);
-								flag = true;
+								this.DerrubaObjeto(this.Tabs[i, row].Token, i, row + 1);
+								moved = true;
 								break;
 							}
 							if (this.Tabs[i, j].Visible && !this.Tabs[i, j].TemObjectoPodePular())
@@ -736,20 +736,20 @@ public class Board : MonoBehaviour
 						// A column that received a token sliding in from one side cannot also
 						// receive one from the other side in the same call. This stops two tokens
 						// from landing in the same tab.
-						if (!this.NaoPodeReceberEsquerda.Contains(i) && this.Tabs[i - 1, num + 1].PodeCairAqui() && this.Tabs[i - 1, num + 1].PodeReceberEscorrendoLaterais() && (this.Tabs[i, num].Token == null || this.Tabs[i, num].Token.NaPosicaoAnexado()))
+						if (!this.NaoPodeReceberEsquerda.Contains(i) && this.Tabs[i - 1, row + 1].PodeCairAqui() && this.Tabs[i - 1, row + 1].PodeReceberEscorrendoLaterais() && (this.Tabs[i, row].Token == null || this.Tabs[i, row].Token.NaPosicaoAnexado()))
 						{
-							this.DerrubaObjeto(this.Tabs[i, num].Token, i - 1, num + 1);
+							this.DerrubaObjeto(this.Tabs[i, row].Token, i - 1, row + 1);
 							this.NaoPodeReceberDireita.Add(i - 1);
-							flag = true;
+							moved = true;
 							break;
 						}
 						// Uses i + 1 with no upper check, so it depends on the last column staying
 						// out of reach.
-						if (!this.NaoPodeReceberDireita.Contains(i) && this.Tabs[i + 1, num + 1].PodeCairAqui() && this.Tabs[i + 1, num + 1].PodeReceberEscorrendoLaterais() && (this.Tabs[i, num].Token == null || this.Tabs[i, num].Token.NaPosicaoAnexado()))
+						if (!this.NaoPodeReceberDireita.Contains(i) && this.Tabs[i + 1, row + 1].PodeCairAqui() && this.Tabs[i + 1, row + 1].PodeReceberEscorrendoLaterais() && (this.Tabs[i, row].Token == null || this.Tabs[i, row].Token.NaPosicaoAnexado()))
 						{
-							this.DerrubaObjeto(this.Tabs[i, num].Token, i + 1, num + 1);
+							this.DerrubaObjeto(this.Tabs[i, row].Token, i + 1, row + 1);
 							this.NaoPodeReceberEsquerda.Add(i + 1);
-							flag = true;
+							moved = true;
 							break;
 						}
 					}
