@@ -798,13 +798,13 @@ public class Board : MonoBehaviour
 		// odd, one token stays where it is. Drawing the same token twice simply retries.
 		while (tokens.Count > 1)
 		{
-			Token item = tokens[UnityEngine.Random.Range(0, tokens.Count)];
-			Token token = tokens[UnityEngine.Random.Range(0, tokens.Count)];
-			if (item != token)
+			Token first = tokens[UnityEngine.Random.Range(0, tokens.Count)];
+			Token second = tokens[UnityEngine.Random.Range(0, tokens.Count)];
+			if (first != second)
 			{
-				tokens.Remove(item);
-				tokens.Remove(token);
-				item.FazShuffleCom(token);
+				tokens.Remove(first);
+				tokens.Remove(second);
+				first.FazShuffleCom(second);
 			}
 		}
 		MasterAudio.PlaySound("sfx-shuffle-used");
@@ -927,13 +927,13 @@ public class Board : MonoBehaviour
 	/// Chained tokens, RollingRock tokens and tokens that cannot fall are not counted as free to
 	/// swap.
 	/// </summary>
-	private bool TemAlgoLivraParaMover(Token boardTokenInColunaLinha)
+	private bool TemAlgoLivraParaMover(Token token)
 	{
-		if (!boardTokenInColunaLinha || !boardTokenInColunaLinha.Info.PodeCair || !(boardTokenInColunaLinha.PresoPattern == string.Empty))
+		if (!token || !token.Info.PodeCair || !(token.PresoPattern == string.Empty))
 		{
 			return false;
 		}
-		return boardTokenInColunaLinha.Info.TipoToken != TipoToken.RollingRock;
+		return token.Info.TipoToken != TipoToken.RollingRock;
 	}
 
 	public void FadeIn()
@@ -1001,21 +1001,21 @@ public class Board : MonoBehaviour
 		// list when the left one is empty. The scan starts from the front about 26 times in 50. It
 		// stops at the first weed that grows, so at most one tile grows per call.
 		this.WeedCheckFromLeft = !this.WeedCheckFromLeft;
-		List<Token> weedLeft = null;
+		List<Token> weeds = null;
 		if (!this.WeedCheckFromLeft || this.WeedLeft.Count <= 0)
 		{
-			weedLeft = this.WeedRight;
+			weeds = this.WeedRight;
 		}
 		else
 		{
-			weedLeft = this.WeedLeft;
+			weeds = this.WeedLeft;
 		}
 		if (UnityEngine.Random.Range(0, 50) <= 25)
 		{
-			for (int i = 0; i < weedLeft.Count; i++)
+			for (int i = 0; i < weeds.Count; i++)
 			{
-				Token item = weedLeft[i];
-				if (item.Info.TipoToken == TipoToken.Weed && item.GrowWeed())
+				Token weed = weeds[i];
+				if (weed.Info.TipoToken == TipoToken.Weed && weed.GrowWeed())
 				{
 					return;
 				}
@@ -1023,10 +1023,10 @@ public class Board : MonoBehaviour
 		}
 		else
 		{
-			for (int j = weedLeft.Count - 1; j >= 0; j--)
+			for (int j = weeds.Count - 1; j >= 0; j--)
 			{
-				Token token = weedLeft[j];
-				if (token.Info.TipoToken == TipoToken.Weed && token.GrowWeed())
+				Token weed = weeds[j];
+				if (weed.Info.TipoToken == TipoToken.Weed && weed.GrowWeed())
 				{
 					return;
 				}
@@ -1041,48 +1041,48 @@ public class Board : MonoBehaviour
 	/// </summary>
 	public float PorcentagemWeed()
 	{
-		float single = 0f;
-		float single1 = 0f;
+		float tokenCount = 0f;
+		float blockedCount = 0f;
 		foreach (BoardTab boardTab in Board.board.Tabs)
 		{
 			if (boardTab.Token)
 			{
-				single = single + 1f;
+				tokenCount = tokenCount + 1f;
 				if (boardTab.Token.PresoPattern == "chain_1")
 				{
-					single1 = single1 + 1f;
+					blockedCount = blockedCount + 1f;
 				}
 				if (boardTab.Token.PresoPattern == "chain_2")
 				{
-					single1 = single1 + 1f;
+					blockedCount = blockedCount + 1f;
 				}
 				if (boardTab.Token.Info.TipoToken == TipoToken.Rock)
 				{
-					single1 = single1 + 1f;
+					blockedCount = blockedCount + 1f;
 				}
 				if (boardTab.Token.Info.TipoToken == TipoToken.Box)
 				{
-					single1 = single1 + 1f;
+					blockedCount = blockedCount + 1f;
 				}
 				if (boardTab.Token.Info.TipoToken == TipoToken.Earth)
 				{
-					single1 = single1 + 1f;
+					blockedCount = blockedCount + 1f;
 				}
 				if (boardTab.Token.Info.TipoToken == TipoToken.EarthGem)
 				{
-					single1 = single1 + 1f;
+					blockedCount = blockedCount + 1f;
 				}
 				if (boardTab.Token.Info.TipoToken == TipoToken.Weed)
 				{
-					single1 = single1 + 1f;
+					blockedCount = blockedCount + 1f;
 				}
 			}
 		}
-		if (single <= 0f)
+		if (tokenCount <= 0f)
 		{
 			return 1f;
 		}
-		return single1 / single;
+		return blockedCount / tokenCount;
 	}
 
 	public void HideAllTokenStillVisible()
