@@ -773,7 +773,7 @@ public class Board : MonoBehaviour
 
 	public bool isPlaying()
 	{
-		if (!(this.Status == BoardStatus.bsPlaying) && !(this.Status == BoardStatus.bsCompletedWaitFinish))
+		if (this.Status != BoardStatus.bsPlaying && this.Status != BoardStatus.bsCompletedWaitFinish)
 		{
 			return false;
 		}
@@ -929,7 +929,7 @@ public class Board : MonoBehaviour
 	/// </summary>
 	private bool TemAlgoLivraParaMover(Token token)
 	{
-		if (!token || !token.Info.PodeCair || !(token.PresoPattern == string.Empty))
+		if (!token || !token.Info.PodeCair || token.PresoPattern != string.Empty)
 		{
 			return false;
 		}
