@@ -45,37 +45,29 @@ public class BoardStatistics
 
 		CoinBonus.UpdateCoins ();
         
-		BoardTab tab;
-		BoardTab[,] arr = Board.board.Tabs;
-		int lines = arr.GetLength (0);
-		int columns = arr.GetLength (1);
-		for (int l = 0; l < lines; l++) {
-			for (int c = 0; c < columns; c++) {
-				tab = arr [l, c];
-				// Empty cells hold no token and are skipped.
-				if (tab.Token) {
+		foreach (BoardTab tab in Board.board.Tabs) {
+			// Empty cells hold no token and are skipped.
+			if (tab.Token) {
 
-					if (tab.Token.PresoPattern == "chain_1") {
-						Chain1++;
-					}
-					if  (tab.Token.PresoPattern == "chain_2") {
-						Chain2++;
-					}
-					if (tab.Token.Info.TipoToken == TipoToken.Rock) {
-						Rock++;
-					}
-					if (tab.Token.Info.TipoToken == TipoToken.Box) {
-						Box++;
-					}
-					if (tab.Token.Info.TipoToken == TipoToken.Earth) {
-						Earth++;
-					}
-					if (tab.Token.Info.TipoToken == TipoToken.EarthGem) {
-						EarthGem++;
-					}
+				if (tab.Token.PresoPattern == "chain_1") {
+					Chain1++;
+				}
+				if  (tab.Token.PresoPattern == "chain_2") {
+					Chain2++;
+				}
+				if (tab.Token.Info.TipoToken == TipoToken.Rock) {
+					Rock++;
+				}
+				if (tab.Token.Info.TipoToken == TipoToken.Box) {
+					Box++;
+				}
+				if (tab.Token.Info.TipoToken == TipoToken.Earth) {
+					Earth++;
+				}
+				if (tab.Token.Info.TipoToken == TipoToken.EarthGem) {
+					EarthGem++;
 				}
 			}
-
 		}
 	}
 
