@@ -689,15 +689,7 @@ public class Token : MonoBehaviour
 
         Token tToWipeOut = null;
 
-        BoardTab tab;
-        int i;
-        BoardTab[,] boardtabs = Board.board.Tabs;
-        int cols = boardtabs.GetLength(0);
-        int rows = boardtabs.GetLength(1);
-
-        for (i = 0; i < cols; i++) {
-            for (int j = 0; j < rows; j++) {
-                tab = boardtabs[i, j];
+        foreach (BoardTab tab in Board.board.Tabs) {
 
             if (tab.Visible && tab.Token)
             {
@@ -708,7 +700,6 @@ public class Token : MonoBehaviour
                     Transform p2hdl = PoolManager.Pools["BoardItems"].Spawn("Power2", transform.position, Quaternion.identity);
                     p2hdl.GetComponent<Power2>().UsePower(transform.position, tToWipeOut);
                 }
-            }
             }
         }
         
