@@ -172,15 +172,15 @@ public class Token : MonoBehaviour
         if (Info.TipoToken == TipoToken.Bomb)
         {
             List<BoardTab> TabsToBoom = new List<BoardTab>();
-            TabsToBoom.Add(Board.board.BoardTabinColunaLinha((int)LastAnexadoEm.Coluna - 1, (int)LastAnexadoEm.Linha));
-            TabsToBoom.Add(Board.board.BoardTabinColunaLinha((int)LastAnexadoEm.Coluna - 1, (int)LastAnexadoEm.Linha - 1));
-            TabsToBoom.Add(Board.board.BoardTabinColunaLinha((int)LastAnexadoEm.Coluna - 1, (int)LastAnexadoEm.Linha + 1));
-            TabsToBoom.Add(Board.board.BoardTabinColunaLinha((int)LastAnexadoEm.Coluna, (int)LastAnexadoEm.Linha));
-            TabsToBoom.Add(Board.board.BoardTabinColunaLinha((int)LastAnexadoEm.Coluna, (int)LastAnexadoEm.Linha - 1));
-            TabsToBoom.Add(Board.board.BoardTabinColunaLinha((int)LastAnexadoEm.Coluna, (int)LastAnexadoEm.Linha + 1));
-            TabsToBoom.Add(Board.board.BoardTabinColunaLinha((int)LastAnexadoEm.Coluna + 1, (int)LastAnexadoEm.Linha));
-            TabsToBoom.Add(Board.board.BoardTabinColunaLinha((int)LastAnexadoEm.Coluna + 1, (int)LastAnexadoEm.Linha - 1));
-            TabsToBoom.Add(Board.board.BoardTabinColunaLinha((int)LastAnexadoEm.Coluna + 1, (int)LastAnexadoEm.Linha + 1));
+            TabsToBoom.Add(Board.board.BoardTabinColunaLinha(LastAnexadoEm.Coluna - 1, LastAnexadoEm.Linha));
+            TabsToBoom.Add(Board.board.BoardTabinColunaLinha(LastAnexadoEm.Coluna - 1, LastAnexadoEm.Linha - 1));
+            TabsToBoom.Add(Board.board.BoardTabinColunaLinha(LastAnexadoEm.Coluna - 1, LastAnexadoEm.Linha + 1));
+            TabsToBoom.Add(Board.board.BoardTabinColunaLinha(LastAnexadoEm.Coluna, LastAnexadoEm.Linha));
+            TabsToBoom.Add(Board.board.BoardTabinColunaLinha(LastAnexadoEm.Coluna, LastAnexadoEm.Linha - 1));
+            TabsToBoom.Add(Board.board.BoardTabinColunaLinha(LastAnexadoEm.Coluna, LastAnexadoEm.Linha + 1));
+            TabsToBoom.Add(Board.board.BoardTabinColunaLinha(LastAnexadoEm.Coluna + 1, LastAnexadoEm.Linha));
+            TabsToBoom.Add(Board.board.BoardTabinColunaLinha(LastAnexadoEm.Coluna + 1, LastAnexadoEm.Linha - 1));
+            TabsToBoom.Add(Board.board.BoardTabinColunaLinha(LastAnexadoEm.Coluna + 1, LastAnexadoEm.Linha + 1));
             
             LastAnexadoEm.FallBlockedTickCount = 1f;
 
@@ -442,13 +442,13 @@ public class Token : MonoBehaviour
         if (!FadeInOutEffect.Fading())
         {
             List<BoardTab> Tabstoboom = new List<BoardTab>();
-            for (int i = 0; i <= (int)Board.board.Info.TotalColunas - 1; i++)
+            for (int i = 0; i <= Board.board.Info.TotalColunas - 1; i++)
             {
-                Tabstoboom.Add(Board.board.BoardTabinColunaLinha(i, (int)Anexasdoem.Linha));
+                Tabstoboom.Add(Board.board.BoardTabinColunaLinha(i, Anexasdoem.Linha));
             }
-            for (int j = 0; j <= (int)Board.board.Info.TotalLinhas - 1; j++)
+            for (int j = 0; j <= Board.board.Info.TotalLinhas - 1; j++)
             {
-                Tabstoboom.Add(Board.board.BoardTabinColunaLinha((int)Anexasdoem.Coluna, j));
+                Tabstoboom.Add(Board.board.BoardTabinColunaLinha(Anexasdoem.Coluna, j));
             }
 
             for (int c = 0; c < Tabstoboom.Count; c++)
@@ -524,22 +524,22 @@ public class Token : MonoBehaviour
 
             Token p;
 
-            p = Board.board.BoardTokenInColunaLinha((int)Anexasdoem.Coluna - 1, (int)Anexasdoem.Linha);
+            p = Board.board.BoardTokenInColunaLinha(Anexasdoem.Coluna - 1, Anexasdoem.Linha);
             if (p && p.spriteId == spriteId)
             {
                 p.SelecionaVizinhos();
             }
-            p = Board.board.BoardTokenInColunaLinha((int)Anexasdoem.Coluna + 1, (int)Anexasdoem.Linha);
+            p = Board.board.BoardTokenInColunaLinha(Anexasdoem.Coluna + 1, Anexasdoem.Linha);
             if (p && p.spriteId == spriteId)
             {
                 p.SelecionaVizinhos();
             }
-            p = Board.board.BoardTokenInColunaLinha((int)Anexasdoem.Coluna, (int)Anexasdoem.Linha - 1);
+            p = Board.board.BoardTokenInColunaLinha(Anexasdoem.Coluna, Anexasdoem.Linha - 1);
             if (p && p.spriteId == spriteId)
             {
                 p.SelecionaVizinhos();
             }
-            p = Board.board.BoardTokenInColunaLinha((int)Anexasdoem.Coluna, (int)Anexasdoem.Linha + 1);
+            p = Board.board.BoardTokenInColunaLinha(Anexasdoem.Coluna, Anexasdoem.Linha + 1);
             if (p && p.spriteId == spriteId)
             {
                 p.SelecionaVizinhos();
@@ -740,9 +740,9 @@ public class Token : MonoBehaviour
         BoardTab checkar;
 
         // Verifica todos os blocos na mesma coluna a esquerda
-        for (int i = (int)Anexasdoem.Coluna - 1; i > 0; i--)
+        for (int i = Anexasdoem.Coluna - 1; i > 0; i--)
         {
-            checkar = Board.board.Tabs[i, (int)Anexasdoem.Linha];
+            checkar = Board.board.Tabs[i, Anexasdoem.Linha];
             if (checkar.TemAlgo() && checkar.Token.PodeCombinar() && checkar.Token.spriteId == tokenSprite.spriteId)
             {
                 CombinandoComColuna.Add(checkar.Token);
@@ -754,9 +754,9 @@ public class Token : MonoBehaviour
         }
 
         // Verifica todos os blocos na mesma coluna a direita
-        for (int i = (int)Anexasdoem.Coluna + 1; i < ((int)Board.board.Info.TotalColunas - 1); i++)
+        for (int i = Anexasdoem.Coluna + 1; i < (Board.board.Info.TotalColunas - 1); i++)
         {
-            checkar = Board.board.Tabs[i, (int)Anexasdoem.Linha];
+            checkar = Board.board.Tabs[i, Anexasdoem.Linha];
             if (checkar.TemAlgo() && checkar.Token.PodeCombinar() && checkar.Token.spriteId == tokenSprite.spriteId)
             {
                 CombinandoComColuna.Add(checkar.Token);
@@ -773,9 +773,9 @@ public class Token : MonoBehaviour
             CombinandoComColuna.Clear();
         }
         // Verifica todos os blocos na mesma linha acima
-        for (int i = (int)Anexasdoem.Linha - 1; i > 0; i--)
+        for (int i = Anexasdoem.Linha - 1; i > 0; i--)
         {
-            checkar = Board.board.Tabs[(int)Anexasdoem.Coluna, i];
+            checkar = Board.board.Tabs[Anexasdoem.Coluna, i];
             if (checkar.TemAlgo() && checkar.Token.PodeCombinar() && checkar.Token.spriteId == tokenSprite.spriteId)
             {
                 CombinandoComLinha.Add(checkar.Token);
@@ -788,9 +788,9 @@ public class Token : MonoBehaviour
         }
 
         // Verifica todos os blocos na mesma linha abaixo
-        for (int i = (int)Anexasdoem.Linha + 1; i < ((int)Board.board.Info.TotalLinhas - 1); i++)
+        for (int i = Anexasdoem.Linha + 1; i < (Board.board.Info.TotalLinhas - 1); i++)
         {
-            checkar = Board.board.Tabs[(int)Anexasdoem.Coluna, i];
+            checkar = Board.board.Tabs[Anexasdoem.Coluna, i];
             if (checkar.TemAlgo() && checkar.Token.PodeCombinar() && checkar.Token.spriteId == tokenSprite.spriteId)
             {
                 CombinandoComLinha.Add(checkar.Token);
@@ -910,9 +910,9 @@ public class Token : MonoBehaviour
     private bool ChegouNoFinalDaTela()
     {
         bool _Val = true;
-        for (int linha = (int)(Anexasdoem.Linha + 1); linha <= (int)(Board.board.Info.TotalLinhas - 1); linha++)
+        for (int linha = Anexasdoem.Linha + 1; linha <= Board.board.Info.TotalLinhas - 1; linha++)
         {
-            if (Board.board.Tabs[(int)Anexasdoem.Coluna,linha].Visible)
+            if (Board.board.Tabs[Anexasdoem.Coluna,linha].Visible)
             {
                 _Val = false;
             }
@@ -1237,19 +1237,19 @@ public class Token : MonoBehaviour
     bool TemUmParecidoQuePodeCair()
     {
         bool _val = false;
-        int k = (int)Anexasdoem.Coluna - 1;
+        int k = Anexasdoem.Coluna - 1;
 
         for (int i = k; i > 0; i--)
         {
-            if (!Board.board.Tabs[i, (int)Anexasdoem.Linha].Visible)
+            if (!Board.board.Tabs[i, Anexasdoem.Linha].Visible)
             {
                 return false;
             }
-            if (Board.board.Tabs[i, (int)Anexasdoem.Linha].Token && Board.board.Tabs[i, (int)Anexasdoem.Linha].Token.tokenSprite.spriteId != tokenSprite.spriteId)
+            if (Board.board.Tabs[i, Anexasdoem.Linha].Token && Board.board.Tabs[i, Anexasdoem.Linha].Token.tokenSprite.spriteId != tokenSprite.spriteId)
             {
                 return false;
             }
-            Token checar = Board.board.Tabs[i, (int)Anexasdoem.Linha].Token;
+            Token checar = Board.board.Tabs[i, Anexasdoem.Linha].Token;
             if (checar && checar.tokenSprite.spriteId == tokenSprite.spriteId)
             {
                 if (checar.EmMovimento > 0 || checar.TweenTickCount > 0)
@@ -1429,7 +1429,7 @@ public class Token : MonoBehaviour
     {   
         Anexasdoem = Board.board.Tabs[coluna, linha];
         Board.board.Tabs[coluna, linha].Token = this;
-        transform.position = new Vector3((float)Anexasdoem.transform.position.x, (float)Anexasdoem.transform.position.y, (float)Anexasdoem.transform.position.z);
+        transform.position = new Vector3(Anexasdoem.transform.position.x, Anexasdoem.transform.position.y, Anexasdoem.transform.position.z);
     }
     public void Derruba( int Col, int Row)
     {
@@ -1552,7 +1552,7 @@ public class Token : MonoBehaviour
     }
 
     bool CheckWeedDown() {
-        Token tkCheck = Board.board.BoardTokenInColunaLinha((int)Anexasdoem.Coluna, (int)Anexasdoem.Linha + 1 );
+        Token tkCheck = Board.board.BoardTokenInColunaLinha(Anexasdoem.Coluna, Anexasdoem.Linha + 1 );
         if (tkCheck && tkCheck.PodeFocar() && tkCheck.Info.TipoToken != TipoToken.Butterfly) {
             tkCheck.SpawnAoMorrer = "Weed";
             tkCheck.BeforeDespawn(false, false, false);
@@ -1563,7 +1563,7 @@ public class Token : MonoBehaviour
     }
 
     bool CheckWeedUp() {
-        Token tkCheck = Board.board.BoardTokenInColunaLinha((int)Anexasdoem.Coluna, (int)Anexasdoem.Linha - 1 );
+        Token tkCheck = Board.board.BoardTokenInColunaLinha(Anexasdoem.Coluna, Anexasdoem.Linha - 1 );
         if (tkCheck && tkCheck.PodeFocar() && tkCheck.Info.TipoToken != TipoToken.Butterfly) {
             tkCheck.SpawnAoMorrer = "Weed";
             tkCheck.BeforeDespawn(false, false, false);
@@ -1574,7 +1574,7 @@ public class Token : MonoBehaviour
     }
 
     bool CheckWeedRight() {
-        Token tkCheck = Board.board.BoardTokenInColunaLinha((int)Anexasdoem.Coluna + 1, (int)Anexasdoem.Linha );
+        Token tkCheck = Board.board.BoardTokenInColunaLinha(Anexasdoem.Coluna + 1, Anexasdoem.Linha );
         if (tkCheck && tkCheck.PodeFocar() && tkCheck.Info.TipoToken != TipoToken.Butterfly) {
             tkCheck.SpawnAoMorrer = "Weed";
             tkCheck.BeforeDespawn(false, false, false);
@@ -1585,7 +1585,7 @@ public class Token : MonoBehaviour
     }
 
     bool CheckWeedLeft() {
-        Token tkCheck = Board.board.BoardTokenInColunaLinha((int)Anexasdoem.Coluna - 1, (int)Anexasdoem.Linha );
+        Token tkCheck = Board.board.BoardTokenInColunaLinha(Anexasdoem.Coluna - 1, Anexasdoem.Linha );
         if (tkCheck && tkCheck.PodeFocar() && tkCheck.Info.TipoToken != TipoToken.Butterfly) {
             tkCheck.SpawnAoMorrer = "Weed";
             tkCheck.BeforeDespawn(false, false, false);
