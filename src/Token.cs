@@ -708,8 +708,8 @@ public class Token : MonoBehaviour
             
             fazendoSwapCom.ExplodeBomb();
         } else {
-            Transform g = PoolManager.Pools["BoardItems"].Spawn("UseHammingBird", Anexasdoem.PositionCameraInterface(), Quaternion.identity);
-            g.GetComponent<UseHammingBird>().EatToken(transform.position,fazendoSwapCom);
+            Transform bird = PoolManager.Pools["BoardItems"].Spawn("UseHammingBird", Anexasdoem.PositionCameraInterface(), Quaternion.identity);
+            bird.GetComponent<UseHammingBird>().EatToken(transform.position,fazendoSwapCom);
             fazendoSwapCom.Blocked = true;
             
         }
@@ -1346,8 +1346,8 @@ public class Token : MonoBehaviour
 
         transform.DOScale(new Vector3(0f, 0f, 0f), 0.5f).SetEase(Ease.InBounce);
         TweenTickCount = 0.5f;
-        Transform tests = PoolManager.Pools["BoardItems"].Spawn("TokenMatchEffect", Anexasdoem.transform.position, Quaternion.identity);
-        tests.GetComponent<Renderer>().sortingOrder = 4;
+        Transform effect = PoolManager.Pools["BoardItems"].Spawn("TokenMatchEffect", Anexasdoem.transform.position, Quaternion.identity);
+        effect.GetComponent<Renderer>().sortingOrder = 4;
 
         Mata();
     }
@@ -1414,15 +1414,15 @@ public class Token : MonoBehaviour
 
     public void TrocaTipo(string _tokenname = "")
     {
-        string ___tokenname;
+        string tokenName;
 
         if (_tokenname == string.Empty)
         {
-            ___tokenname = Board.board.Info.AvailableTokens[UnityEngine.Random.Range(0,Board.board.Info.AvailableTokens.Count)];
+            tokenName = Board.board.Info.AvailableTokens[UnityEngine.Random.Range(0,Board.board.Info.AvailableTokens.Count)];
         } else {
-            ___tokenname = _tokenname;
+            tokenName = _tokenname;
         }
-            gameObject.GetComponent<tk2dSprite>().SetSprite(___tokenname);
+            gameObject.GetComponent<tk2dSprite>().SetSprite(tokenName);
             spriteId = gameObject.GetComponent<tk2dSprite>().spriteId;
     }
     public void MovePara(int coluna, int linha)
@@ -1506,8 +1506,8 @@ public class Token : MonoBehaviour
 
     public bool GrowWeed() {
 
-        float SomaTudo = UnityEngine.Random.Range(0, 100);
-        if (SomaTudo < 25) {
+        float roll = UnityEngine.Random.Range(0, 100);
+        if (roll < 25) {
             if (CheckWeedLeft()) {
                 return true;
             } else if (CheckWeedRight()) {
@@ -1517,7 +1517,7 @@ public class Token : MonoBehaviour
             } else if (CheckWeedDown()) {
                 return true;
             }    
-        } else if (SomaTudo < 50) {
+        } else if (roll < 50) {
             if (CheckWeedDown()) {
                 return true;
             } else if (CheckWeedUp()) {
@@ -1527,7 +1527,7 @@ public class Token : MonoBehaviour
             } else if (CheckWeedLeft()) {
                 return true;
             } 
-        } else if (SomaTudo < 75) {
+        } else if (roll < 75) {
             if (CheckWeedUp()) {
                 return true;
             } else if (CheckWeedRight()) {
