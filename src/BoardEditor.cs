@@ -57,9 +57,9 @@ public class BoardEditorLevelTokens{
     /// <summary>
     /// Activates the slot and sets its sprite by the token name stored in the list.
     /// </summary>
-    private void UpdateToken(GameObject token1, string availableToken){
-        token1.gameObject.SetActive(true);
-        token1.GetComponent<tk2dSprite>().SetSprite(availableToken);
+    private void UpdateToken(GameObject slot, string availableToken){
+        slot.gameObject.SetActive(true);
+        slot.GetComponent<tk2dSprite>().SetSprite(availableToken);
     }
 }
 
@@ -492,8 +492,8 @@ public class BoardEditor : MonoBehaviour{
     public void ShuffleTokens(){
         Board.board.Info.AvailableTokens.Clear();
         tk2dUIToggleButton[] allButtons = AvailableTokens.GetComponentsInChildren<tk2dUIToggleButton>();
-        foreach (tk2dUIToggleButton allButton in allButtons){
-            allButton.IsOn = false;
+        foreach (tk2dUIToggleButton button in allButtons){
+            button.IsOn = false;
         }
         // Sorting by fresh GUIDs gives a random order; the first five become available, so at
         // least five toggle buttons must exist.
@@ -511,9 +511,9 @@ public class BoardEditor : MonoBehaviour{
 
     public void LoadAvailableTokens(){
         tk2dUIToggleButton[] allButtons = AvailableTokens.GetComponentsInChildren<tk2dUIToggleButton>();
-        foreach (tk2dUIToggleButton allButton in allButtons){
+        foreach (tk2dUIToggleButton button in allButtons){
             // Only syncs toggles to the list; names in the list without a button stay in it.
-            allButton.IsOn = Board.board.Info.AvailableTokens.Contains(allButton.name);
+            button.IsOn = Board.board.Info.AvailableTokens.Contains(button.name);
         }
         labelAvailableTokens.text = "Available Tokens (" + Board.board.Info.AvailableTokens.Count + ")";
     }
@@ -521,9 +521,9 @@ public class BoardEditor : MonoBehaviour{
     public void SetAvailableTokens(){
         Board.board.Info.AvailableTokens.Clear();
         tk2dUIToggleButton[] allButtons = AvailableTokens.GetComponentsInChildren<tk2dUIToggleButton>();
-        foreach (tk2dUIToggleButton allButton in allButtons){
-            if (allButton.IsOn){
-                Board.board.Info.AvailableTokens.Add(allButton.name);
+        foreach (tk2dUIToggleButton button in allButtons){
+            if (button.IsOn){
+                Board.board.Info.AvailableTokens.Add(button.name);
             }
         }
         labelAvailableTokens.text = "Available Tokens (" + Board.board.Info.AvailableTokens.Count + ")";
@@ -571,10 +571,10 @@ public class BoardEditor : MonoBehaviour{
     /// </summary>
     public void NextLevel(){
         SaveOk();
-        var relpath = Path.Combine(Application.persistentDataPath, "goldlog.csv");
+        var logPath = Path.Combine(Application.persistentDataPath, "goldlog.csv");
         string logdata = string.Empty;
-        if (File.Exists(relpath)){
-            var r = new StreamReader(relpath);
+        if (File.Exists(logPath)){
+            var r = new StreamReader(logPath);
             logdata = r.ReadToEnd();
             r.Close();
         } else{
@@ -584,7 +584,7 @@ public class BoardEditor : MonoBehaviour{
         }
         // Row is level;total gold;gems, counting each EarthGem as 10.
         logdata += Board.board.Info.Level + ";" + Board.board.Statistics.TotalGold() + ";" + Board.board.Statistics.EarthGem * 10;
-        var w = new StreamWriter(relpath);
+        var w = new StreamWriter(logPath);
         w.WriteLine(logdata);
         w.Close();
         Main.main.player.Level++;
