@@ -326,7 +326,7 @@ public class BoardEditor : MonoBehaviour{
                         case EditorOperation.Chain1:
                         case EditorOperation.Chain2:
                             if (LastTabEdited.Token){
-                                LastTabEdited.Token.PresoPattern = (string.Empty);
+                                LastTabEdited.Token.PresoPattern = string.Empty;
                             }
                             if (LastTabEdited.Token){
                                 LastTabEdited.Token.Despawn();
@@ -406,8 +406,8 @@ public class BoardEditor : MonoBehaviour{
         btSave.gameObject.SetActive(false);
         btNew.gameObject.SetActive(false);
         Board.NewBoard();
-        Board.board.Info.Level = (-1);
-        Main.main.player.Level = (-1);
+        Board.board.Info.Level = -1;
+        Main.main.player.Level = -1;
         // Same bounds as the size scan, so the last column and row stay hidden.
         for (int i = 0; i < Board.board.Info.TotalColunas - 1; i++){
             for (int j = 0; j < Board.board.Info.TotalLinhas - 1; j++){
@@ -421,58 +421,58 @@ public class BoardEditor : MonoBehaviour{
     /// operation unchanged.
     /// </summary>
     public void SetOperation(tk2dUIToggleButton item){
-        if (item.name == (("btTab"))){
+        if (item.name == "btTab"){
             ActiveOperation = EditorOperation.CreateTab;
         }
-        if (item.name == (("btSpecial1"))){
+        if (item.name == "btSpecial1"){
             ActiveOperation = EditorOperation.Special1;
         }
-        if (item.name == (("btSpecial2"))){
+        if (item.name == "btSpecial2"){
             ActiveOperation = EditorOperation.Special2;
         }
-        if (item.name == (("btSpecial3"))){
+        if (item.name == "btSpecial3"){
             ActiveOperation = EditorOperation.Special3;
         }
-        if (item.name == (("btSpecial4"))){
+        if (item.name == "btSpecial4"){
             ActiveOperation = EditorOperation.Special4;
         }
-        if (item.name == (("btSpecial5"))){
+        if (item.name == "btSpecial5"){
             ActiveOperation = EditorOperation.Special5;
         }
-        if (item.name == (("btBox"))){
+        if (item.name == "btBox"){
             ActiveOperation = EditorOperation.Box;
         }
-        if (item.name == (("btEarth"))){
+        if (item.name == "btEarth"){
             ActiveOperation = EditorOperation.Earth;
         }
-        if (item.name == (("btEarthGem"))){
+        if (item.name == "btEarthGem"){
             ActiveOperation = EditorOperation.EarthGem;
         }
-        if (item.name == (("btRock"))){
+        if (item.name == "btRock"){
             ActiveOperation = EditorOperation.Rock;
         }
-        if (item.name == (("btRolling"))){
+        if (item.name == "btRolling"){
             ActiveOperation = EditorOperation.RollingRock;
         }
-        if (item.name == (("btWeed"))){
+        if (item.name == "btWeed"){
             ActiveOperation = EditorOperation.Weed;
         }
-        if (item.name == (("btIce"))){
+        if (item.name == "btIce"){
             ActiveOperation = EditorOperation.Ice;
         }
-        if (item.name == (("btChain1"))){
+        if (item.name == "btChain1"){
             ActiveOperation = EditorOperation.Chain1;
         }
-        if (item.name == (("btChain2"))){
+        if (item.name == "btChain2"){
             ActiveOperation = EditorOperation.Chain2;
         }
-        if (item.name == ("btButterfly")){
+        if (item.name == "btButterfly"){
             ActiveOperation = EditorOperation.Butterfly;
         }
-        if (item.name == ("btNoSpawn")){
+        if (item.name == "btNoSpawn"){
             ActiveOperation = EditorOperation.NoSpawn;
         }
-        if (item.name == ("btEmpty")){
+        if (item.name == "btEmpty"){
             ActiveOperation = EditorOperation.EmptyAtStart;
         }
         // Stops the click on the button from painting the cell under it this frame.
