@@ -183,12 +183,12 @@ public class BoardEditor : MonoBehaviour{
                         case EditorOperation.Special5:
                             // Takes the digit ending the enum name, so Special1..Special5 map to
                             // 1..5; a new name must keep a single trailing digit.
-                            int nsp = Int32.Parse(ActiveOperation.ToString().Substring(ActiveOperation.ToString().Length - 1, 1));
+                            int special = Int32.Parse(ActiveOperation.ToString().Substring(ActiveOperation.ToString().Length - 1, 1));
                             // Painting the same special again clears it, so the left button
                             // toggles.
-                            if (LastTabEdited.TokenSpecial != nsp){
+                            if (LastTabEdited.TokenSpecial != special){
                                 SetLastTabVisible();
-                                LastTabEdited.TokenSpecial = nsp;
+                                LastTabEdited.TokenSpecial = special;
                             } else{
                                 LastTabEdited.TokenSpecial = 0;
                             }
