@@ -78,7 +78,7 @@ public class Power2 : MonoBehaviour {
 		// sorteia de que lado aparece
 		int x;
 		// Range(0,10) on ints gives 0 to 9, so each corner has an even chance.
-		if((int)Random.Range(0,10)<5)
+		if(Random.Range(0,10)<5)
 		{
 			x = -1300;
 		}
@@ -87,7 +87,7 @@ public class Power2 : MonoBehaviour {
 
 		//sorteia y
 		int y;
-		if((int)Random.Range(0,10)<5)
+		if(Random.Range(0,10)<5)
 		{
 			y = -800;
 		}
