@@ -27,11 +27,11 @@ public class LevelObjective : MonoBehaviour {
 		{
 			// Moves at most 20 units per second toward the remaining count and never overshoots
 			// it; with a 0.02 s fixed step that is 0.4 per tick, so a drop of 4 takes about 0.2 s.
-			Value = Mathf.Clamp(Value-Time.fixedDeltaTime*20,(float) _qtde,Value);
+			Value = Mathf.Clamp(Value-Time.fixedDeltaTime*20,_qtde,Value);
 		}
 		if(Value<_qtde)
 		{
-			Value = Mathf.Clamp(Value+Time.fixedDeltaTime*20,Value,(float) _qtde);
+			Value = Mathf.Clamp(Value+Time.fixedDeltaTime*20,Value,_qtde);
 		}
 
 		
