@@ -45,9 +45,9 @@ public class UseHammingBird : MonoBehaviour {
         Token = _token;
         gameObject.transform.position = _startPosition;
 
-        tk2dSprite _lady=gameObject.GetComponent<tk2dSprite>();
+        tk2dSprite sprite=gameObject.GetComponent<tk2dSprite>();
         // Faces the bird toward the token.
-        _lady.FlipX = _token.transform.position.x < gameObject.transform.position.x;
+        sprite.FlipX = _token.transform.position.x < gameObject.transform.position.x;
 
 
         Token.tokenSprite.GetComponent<Renderer>().sortingOrder = 1000;
