@@ -65,11 +65,11 @@ public class SaveData
     /// <summary>
     /// True if any saved player has exactly this name; case-sensitive.
     /// </summary>
-    public bool TemPlayer(string text)
+    public bool TemPlayer(string name)
     {
         var ret = false;
         foreach (var Player in playerList)
-            if (Player.Name == text)
+            if (Player.Name == name)
             {
                 ret = true;
                 break;
