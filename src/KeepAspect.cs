@@ -50,16 +50,16 @@ public class KeepAspect : MonoBehaviour {
 
             CurrentRatio = Camera.TargetResolution.x / Camera.TargetResolution.y;
 
-            tk2dCameraResolutionOverride _camera = Camera.CurrentResolutionOverride;
+            tk2dCameraResolutionOverride resolutionOverride = Camera.CurrentResolutionOverride;
 
 
             if (CurrentRatio > MaxRatio)
             {
-                _camera.autoScaleMode = tk2dCameraResolutionOverride.AutoScaleMode.StretchToFit;
+                resolutionOverride.autoScaleMode = tk2dCameraResolutionOverride.AutoScaleMode.StretchToFit;
             }
             else
             {
-                _camera.autoScaleMode = tk2dCameraResolutionOverride.AutoScaleMode.FitHeight;
+                resolutionOverride.autoScaleMode = tk2dCameraResolutionOverride.AutoScaleMode.FitHeight;
             }
 
 
