@@ -28,9 +28,9 @@ public class GemToInterface : MonoBehaviour
         this.transform.Rotate(new Vector3(0, 0, Random.Range(0, 360) * (Time.deltaTime * 2f)));
     }
 
-    public void Animate(Vector3 _ballonPosition)
+    public void Animate(Vector3 _startPosition)
     {
-        this.transform.position = _ballonPosition;
+        this.transform.position = _startPosition;
 
         this.transform.DOMove(LevelInterface.instance.GemLabel.transform.position, 1f, false);
         this.transform.DOScale(new Vector3(2f, 2f, 2f), 0.5f).SetEase(DG.Tweening.Ease.OutSine);
