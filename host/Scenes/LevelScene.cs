@@ -186,9 +186,9 @@ public static class LevelScene
         f.Leaves2 = d.Sprite("Leaves2", "leaves", 300, 0).gameObject;
         f.Leaves1.SetActive(false);
         f.Leaves2.SetActive(false);
-        var go = d.HoverButton("btContinue", "continue", level, "BackToEditor", 0, -150);
-        f.btContinue = go.gameObject;
-        B.Keys(d, go, null);
+        var btContinue = d.HoverButton("btContinue", "continue", level, "BackToEditor", 0, -150);
+        f.btContinue = btContinue.gameObject;
+        B.Keys(d, btContinue, null);
         return d;
     }
 
