@@ -98,9 +98,9 @@ namespace UnityEngine
             }
             if (!IsSerializableClass(t)) return v;
             if (depth >= MaxDepth) return null;
-            var o2 = Activator.CreateInstance(t, true);
-            CopyFields(v, o2, map, depth + 1);
-            return o2;
+            var copy = Activator.CreateInstance(t, true);
+            CopyFields(v, copy, map, depth + 1);
+            return copy;
         }
 
         static void CopyFields(object src, object dst, Dictionary<Object, Object> map, int depth)
