@@ -78,7 +78,7 @@ public static class Build
     public static TextMeshPro Label(this GameObject parent, string name, string term = null, float x = 0, float y = 0)
     {
         var label = parent.Child<TextMeshPro>(name, x, y);
-        if (term != null) label.gameObject.AddComponent<LocalizedText>().Term = term;
+        if (term != null) label.gameObject.AddComponent<Localize>().Term = term;
         return label;
     }
 
@@ -153,14 +153,4 @@ public static class Build
         go.AddComponent<AudioListener>();
         return go;
     }
-}
-
-/// <summary>Stands in for I2's Localize component on a label: shows its term in the current language, again after every change.</summary>
-public class LocalizedText : MonoBehaviour
-{
-    public string Term;
-
-    void OnEnable() { Apply(); LocalizationManager.OnLocalizeEvent += Apply; }
-    void OnDisable() => LocalizationManager.OnLocalizeEvent -= Apply;
-    void Apply() => GetComponent<TextMeshPro>().text = LocalizationManager.GetTermTranslation(Term);
 }
