@@ -121,23 +121,13 @@ public class GardenRuntime
     {
         FreeSpace = 0;
         UnlockedSpace = 0;
-        CTile _ctile;
 
-        var array = IsoManager.instance.gridTileScripts;
+        foreach (CTile _ctile in IsoManager.instance.gridTileScripts)
         {
-            int length1 = array.GetLength(0);
-            int length2 = array.GetLength(1);
-            for (int i = 0; i < length1; ++i)
-            {
-                for (int j = 0; j < length2; ++j)
-                {
-                    _ctile = array[i, j];
-                    if (_ctile != null && _ctile.Locked == false)
-                        UnlockedSpace++;
-                    if (_ctile != null && _ctile.isEmpty())
-                        FreeSpace++;
-                }
-            }
+            if (_ctile != null && _ctile.Locked == false)
+                UnlockedSpace++;
+            if (_ctile != null && _ctile.isEmpty())
+                FreeSpace++;
         }
 
         // Integer division happens before FloorToInt, so 7 unlocked tiles give 3 pathway and 1
