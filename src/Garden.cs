@@ -15,10 +15,6 @@ public class GardenVisitors
     public int People;
     public int TotalVisitors;
 
-    public GardenVisitors()
-    {
-    }
-
     /// <summary>
     /// Builds a new list on each call, with Halloween visitors before People. Both lists must be
     /// non-null.
@@ -99,10 +95,6 @@ public class GardenRuntime
     public GardenVisitors Visitors;
 
     [SerializeField] public int TotalWalker;
-
-    public GardenRuntime()
-    {
-    }
 
     public void Start()
     {
