@@ -435,8 +435,8 @@ public class SaveLoadGarden
             else
             {
                 var prefab_name = BoughtItem.prefab_name.Split('/');
-                var pp = GardenPlants.instance.getPlantCard(prefab_name[1]);
-                go = UnityEngine.Object.Instantiate(Resources.Load("Prefabs/" + pp.prefabObject.MyPrefabName)) as GameObject;
+                var plantCard = GardenPlants.instance.getPlantCard(prefab_name[1]);
+                go = UnityEngine.Object.Instantiate(Resources.Load("Prefabs/" + plantCard.prefabObject.MyPrefabName)) as GameObject;
             }
 
             var CTileSnap = go.GetComponent<CTileSnap>();
@@ -475,9 +475,9 @@ public class SaveLoadGarden
 
         // Path data goes onto tiles after objects are placed; each stored position must match an
         // existing tile.
-        foreach (var CT in ListCTile)
+        foreach (var tileData in ListCTile)
         {
-            CT.UpdateLoadedDate(IsoManager.instance.GetCTile(CT.Position));
+            tileData.UpdateLoadedDate(IsoManager.instance.GetCTile(tileData.Position));
         }
 
         // The lists are cleared only in the garden scene, which frees the loaded data once it has
