@@ -74,19 +74,19 @@ public class GardenPlants : MonoBehaviour
             var plantTimeToBuy = XmlConvert.ToInt32(node.Attributes["timetobuy"].Value);
             var plantTimeToDestroy = XmlConvert.ToInt32(node.Attributes["timetodestroy"].Value);
             var plantId = node.Attributes["id"].Value;
-            var pp = getPlantCard(plantName);
+            var plantCard = getPlantCard(plantName);
             // Catalogue entries with no matching card in the scene are logged and skipped.
-            if (pp == null) //new garden trigger this
+            if (plantCard == null) //new garden trigger this
             {
                 Debug.Log("Plant " + plantName + " not found!");
                 continue;
             }
 
-            pp.Configure(plantName, plantId, plantCurrency, plantPrice, plantCategory, plantXp, plantMaxQtde,
+            plantCard.Configure(plantName, plantId, plantCurrency, plantPrice, plantCategory, plantXp, plantMaxQtde,
                 plantTimeToBuy, plantTimeToDestroy);
             // Each configured card is moved under the plant interface. Unmatched cards keep their
             // original parent.
-            pp.transform.parent = interfaceGardenPlants.transform;
+            plantCard.transform.parent = interfaceGardenPlants.transform;
         }
     }
 }
