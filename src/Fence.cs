@@ -97,7 +97,7 @@ public class Fence : MonoBehaviour
         for (int i = 0; i < FenceList.Count; i++)
         {
             Fence l = FenceList[i];
-            if (l.Snap.Data.GridPosition == new Vector2((float)x, (float)y))
+            if (l.Snap.Data.GridPosition == new Vector2(x, y))
             {
                 return l;
             }
