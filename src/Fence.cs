@@ -96,10 +96,10 @@ public class Fence : MonoBehaviour
     {
         for (int i = 0; i < FenceList.Count; i++)
         {
-            Fence l = FenceList[i];
-            if (l.Snap.Data.GridPosition == new Vector2(x, y))
+            Fence fence = FenceList[i];
+            if (fence.Snap.Data.GridPosition == new Vector2(x, y))
             {
-                return l;
+                return fence;
             }
         }
         return null;
@@ -226,11 +226,11 @@ public class Fence : MonoBehaviour
         {
             path = "Prefabs/Garden/Fence/prefab_fence02";
         }
-        GameObject gameObject = Instantiate(Resources.Load(path)) as GameObject;
+        GameObject replacement = Instantiate(Resources.Load(path)) as GameObject;
         // The replacement takes this fence's grid cell before Loaded runs, and only then is this
         // object destroyed.
-        gameObject.GetComponent<CTileSnap>().Data.GridPosition = Snap.Data.GridPosition;
-        gameObject.GetComponent<CTileSnap>().Loaded();
+        replacement.GetComponent<CTileSnap>().Data.GridPosition = Snap.Data.GridPosition;
+        replacement.GetComponent<CTileSnap>().Loaded();
         Destroy(this.gameObject);
     }
     /// <summary>
