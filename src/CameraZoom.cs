@@ -164,39 +164,39 @@ public class CameraZoom : MonoBehaviour
 		// viewport box, then clears the target; only one axis moves per frame.
 		if (CTileToPointTo != null)
 		{
-			Vector3 xxx = GetComponent<Camera>().WorldToViewportPoint(CTileToPointTo.transform.position);
-			if (xxx.x < 0.4)
+			Vector3 viewportPos = GetComponent<Camera>().WorldToViewportPoint(CTileToPointTo.transform.position);
+			if (viewportPos.x < 0.4)
 			{
 				transform.Translate(-1000 * Time.deltaTime, 0 , 0);
-				xxx = GetComponent<Camera>().WorldToViewportPoint(CTileToPointTo.transform.position);
-				if (xxx.x > 0.1)
+				viewportPos = GetComponent<Camera>().WorldToViewportPoint(CTileToPointTo.transform.position);
+				if (viewportPos.x > 0.1)
 				{
 					NeedMoveX = false;
 				}
 			}
-			else if (xxx.x > 0.6)
+			else if (viewportPos.x > 0.6)
 			{
 				transform.Translate(1000 * Time.deltaTime, 0 , 0);
-				xxx = GetComponent<Camera>().WorldToViewportPoint(CTileToPointTo.transform.position);
-				if (xxx.x < 0.9)
+				viewportPos = GetComponent<Camera>().WorldToViewportPoint(CTileToPointTo.transform.position);
+				if (viewportPos.x < 0.9)
 				{
 					NeedMoveX = false;
 				}
 			}
-			else if (xxx.y < 0.4)
+			else if (viewportPos.y < 0.4)
 			{
 				transform.Translate(0, -1000 * Time.deltaTime, 0);
-				xxx = GetComponent<Camera>().WorldToViewportPoint(CTileToPointTo.transform.position);
-				if (xxx.y > 0.1)
+				viewportPos = GetComponent<Camera>().WorldToViewportPoint(CTileToPointTo.transform.position);
+				if (viewportPos.y > 0.1)
 				{
 					NeedMoveY = false;
 				}
 			}
-			else if (xxx.y > 0.6)
+			else if (viewportPos.y > 0.6)
 			{
 				transform.Translate(0, 1000 * Time.deltaTime, 0);
-				xxx = GetComponent<Camera>().WorldToViewportPoint(CTileToPointTo.transform.position);
-				if (xxx.y < 0.9)
+				viewportPos = GetComponent<Camera>().WorldToViewportPoint(CTileToPointTo.transform.position);
+				if (viewportPos.y < 0.9)
 				{
 					NeedMoveY = false;
 				}
