@@ -59,7 +59,7 @@ public class CameraZoom : MonoBehaviour
 		
 	void OnEnable()
 	{
-		EasyTouch.On_PinchIn += new EasyTouch.PinchInHandler(On_PinchIn);
+		EasyTouch.On_PinchIn += On_PinchIn;
 		EasyTouch.On_PinchOut += On_PinchOut;
 		EasyTouch.On_PinchEnd += On_PinchEnd;
 		EasyTouch.On_Swipe += On_Swipe;
