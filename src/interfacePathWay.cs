@@ -30,7 +30,7 @@ public class interfacePathWay : MonoBehaviour
 
     void Start()
     {
-        transform.Find("btBack").GetComponent<tk2dUIItem>().OnClickUIItem += new System.Action<tk2dUIItem>(Back);
+        transform.Find("btBack").GetComponent<tk2dUIItem>().OnClickUIItem += Back;
     }
 
     public void OnEnable()
