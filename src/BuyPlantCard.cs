@@ -175,12 +175,12 @@ public class BuyPlantCard : BuyCard
             prefabObject.Data.PriceCoin = _price;
             // Coin items give 20% of the price as XP, e.g. price 50 gives 10 XP; the cast
             // truncates.
-            prefabObject.Information.XPonBuy = (int)((float)_price * 0.2f);
-            prefabObject.Information.XPonRemove = (int)((float)prefabObject.Information.RemoveValue * 0.2f);
+            prefabObject.Information.XPonBuy = (int)(_price * 0.2f);
+            prefabObject.Information.XPonRemove = (int)(prefabObject.Information.RemoveValue * 0.2f);
 
             BaseInterface.labelNotEnough.text = I2.Loc.LocalizationManager.GetTermTranslation("notenoughcoins");
             // Removal costs 10% of the buy price, e.g. 75 becomes 7. Gem items use the same rule.
-            prefabObject.Information.PriceCoinRemove = (int)((double)_price * 0.1);
+            prefabObject.Information.PriceCoinRemove = (int)(_price * 0.1);
         }
 
         if (_currency == "gem")
@@ -188,11 +188,11 @@ public class BuyPlantCard : BuyCard
             prefabObject.Data.PriceCoin = 0;
             prefabObject.Data.PriceGem = _price;
             // Gem items give 50% of the price as XP, e.g. 9 gems give 4 XP.
-            prefabObject.Information.XPonBuy = (int)((float)_price * 0.5f);
-            prefabObject.Information.XPonRemove = (int)((float)prefabObject.Information.RemoveValue * 0.2f);
+            prefabObject.Information.XPonBuy = (int)(_price * 0.5f);
+            prefabObject.Information.XPonRemove = (int)(prefabObject.Information.RemoveValue * 0.2f);
 
             BaseInterface.labelNotEnough.text = I2.Loc.LocalizationManager.GetTermTranslation("notenoughgems");
-            prefabObject.Information.PriceCoinRemove = (int)((double)_price * 0.1);
+            prefabObject.Information.PriceCoinRemove = (int)(_price * 0.1);
         }
 
         prefabObject.Data.Category = _category;
