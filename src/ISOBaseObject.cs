@@ -57,7 +57,7 @@ public class ISOBaseObject : MonoBehaviour
             if (btRemove.gameObject.activeSelf)
             {
                 // The remove price is always shown in coins and is compared with the coin balance.
-                Main.main.player.SetPriceLabel(RemovePriceLabel, (int)IsoManager.instance.SelectedBuilding.GetComponent<BaseSprite>().Information.RemoveValue);
+                Main.main.player.SetPriceLabel(RemovePriceLabel, IsoManager.instance.SelectedBuilding.GetComponent<BaseSprite>().Information.RemoveValue);
                 RemoveXPLabel.text = IsoManager.instance.SelectedBuilding.GetComponent<CSprite>().Information.XPonRemove.ToString();
                 RemoveCurrency.SetSprite("micro_coin_price");
                 btRemove.GetComponent<tk2dUIHoverDisabledItem>().Enabled = Main.main.player.Coin >= IsoManager.instance.SelectedBuilding.GetComponent<CSprite>().Information.RemoveValue;
