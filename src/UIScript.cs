@@ -86,7 +86,7 @@ public class UIScript : MonoBehaviour
         // Assigned in Start, so other scripts must not read UIScript.garden during Awake.
         garden = this;
 
-        labellevel.SetText(LocalizationManager.GetTermTranslation("level", false),(float)Main.main.player.Level);
+        labellevel.SetText(LocalizationManager.GetTermTranslation("level", false),Main.main.player.Level);
         Black.FadeOut();
 
         // Each button switches to the opposite state, so the Day button shows at night.
@@ -121,7 +121,7 @@ public class UIScript : MonoBehaviour
     /// </summary>
     void Update()
     {
-        labellevel.SetText(LocalizationManager.GetTermTranslation("level", false), (float)Main.main.player.Level);
+        labellevel.SetText(LocalizationManager.GetTermTranslation("level", false), Main.main.player.Level);
 
         if (IsoManager.instance.ActiveOperation == ActiveOperationType.Normal &&
             GardenInterface.interfaceVisible == this.interfaceCreateItem)
