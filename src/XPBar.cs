@@ -32,7 +32,7 @@ public class XPBar : MonoBehaviour {
         if (XPAnimValue != Main.main.player.XP && !Animating)
         {
             Animating = true;
-            DOTween.To(() => XPAnimValue, x => XPAnimValue = x, (float)Main.main.player.XP, 1f).SetEase(Ease.InOutCirc).OnComplete(() => { Animating = false; } );
+            DOTween.To(() => XPAnimValue, x => XPAnimValue = x, Main.main.player.XP, 1f).SetEase(Ease.InOutCirc).OnComplete(() => { Animating = false; } );
         }
 
         if (Main.main.player.XPLevel < Main.MaxXPLevel)
