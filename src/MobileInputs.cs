@@ -13,7 +13,7 @@ public class MobileInputs : MonoBehaviour
     void Start()
     {
         grid = GameObject.FindGameObjectWithTag("Grid").GetComponent<GFRectGrid>();
-        isoManagerScript = isoManagerScript = IsoManager.instance;
+        isoManagerScript = IsoManager.instance;
         ISOCamObject = IsoManager.instance.isoCamera.gameObject;
         cameraZoomScript = ISOCamObject.GetComponent<CameraZoom>();
     }
