@@ -9,19 +9,19 @@ public class CSpriteList {
     /// Empty list gives 0.
     /// </summary>
     public int CountNotBuildMode() {
-        int N = 0;
-        for (int I = 0; I < items.Count; I++) {
-            CSprite M = items[I];
+        int count = 0;
+        for (int i = 0; i < items.Count; i++) {
+            CSprite sprite = items[i];
             // Skipped while status is BUILD, even when BuldingCompleted is already set.
-            if (M.SaveData._status != ENUM_BUILD_STATUS.BUILD &&
-                M.SaveData.BuldingCompleted
+            if (sprite.SaveData._status != ENUM_BUILD_STATUS.BUILD &&
+                sprite.SaveData.BuldingCompleted
                 ) {
-                N++;
+                count++;
 
             }
 
         }
-        return N;
+        return count;
 
     }
 
