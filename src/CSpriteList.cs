@@ -4,7 +4,6 @@ using System.Collections.Generic;
 public class CSpriteList {
     public List<CSprite> items = new List<CSprite>();
 
-    public CSpriteList() { }
     /// <summary>
     /// Empty list gives 0.
     /// </summary>
