@@ -26,10 +26,6 @@ public class CSpriteInfo
     public int PriceGem = 0;
     public CSpriteInfoUnlock UnlockInfo = null;
 
-    public CSpriteInfo()
-    {
-    }
-
     /// <summary>
     /// Gems take precedence: a nonzero PriceGem is reported even when PriceCoin is also set, so
     /// PriceValue and PriceCurrency always describe the same currency.
