@@ -442,10 +442,6 @@ public class CTileSnapData
 {
 	public Vector2 GridPosition; 
 	public Vector3 OffSet = Vector3.zero;
-	
-	public CTileSnapData()
-	{
-	}
 
     public Vector3 TransformPosition()
     {
