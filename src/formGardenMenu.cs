@@ -5,10 +5,6 @@ using UnityEngine;
 /// </summary>
 public class formGardenMenu : MonoBehaviour
 {
-    public formGardenMenu()
-    {
-    }
-   
     void Start()
     {
         
