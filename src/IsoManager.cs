@@ -224,9 +224,9 @@ public class IsoManager : MonoBehaviour
         gridTileScripts = new CTile[(int) gridSize.x + 10, (int) gridSize.y + 10];
         _gridArrayPathFind = new byte[(int) gridSize.x + 10, (int) gridSize.y + 10];
 
-        foreach (var gameObject in tileObjects)
+        foreach (var tileObject in tileObjects)
         {
-            var gridTile = gameObject.GetComponent<CTile>();
+            var gridTile = tileObject.GetComponent<CTile>();
 
             if (gridTile == null)
                 continue;
