@@ -360,8 +360,7 @@ public class IsoManager : MonoBehaviour
     /// </summary>
     public GameObject getTileAtGrid(int x, int y)
     {
-        var script = gridTileScripts[x, y];
-        return script.gameObject;
+        return gridTileScripts[x, y].gameObject;
     }
 
     public GameObject getTileAtGrid(float x, float y)
