@@ -6,16 +6,16 @@ using UnityEngine;
 public class PlanoGridDebugLabel : MonoBehaviour {
 
 	CTile tile;
-	tk2dTextMesh text;
+	tk2dTextMesh label;
 	// Use this for initialization
 	void Start () {
 		tile = transform.parent.gameObject.GetComponent<CTile> ();
-		text = gameObject.GetComponent<tk2dTextMesh> ();
+		label = gameObject.GetComponent<tk2dTextMesh> ();
 	}
 	
 	// Update is called once per frame
 	void Update () {
 
-		text.text = (int)tile.GridPosition.x + " -" + (int)tile.GridPosition.y ;
+		label.text = (int)tile.GridPosition.x + " -" + (int)tile.GridPosition.y ;
 	}
 }
